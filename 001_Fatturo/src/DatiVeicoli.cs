@@ -1,0 +1,10 @@
+using System;
+
+[Serializable()]
+public class DatiVeicoli
+{
+    public string Data;
+
+    public string TotalePercorso;
+
+}

@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Xml.Serialization;
+
+[Serializable()]
+public class DettaglioLinee
+{
+    #region Public Properties
+    private int numeroLinea;
+    private string descrizione;
+    private string unitaMisura;
+    private string quantita;
+    private string dataInizioPeriodo;
+    private string dataFinePeriodo;
+    private string prezzoUnitario;
+    private string prezzoTotale;
+    private string aliquotaIVA;
+    private bool aRitenuta;
+    private string natura;
+    private bool aCassa;
+
+    [XmlElement(Order = 1)]
+    public int NumeroLinea
+    {
+        get { return numeroLinea; }
+        set { numeroLinea = value; OnPropertyChanged("NumeroLinea"); }
+    }
+
+    [XmlElement(Order = 2)]
+    public string TipoCessionePrestazione;
+
+    [XmlElement(Order = 3)]
+    public List<CodiceArticolo> CodiceArticolo;
+
+    [XmlElement(Order = 4)]
+    public string Descrizione
+    {
+        get { return descrizione; }
+        set { descrizione = value; OnPropertyChanged("Descrizione"); }
+    }
+
+    [XmlElement(Order = 5)]
+    public string Quantita
+    {
+        get { return quantita; }
+        set { quantita = value; OnPropertyChanged("Quantita"); }
+    }
+
+    [XmlElement(Order = 6)]
+    public string UnitaMisura
+    {
+        get { return unitaMisura; }
+        set { unitaMisura = value; OnPropertyChanged("UnitaMisura"); }
+    }
+
+    [XmlElement(Order = 7)]
+    public string DataInizioPeriodo
+    {
+        get { return dataInizioPeriodo; }
+        set { dataInizioPeriodo = value; OnPropertyChanged("DataInizioPeriodo"); }
+    }
+
+    [XmlElement(Order = 8)]
+    public string DataFinePeriodo
+    {
+        get { return dataFinePeriodo; }
+        set { dataFinePeriodo = value; OnPropertyChanged("DataFinePeriodo"); }
+    }
+
+    [XmlElement(Order = 9)]
+    public string PrezzoUnitario
+    {
+        get { return prezzoUnitario; }
+        set { prezzoUnitario = value; OnPropertyChanged("PrezzoUnitario"); }
+    }
+    private void OnPropertyChanged(string propertyName)
+    {
+
+        if (propertyName.Equals("Quantita") || propertyName.Equals("PrezzoUnitario"))
+            if (prezzoUnitario != null && quantita != null)
+            {
+                string prezzoU = prezzoUnitario;
+                string quantit = quantita;
+                string prezzoT;
+
+                prezzoU = prezzoU.Replace(".", ",");
+                quantit = quantit.Replace(".", ",");
+                decimal prezzoUni = Convert.ToDecimal(prezzoU);
+                decimal qant = Convert.ToDecimal(quantit);
+                decimal prezzo = Math.Round((prezzoUni * qant), 2);
+                prezzoT = String.Format("{0:N2}", prezzo);
+                prezzoT = prezzoT.Replace(".", "");
+                prezzoT = prezzoT.Replace(",", ".");
+                prezzoTotale = prezzoT;
+            }
+
+        PropertyChangedEventHandler handler = PropertyChanged;
+        if (handler != null)
+        {
+            handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+
+
+    [XmlElement(Order = 10)]
+    [XmlIgnore]
+    public ScontoMaggiorazione ScontoMaggiorazione;
+
+    [XmlElement(Order = 11)]
+    public string PrezzoTotale
+    {
+        get { return prezzoTotale; }
+        set { prezzoTotale = value; OnPropertyChanged("PrezzoTotale"); }
+    }
+
+    [XmlElement(Order = 12)]
+    public string AliquotaIVA
+    {
+        get { return aliquotaIVA; }
+        set { aliquotaIVA = value; OnPropertyChanged("AliquotaIVA"); }
+    }
+
+    [XmlIgnore]
+    [XmlElement(Order = 13)]
+    public bool ARitenuta
+    {
+        get { return aRitenuta; }
+        set { aRitenuta = value; OnPropertyChanged("ARitenuta"); }
+    }
+
+    [XmlElement(Order = 14)]
+    public string Ritenuta
+    {
+        get;
+        set;
+    }
+
+    [XmlElement(Order = 15)]
+    public string Natura
+    {
+        get { return natura; }
+        set { natura = value; OnPropertyChanged("Natura"); }
+    }
+
+    [XmlElement(Order = 16)]
+    public string RiferimentoAmministrazione;
+
+
+    [XmlElement(Order = 17)]
+    public List<AltriDatiGestionali> AltriDatiGestionali;
+
+    [XmlIgnore]
+    [XmlElement(Order = 18)]
+    public bool ACassa
+    {
+        get { return aCassa; }
+        set { aCassa = value; OnPropertyChanged("ACassa"); }
+    }
+    #endregion
+
+
+    public event PropertyChangedEventHandler PropertyChanged;
+}

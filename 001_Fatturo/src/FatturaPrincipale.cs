@@ -1,0 +1,8 @@
+using System;
+
+[Serializable()]
+public class FatturaPrincipale
+{
+    public string NumeroFatturaPrincipale;
+    public string DataFatturaPrincipale;
+}

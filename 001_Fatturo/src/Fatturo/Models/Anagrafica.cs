@@ -1,0 +1,36 @@
+namespace Fatturo.Models
+{
+    using System;
+
+    /// <summary>
+    /// Plain public fields with no change notification, so bound views do not refresh when these
+    /// are edited. The fields serialize under their own names, so the lowercase cognome produces a
+    /// lowercase element.
+    /// </summary>
+    [Serializable()]
+    public class Anagrafica
+    {
+        /// <summary>
+        /// (Obbligatorio in alternativa al Nome e Cognome, non ripetibile. 
+        /// Sede legale, denominazione, ragione sociale)
+        /// </summary>
+        public string Denominazione ;
+        /// <summary>
+        /// (Obbligatorio in alternativa alla Deominazione. Max 60 caratteri)
+        /// </summary>
+        public string Nome ;
+        /// <summary>
+        /// (Obbligatorio in alternativa alla Deominazione. Max 50 caratteri)
+        /// </summary>
+        public string cognome ;
+        /// <summary>
+        /// Formato stringa libera
+        /// </summary>
+        public string Titolo;
+        /// <summary>
+        /// Codice EORI (Economic Operators Registration and Identification). Registro delle anagrafiche
+        /// degli operatori economici
+        /// </summary>
+        public string CodEORI;
+    }
+}

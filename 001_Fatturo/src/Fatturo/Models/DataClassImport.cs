@@ -1,0 +1,84 @@
+using Fatturo.Models.Versione_Precedente;
+using System.Data.Entity;
+
+namespace Fatturo.Models
+{
+    /// <summary>
+    /// Entity Framework context over the older database layout, used only to read data for import.
+    /// Each DbSet maps one legacy table; the 1_0 types are the previous-version shapes of clients,
+    /// invoices and users.
+    /// </summary>
+    public class DataClassImport : DbContext
+    {
+        #region Database Tables
+
+        /// <summary>
+        /// Database table containing list of clients.
+        /// </summary>
+        
+        public DbSet<Client1_0> Clients
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Database table containing list of insurance funds.
+        /// </summary>
+        
+        public DbSet<InsuranceFund> InsuranceFunds
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Database table containing list of invoices.
+        /// </summary>
+        
+        public DbSet<Invoice1_0> Invoices
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Database table containing list of invoice rows. 
+        /// </summary>
+        
+        public DbSet<InvoiceLine> InvoiceLines
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Database table containing list of users.
+        /// </summary>
+        
+        public DbSet<User1_0> Users
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Database table containing list of applied vat.
+        /// </summary>
+        
+        public DbSet<VAT> VATs
+        {
+            get;
+            set;
+        }
+        #endregion
+
+        /// <summary>
+        /// Left empty so the default Entity Framework conventions decide table and key mapping for
+        /// the legacy schema.
+        /// </summary>
+        protected override void OnModelCreating(DbModelBuilder builder)
+        {
+        }
+    }
+}

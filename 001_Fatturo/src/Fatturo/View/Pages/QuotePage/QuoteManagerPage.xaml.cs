@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace Fatturo.View.Pages.QuotePage
+{
+    public partial class QuoteManagerPage
+    {
+        public QuoteManagerPage()
+        {
+            InitializeComponent();
+            // Puts the cursor in the search box when the page opens.
+            m_csSearchTextBox.Focus();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Xpf.Core;
+using Fatturo.ViewModel;
+using Fatturo.ViewModel.ServizioFiscaleCodice;
+using Fatturo.View.Pages;
+using Sharpen;
+
+namespace Fatturo.View.Windows.ClientsWindows
+{
+	/// <summary>
+	/// Interaction logic for AddClientWindow.xaml
+	/// </summary>
+	public partial class AddClientWindow : DXWindow
+	{
+		/// <summary>
+		/// Initializes a new instance of the <see cref="AddClientWindow"/> class.
+		/// </summary>
+		public AddClientWindow()
+		{
+			// Loads the XAML layout; the named text boxes and buttons stay null until this call
+			// returns.
+			InitializeComponent();
+		}
+	}
+}

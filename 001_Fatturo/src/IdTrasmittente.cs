@@ -1,0 +1,8 @@
+using System;
+
+[Serializable()]
+public class IdTrasmittente
+{
+    public string IdPaese;
+    public string IdCodice;
+}

@@ -1,0 +1,12 @@
+using System;
+
+[Serializable()]
+public class Sede
+{
+    public string Indirizzo;
+    public string NumeroCivico;
+    public string CAP;
+    public string Comune;
+    public string Provincia;
+    public string Nazione;
+}
