@@ -39,7 +39,7 @@ namespace TaxCodeLibrary.Classes
 
                 // Any row where one of the four cells is empty throws on Value.ToString() and is
                 // skipped by the empty catch, so incomplete rows silently drop out.
-                for (int conta = 1; conta < worksheet.Dimension.End.Row; conta++)
+                for (int conta = 1; conta <= worksheet.Dimension.End.Row; conta++)
                 {
                    
 
@@ -65,7 +65,7 @@ namespace TaxCodeLibrary.Classes
                 var provincesExcelWorksheet = package.Workbook.Worksheets["Provinces"];
 
                 // Provinces follow the same rule: a row with an empty first cell is skipped.
-                for (int conta = 1; conta < provincesExcelWorksheet.Dimension.End.Row; conta++)
+                for (int conta = 1; conta <= provincesExcelWorksheet.Dimension.End.Row; conta++)
                 {
 
 
