@@ -1,3 +1,4 @@
+using Fatturo.Models;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Fatturo.Models;
 using System;
 
 [Serializable()]

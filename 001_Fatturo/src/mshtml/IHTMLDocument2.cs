@@ -8,7 +8,7 @@ namespace mshtml
     /// Type-equivalent declaration of the COM interface. The Guid must stay as it is for the
     /// runtime to match this with IHTMLDocument2.
     /// </summary>
-    [ComImport, TypeIdentifier, Guid("332C4425-26CB-11D0-B483-00C04FD90119")]
+    [ComImport, TypeIdentifier, Guid("332C4425-26CB-11D0-B483-00C04FD90119"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IHTMLDocument2 : IHTMLDocument
     {
         /// <summary>

@@ -1,7 +1,6 @@
 namespace Fatturo.Migrations
 {
     using Fatturo.Models;
-    using Fatturo.Classes.Seeder;
     using System;
     using System.Data.Entity;
     using System.Data.Entity.Migrations;

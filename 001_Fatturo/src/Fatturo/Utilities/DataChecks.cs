@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 
-using DevExpress.Xpf.Core;
 using Fatturo.Models;
 using Fatturo.ViewModel;
 

@@ -5,12 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using DevExpress.Xpf.Core;
-using Fatturo.Database;
-using Fatturo.Model;
-using Fatturo.Resources;
 using Fatturo.ViewModel;
 using Novacode;
-using SO.Library.Text;
 using System.Data;
 using System.Windows;
 

@@ -1,4 +1,4 @@
-using Fatturo.Model;
+using Fatturo.Models;
 using System.Linq;
 using System;
 using System.Collections.Generic;

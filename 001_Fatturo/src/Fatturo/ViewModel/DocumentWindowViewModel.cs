@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Fatturo.Documents;
 using Fatturo.Models;
 using DevExpress.Xpf.Core;
 

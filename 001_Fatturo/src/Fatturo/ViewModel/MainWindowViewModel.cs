@@ -4,9 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Runtime.InteropServices; // DllImport
 using Fatturo.Models;
-using Fatturo.Util;
-using Fatturo.ProWindows;
-using Fatturo.Reports;
 using Microsoft.Win32; // OpenFile Dialog
 
 

@@ -7,7 +7,6 @@ using DevExpress.Xpf.Core;
 using System.Windows;
 
 using Fatturo.Models;
-using System.Data.SqlServerCe;
 
 namespace Fatturo.ViewModel
 {

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Fatturo.Models;
-using Fatturo.Converters;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using System.Windows;
-using Fatturo.Helper;
 using DevExpress.Xpf.Core;
 
 namespace Fatturo.ViewModel

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using DevExpress.Xpf;
 using System.Data.Entity;
 using System.Windows;
 using System.Data;

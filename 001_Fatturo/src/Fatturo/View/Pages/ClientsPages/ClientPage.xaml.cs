@@ -5,9 +5,7 @@ using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DevExpress.Xpf.Editors;
 using Fatturo.Classes;
-using Fatturo.View.Pages.InvoicesPages;
 using Fatturo.ViewModel;
 
 #endregion Uso

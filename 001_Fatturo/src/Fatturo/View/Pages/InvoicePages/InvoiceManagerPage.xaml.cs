@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Fatturo.Classes;
-using Fatturo.Classes.Utility.Pdf;
 
 namespace Fatturo.View.Pages.InvoicePages
 {

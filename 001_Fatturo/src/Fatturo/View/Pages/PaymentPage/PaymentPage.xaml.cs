@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Fatturo.Classes;
-using Fatturo.Model;
 
 namespace Fatturo.View.Pages.PaymentPage
 {

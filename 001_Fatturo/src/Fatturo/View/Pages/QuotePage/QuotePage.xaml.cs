@@ -9,7 +9,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using Fatturo.ManageSingle;
 using Fatturo.Models;
 using Fatturo.ViewModel;
 

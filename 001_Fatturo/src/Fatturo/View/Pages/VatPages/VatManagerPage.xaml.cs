@@ -5,11 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using System.Windows.Media.Effects;
-using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Controls;
 using System.ComponentModel;
-using DevExpress.Data.Filtering;
 using Fatturo.ViewModel;
 using Fatturo.Models;
 

@@ -2,9 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Core;
 using Fatturo.ViewModel;
-using Fatturo.ViewModel.ServizioFiscaleCodice;
 using Fatturo.View.Pages;
-using Sharpen;
 
 namespace Fatturo.View.Windows.ClientsWindows
 {

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Editors;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using DevExpress.Xpf.Core;
 using Fatturo.Classes;
 using Microsoft.Win32;
 using File = System.IO.File;
