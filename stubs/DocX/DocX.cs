@@ -57,17 +57,23 @@ namespace Novacode
             return new Table(rowCount, columnCount);
         }
 
-        /// <summary>Appends the table at the end of the body, before the section properties.</summary>
+        /// <summary>
+        /// Appends the table at the end of the body, before the section properties, followed by an
+        /// empty paragraph: tables with nothing between them would be read as one table.
+        /// </summary>
         public Table InsertTable(Table table)
         {
             W.SectionProperties section = Body.GetFirstChild<W.SectionProperties>();
-            if (section != null)
+            foreach (DocumentFormat.OpenXml.OpenXmlElement element in new DocumentFormat.OpenXml.OpenXmlElement[] { table.Element, new W.Paragraph() })
             {
-                Body.InsertBefore(table.Element, section);
-            }
-            else
-            {
-                Body.Append(table.Element);
+                if (section != null)
+                {
+                    Body.InsertBefore(element, section);
+                }
+                else
+                {
+                    Body.Append(element);
+                }
             }
             return table;
         }
