@@ -309,6 +309,8 @@ namespace Fatturo {
 
         private string updateURL = "";
 
+        private string appVersion = "";
+
         /// <summary>
         /// Comunicazioni tra classi, non vengono registrati i metodi nel costruttore, possiamo registrarli con ViewModelBase.
         /// </summary>
@@ -317,9 +319,12 @@ namespace Fatturo {
         public App()
         {
             ListenMsn();
+            ListenLicenseMsn();
         }
 
         protected override void OnStartup(System.Windows.StartupEventArgs e) {
+            //--> Finché non esiste la finestra principale, la chiusura di splash e dialoghi non termina l'applicazione
+            ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown;
 
             RegistryKey myKey = Registry.CurrentUser.OpenSubKey("Software\\Applicazioni RENNOLOR Software\\Fatturo");
             if (myKey == null)
@@ -333,7 +338,7 @@ namespace Fatturo {
                 splashPubblicitario.ShowDialog();
 
             //--> Recupero della versione assembly dal file di progetto
-            string appVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).FileVersion;
+            appVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).FileVersion;
             appVersion = appVersion.Substring(0, appVersion.LastIndexOf("."));
             
             //--> Recupero del path dell'eseguibile
@@ -367,6 +372,7 @@ namespace Fatturo {
                                         lineCount++;
                                     }
                                 }
+                                file.Close();
                                 //--> Memorizza il serial number recuperato dal file nelle properties di Fatturo
                                 Fatturo.Properties.Settings.Default.Serial = serial;
                                 Fatturo.Properties.Settings.Default.Save();
@@ -443,6 +449,9 @@ namespace Fatturo {
                 }
             }
             splashPubblicitario.Close();
+            //--> Nessuna finestra principale (seriale errato, aggiornamento rifiutato): l'applicazione termina
+            if (m_cMainWnd == null)
+                base.Shutdown();
         }
 
         private void LicenseDataProcessing(string[] licenseData, string serial, System.Windows.StartupEventArgs e) {
@@ -461,9 +470,13 @@ namespace Fatturo {
                     mainWindowViewModel = new Fatturo.ViewModel.MainWindowViewModel();
                 mainWindowViewModel.IsActiveLicense = true;
 
-                DevExpress.Xpf.Core.DXMessageBox.Show("Attivazione completata com successo", "Fatturo", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                demo = false;
+                mainWindowViewModel.OnPropertyChanged("CurrentUser");
+
+                DevExpress.Xpf.Core.DXMessageBox.Show("Attivazione completata com successo", "Fatturo", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 
-                Start();
+                if (m_cMainWnd == null)
+                    Start();
             }
             else if (licenseData[0].Equals("1")) 
             {
@@ -497,6 +510,8 @@ namespace Fatturo {
             mainWindow.DataContext = this.mainWindowViewModel;
             mainWindow.Show();
             m_cMainWnd = mainWindow;
+            MainWindow = mainWindow;
+            ShutdownMode = System.Windows.ShutdownMode.OnMainWindowClose;
             
             splash.Close();
             
@@ -558,6 +573,63 @@ namespace Fatturo {
             }));
         }
         /// <summary>
+        /// Listener della licenza: attivazione con il seriale inserito e svincolo del seriale.
+        /// </summary>
+        private void ListenLicenseMsn() {
+            //--> Apre la finestra del seriale e, confermato un seriale, lo registra
+            Msn.Register(REGISTER_EXECUTE, new System.Action(() => {
+                try
+                {
+                    Fatturo.ViewModel.InsertSerialViewModel serialModel = new Fatturo.ViewModel.InsertSerialViewModel();
+                    serialWin = new Fatturo.View.Windows.UserWindows.InsertSerialWindow();
+                    serialWin.DataContext = serialModel;
+                    serialWin.Owner = m_cMainWnd;
+                    serialWin.ShowDialog();
+
+                    if (!String.IsNullOrEmpty(serialModel.SerialCodeConfirm))
+                    {
+                        string[] licenseData = SerialCheck.SoftwareChecker.RegisterSoftware(exePath, serialModel.SerialCodeConfirm, "FatturoV2", appVersion);
+                        LicenseDataProcessing(licenseData, serialModel.SerialCodeConfirm, null);
+                    }
+                }
+                catch (System.Exception ex)
+                {
+                    DevExpress.Xpf.Core.DXMessageBox.Show("Si è verificato un problema.\nMessaggio dell'errore: " + ex.Message, "Attenzione", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                }
+            }));
+
+            //--> Svincola il seriale da questa macchina: Fatturo torna in versione demo
+            Msn.Register(DETACH_EXECUTE, new System.Action(() => {
+                try
+                {
+                    int detachResult = SerialCheck.SoftwareChecker.DetachSerial(Fatturo.Properties.Settings.Default.Serial, "FatturoV2", exePath);
+                    if (detachResult == 0)
+                    {
+                        Fatturo.Properties.Settings.Default.Serial = "";
+                        Fatturo.Properties.Settings.Default.Save();
+                        registered = false;
+                        demo = true;
+                        mainWindowViewModel.IsActiveLicense = false;
+                        mainWindowViewModel.OnPropertyChanged("CurrentUser");
+                        DevExpress.Xpf.Core.DXMessageBox.Show("Seriale svincolato. Fatturo è ora in versione demo.", "Fatturo", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+                    }
+                    else if (detachResult == 3)
+                    {
+                        DevExpress.Xpf.Core.DXMessageBox.Show("Connessione non disponibile. Non è possibile svincolare il seriale.", "Errore", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                    }
+                    else
+                    {
+                        DevExpress.Xpf.Core.DXMessageBox.Show("Non è stato possibile svincolare il seriale.", "Errore", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                    }
+                }
+                catch (System.Exception ex)
+                {
+                    DevExpress.Xpf.Core.DXMessageBox.Show("Si è verificato un problema.\nMessaggio dell'errore: " + ex.Message, "Attenzione", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                }
+            }));
+        }
+
+        /// <summary>
         /// Al caricamento dell'applicazione aggiorno il tema.
         /// </summary>
         /// <param name="sender">Oggetto generico</param>
@@ -596,6 +668,7 @@ namespace Fatturo {
                                 }
                                 lineCount++;
                             }
+                            file.Close();
                         }
                         else { throw new System.Exception(); }
                     }

@@ -1,9 +1,19 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Windows;
+using System.Windows.Controls;
 using DevExpress.Xpf.Core;
 using Fatturo.Classes;
+using Fatturo.View.Pages;
+using Fatturo.View.Pages.ClientsPages;
+using Fatturo.View.Pages.InvoicePages;
+using Fatturo.View.Pages.PaymentPage;
+using Fatturo.View.Pages.ProductPage;
+using Fatturo.View.Pages.QuotePage;
+using Fatturo.View.Pages.VatPages;
+using Fatturo.View.Windows.UserWindows;
 using Fatturo.ViewModel;
 
 namespace Fatturo
@@ -32,6 +42,8 @@ namespace Fatturo
         /// </summary>
         public string CurInvoicePa;
 
+        private UpdateUserWindow m_cUpdateUserWnd;
+
         #endregion
 
         #region Costruttori
@@ -49,11 +61,147 @@ namespace Fatturo
             m_cCategoryVm = new CategoryViewModel();
             m_cSubCategoryVm = new SubCategoryViewModel();
             m_cUnitMeasureVm = new UnitMeasureViewModel();
+            // Le pagine non tornano indietro: il frame non tiene le pagine già chiuse
+            m_cFrame.Navigated += (sender, e) => { while (m_cFrame.CanGoBack) m_cFrame.RemoveBackEntry(); };
+            ListenMsn();
+        }
+
+        #endregion
+
+        #region Listener
+
+        private MainWindowViewModel MainVm
+        {
+            get { return (MainWindowViewModel)DataContext; }
+        }
+
+        /// <summary>
+        /// Mostra la pagina nel frame, con il view model della finestra principale come DataContext.
+        /// </summary>
+        private void ShowPage(Page page, object viewModel)
+        {
+            page.DataContext = viewModel;
+            m_cFrame.Navigate(page);
+        }
+
+        /// <summary>
+        /// Elenco fatture (normali o PA) filtrato sul cliente selezionato nella pagina clienti.
+        /// </summary>
+        private void ShowClientInvoices(bool isPa)
+        {
+            m_cInvoiceVm.IsPa = isPa;
+            m_cInvoiceVm.SearchInvoiceByComboBox.Execute(clientViewModel.Selection);
+            ShowPage(new InvoiceManagerPage(), m_cInvoiceVm);
+        }
+
+        private void ListenMsn()
+        {
+            #region Pagine
+
+            App.Msn.Register("ViewClientExecute", () => ShowPage(new ClientManagerPage(), clientViewModel));
+            App.Msn.Register("ViewCustomerInformation", () => ShowPage(new ClientPage(), clientViewModel));
+            App.Msn.Register("ViewProductExecute", () => ShowPage(new ProductManagerPage(), m_cProductVm));
+            App.Msn.Register("ViewInfoProductExecute", () => ShowPage(new ProductPage(), m_cProductVm));
+            App.Msn.Register("ViewQuoteExecute", () => ShowPage(new QuoteManagerPage(), m_cQuoteVm));
+            App.Msn.Register("ViewInfoQuoteExecute", () =>
+            {
+                CheckMainUserInsuranceAndHolding();
+                ShowPage(new QuotePage(), m_cQuoteVm);
+            });
+            App.Msn.Register("ViewEditQuoteExecute", () =>
+            {
+                m_cQuoteVm.Selection = clientViewModel.CurQuote;
+                CheckMainUserInsuranceAndHolding();
+                ShowPage(new QuotePage(), m_cQuoteVm);
+            });
+            App.Msn.Register("ViewInvoiceExecute", () =>
+            {
+                m_cInvoiceVm.IsPa = false;
+                ShowPage(new InvoiceManagerPage(), m_cInvoiceVm);
+            });
+            App.Msn.Register("ViewXMLInvoiceExecute", () =>
+            {
+                m_cInvoiceVm.IsPa = true;
+                ShowPage(new InvoiceManagerPage(), m_cInvoiceVm);
+            });
+            App.Msn.Register("ViewSearchInvoiceExecute", () => ShowClientInvoices(false));
+            App.Msn.Register("ViewSearchXMLInvoiceExecute", () => ShowClientInvoices(true));
+            App.Msn.Register("ViewVatExecute", () => ShowPage(new VatManagerPage(), m_cVatVm));
+            App.Msn.Register("ViewInfoVatExecute", () => ShowPage(new VatPage(), m_cVatVm));
+            App.Msn.Register("ViewTypePaymentExecute", () => ShowPage(new PaymentManagerPage(), m_cPaymentVm));
+            App.Msn.Register("ViewInfoTypPaymentExecute", () => ShowPage(new PaymentPage(), m_cPaymentVm));
+            App.Msn.Register("ViewNullExecute", () => ShowPage(new ViewNull(), null));
+
+            #endregion
+
+            #region Dati utente
+
+            App.Msn.Register("ViewOpenUserWindowExecute", () =>
+            {
+                m_cUpdateUserWnd = new UpdateUserWindow();
+                m_cUpdateUserWnd.DataContext = userViewModel;
+                m_cUpdateUserWnd.Owner = this;
+                m_cUpdateUserWnd.ShowDialog();
+            });
+            App.Msn.Register("ViewCloseUpdateUserWindowExecute", () =>
+            {
+                if (m_cUpdateUserWnd != null)
+                {
+                    m_cUpdateUserWnd.Close();
+                }
+            });
+
+            #endregion
+
+            #region Liste PA
+
+            App.Msn.Register("DownloadAmministrazioniPaExecute", () => DownloadPaList(Properties.Settings.Default.UrlAmministrazioniPa, "amministrazioni.txt",
+                status => MainVm.CurDownloadStatusAmm = status, "Agg. Amministrazioni", LoadAmministrazioni));
+            App.Msn.Register("DownloadCodUfficiPaExecute", () => DownloadPaList(Properties.Settings.Default.UrlUfficiPa, "serv_fatt.txt",
+                status => MainVm.CurDownloadStatusDip = status, "Agg. Dipartimenti", LoadDipartimenti));
+
+            #endregion
         }
 
         #endregion
 
         #region Liste PA
+
+        /// <summary>
+        /// Scarica un elenco IndicePA nella cartella dei dati e lo ricarica. Durante il download il
+        /// testo del pulsante mostra l'avanzamento (e lo tiene disabilitato), poi torna a quello iniziale.
+        /// </summary>
+        private void DownloadPaList(string url, string fileName, Action<string> setStatus, string idleText, Action reload)
+        {
+            string path = Path.Combine(DataFolder, fileName);
+            WebClient client = new WebClient();
+            client.DownloadProgressChanged += (sender, e) => setStatus("Download " + e.ProgressPercentage + "%");
+            client.DownloadFileCompleted += (sender, e) =>
+            {
+                try
+                {
+                    if (e.Error != null)
+                    {
+                        throw e.Error;
+                    }
+                    File.Copy(path + ".tmp", path, true);
+                    reload();
+                }
+                catch (Exception ex)
+                {
+                    DXMessageBox.Show("Download non riuscito.\nMessaggio dell'errore: " + ex.Message, "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+                finally
+                {
+                    File.Delete(path + ".tmp");
+                    setStatus(idleText);
+                    client.Dispose();
+                }
+            };
+            Directory.CreateDirectory(DataFolder);
+            setStatus("Download in corso...");
+            client.DownloadFileAsync(new Uri(url), path + ".tmp");
+        }
 
         /// <summary>
         /// Cartella dei dati del programma, dove gli elenchi IndicePA vengono scaricati.

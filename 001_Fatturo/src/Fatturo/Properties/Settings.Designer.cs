@@ -98,6 +98,24 @@ namespace Fatturo.Properties {
                 this["UpdateSerial"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.indicepa.gov.it/public-services/opendata-read-service.php?dstype=FS&filename=amministrazioni.txt")]
+        public string UrlAmministrazioniPa {
+            get {
+                return ((string)(this["UrlAmministrazioniPa"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.indicepa.gov.it/public-services/opendata-read-service.php?dstype=FS&filename=serv_fatt.txt")]
+        public string UrlUfficiPa {
+            get {
+                return ((string)(this["UrlUfficiPa"]));
+            }
+        }
     }
 }
 
