@@ -13,6 +13,7 @@ using Fatturo.View.Pages.PaymentPage;
 using Fatturo.View.Pages.ProductPage;
 using Fatturo.View.Pages.QuotePage;
 using Fatturo.View.Pages.VatPages;
+using Fatturo.View.Windows.ClientsWindows;
 using Fatturo.View.Windows.UserWindows;
 using Fatturo.ViewModel;
 
@@ -43,6 +44,7 @@ namespace Fatturo
         public string CurInvoicePa;
 
         private UpdateUserWindow m_cUpdateUserWnd;
+        private AddClientWindow m_cAddClientWnd;
 
         #endregion
 
@@ -148,6 +150,27 @@ namespace Fatturo
                 if (m_cUpdateUserWnd != null)
                 {
                     m_cUpdateUserWnd.Close();
+                }
+            });
+
+            #endregion
+
+            #region Clienti
+
+            App.Msn.Register("ViewOpenClientWindowExecute", () =>
+            {
+                clientViewModel.Selection = new Models.Client();
+                m_cAddClientWnd = new AddClientWindow();
+                m_cAddClientWnd.DataContext = clientViewModel;
+                m_cAddClientWnd.Owner = this;
+                m_cAddClientWnd.ShowDialog();
+            });
+            App.Msn.Register("ViewCloseAddClientWindowExecute", () =>
+            {
+                if (m_cAddClientWnd != null)
+                {
+                    m_cAddClientWnd.Close();
+                    m_cAddClientWnd = null;
                 }
             });
 

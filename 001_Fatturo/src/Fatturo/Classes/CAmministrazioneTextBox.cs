@@ -278,6 +278,7 @@ namespace Fatturo.Classes
             view.ColumnHeaderToolTip = "Lista amministrazioni pubbliche d'Italia";
             this.lstView.View = view;
             this.lstView.ItemsSource = AmministrazioniPub;
+            this.lstView.MouseLeftButtonUp -= this.LstView_MouseLeftButtonUp;
             this.lstView.MouseLeftButtonUp += this.LstView_MouseLeftButtonUp;
 
             this.CityPopUp.Child = lstView;

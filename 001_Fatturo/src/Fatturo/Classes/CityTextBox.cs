@@ -264,6 +264,7 @@ namespace Fatturo.Classes
             this.lstView.View = view;
             // Shows the current collection. Later filters set ItemsSource themselves.
             this.lstView.ItemsSource = Cities;
+            this.lstView.MouseLeftButtonUp -= this.LstView_MouseLeftButtonUp;
             this.lstView.MouseLeftButtonUp += this.LstView_MouseLeftButtonUp;
 
             this.CityPopUp.Child = lstView;
