@@ -13,7 +13,13 @@ using Fatturo.View.Pages.PaymentPage;
 using Fatturo.View.Pages.ProductPage;
 using Fatturo.View.Pages.QuotePage;
 using Fatturo.View.Pages.VatPages;
+using DevExpress.Xpf.Editors;
+using Fatturo.Models;
+using Fatturo.View.Windows.Category;
 using Fatturo.View.Windows.ClientsWindows;
+using Fatturo.View.Windows.ProductsWindow;
+using Fatturo.View.Windows.SubCategory;
+using Fatturo.View.Windows.UnitMeasure;
 using Fatturo.View.Windows.UserWindows;
 using Fatturo.ViewModel;
 
@@ -159,7 +165,7 @@ namespace Fatturo
 
             App.Msn.Register("ViewOpenClientWindowExecute", () =>
             {
-                clientViewModel.Selection = new Models.Client();
+                clientViewModel.Selection = new Client();
                 m_cAddClientWnd = new AddClientWindow();
                 m_cAddClientWnd.DataContext = clientViewModel;
                 m_cAddClientWnd.Owner = this;
@@ -176,6 +182,94 @@ namespace Fatturo
 
             #endregion
 
+            #region Prodotti
+
+            App.Msn.Register("ViewDuplicateProductExecute", () =>
+            {
+                Product copy = m_cProductVm.Selection.Clone();
+                App.Context.Products.Add(copy);
+                m_cProductVm.Selection = copy;
+                ShowPage(new ProductPage(), m_cProductVm);
+            });
+            App.Msn.Register("ViewOpenPrice1PercWindowExecute", () => ChangePrice(true, true, true));
+            App.Msn.Register("ViewOpenPrice2PercWindowExecute", () => ChangePrice(false, true, true));
+            App.Msn.Register("ViewOpenPrice1DecrPercWindowExecute", () => ChangePrice(true, false, true));
+            App.Msn.Register("ViewOpenPrice2DecrPercWindowExecute", () => ChangePrice(false, false, true));
+            App.Msn.Register("ViewOpenPrice1FixedWindowExecute", () => ChangePrice(true, true, false));
+            App.Msn.Register("ViewOpenPrice2FixedWindowExecute", () => ChangePrice(false, true, false));
+            App.Msn.Register("ViewOpenPrice1DecrFixedWindowExecute", () => ChangePrice(true, false, false));
+            App.Msn.Register("ViewOpenPrice2DecrFixedWindowExecute", () => ChangePrice(false, false, false));
+
+            #endregion
+
+            #region Categorie, sottocategorie, unità di misura
+
+            App.Msn.Register("ViewOpenSubCategoryWindowExecute", () => ShowLookupWindow(new CSubCategoryWindow(), m_cSubCategoryVm));
+            App.Msn.Register("ViewOpenSubCategoryAddWindowExecute", () =>
+            {
+                CSubCategoryGestWindow dlg = new CSubCategoryGestWindow();
+                string name = AskName(dlg, dlg.m_cVariation, null);
+                if (name != null)
+                {
+                    App.Context.SubCategories.Add(new SubCategory() { Description = name });
+                    SaveLookup(m_cSubCategoryVm.UpdateListSubCategories);
+                }
+            });
+            App.Msn.Register("ViewOpenSubCategoryEditWindowExecute", () =>
+            {
+                CSubCategoryGestWindow dlg = new CSubCategoryGestWindow();
+                string name = AskName(dlg, dlg.m_cVariation, m_cSubCategoryVm.Selection.Description);
+                if (name != null)
+                {
+                    m_cSubCategoryVm.Selection.Description = name;
+                    SaveLookup(m_cSubCategoryVm.UpdateListSubCategories);
+                }
+            });
+            App.Msn.Register("ViewOpenUnitCategoryWindowExecute", () => ShowLookupWindow(new CCategoryWindow(), m_cCategoryVm));
+            App.Msn.Register("ViewOpenUnitCategoryAddWindowExecute", () =>
+            {
+                CCategoryGestWindow dlg = new CCategoryGestWindow();
+                string name = AskName(dlg, dlg.m_cVariation, null);
+                if (name != null)
+                {
+                    App.Context.Categories.Add(new Category() { Description = name });
+                    SaveLookup(m_cCategoryVm.UpdateListCategories);
+                }
+            });
+            App.Msn.Register("ViewOpenUnitCategoryEditWindowExecute", () =>
+            {
+                CCategoryGestWindow dlg = new CCategoryGestWindow();
+                string name = AskName(dlg, dlg.m_cVariation, m_cCategoryVm.Selection.Description);
+                if (name != null)
+                {
+                    m_cCategoryVm.Selection.Description = name;
+                    SaveLookup(m_cCategoryVm.UpdateListCategories);
+                }
+            });
+            App.Msn.Register("ViewOpenUnitMeasureWindowExecute", () => ShowLookupWindow(new CUnitMeasureWindow(), m_cUnitMeasureVm));
+            App.Msn.Register("ViewOpenUnitMeasureAddWindowExecute", () =>
+            {
+                CUnitMeasureGestWindow dlg = new CUnitMeasureGestWindow();
+                string name = AskName(dlg, dlg.m_cVariation, null);
+                if (name != null)
+                {
+                    App.Context.Measurements.Add(new Measurement() { Description = name });
+                    SaveLookup(m_cUnitMeasureVm.UpdateListMeasurements);
+                }
+            });
+            App.Msn.Register("ViewOpenUnitMeasureEditWindowExecute", () =>
+            {
+                CUnitMeasureGestWindow dlg = new CUnitMeasureGestWindow();
+                string name = AskName(dlg, dlg.m_cVariation, m_cUnitMeasureVm.Selection.Description);
+                if (name != null)
+                {
+                    m_cUnitMeasureVm.Selection.Description = name;
+                    SaveLookup(m_cUnitMeasureVm.UpdateListMeasurements);
+                }
+            });
+
+            #endregion
+
             #region Liste PA
 
             App.Msn.Register("DownloadAmministrazioniPaExecute", () => DownloadPaList(Properties.Settings.Default.UrlAmministrazioniPa, "amministrazioni.txt",
@@ -184,6 +278,80 @@ namespace Fatturo
                 status => MainVm.CurDownloadStatusDip = status, "Agg. Dipartimenti", LoadDipartimenti));
 
             #endregion
+        }
+
+        #endregion
+
+        #region Prodotti e tabelle
+
+        /// <summary>
+        /// Varia il prezzo 1 o 2 del prodotto selezionato della percentuale o dell'importo inserito,
+        /// in aumento o in diminuzione, e salva.
+        /// </summary>
+        private void ChangePrice(bool bPrice1, bool bIncrease, bool bPercentage)
+        {
+            CProdPriceVariationWindow dlg = new CProdPriceVariationWindow();
+            dlg.Owner = this;
+            dlg.m_lblInfo.Content = (bIncrease ? "Aumento" : "Riduzione") + (bPercentage ? " in percentuale" : " in euro") + " del prezzo " + (bPrice1 ? "1" : "2");
+            if (dlg.ShowDialog() != true)
+            {
+                return;
+            }
+            try
+            {
+                double variation = Convert.ToDouble(dlg.m_cVariation.EditValue);
+                Product product = m_cProductVm.Selection;
+                double price = bPrice1 ? product.Price1 : product.Price2;
+                double delta = bPercentage ? price * variation / 100 : variation;
+                price = bIncrease ? price + delta : price - delta;
+                if (bPrice1)
+                {
+                    product.Price1 = price;
+                }
+                else
+                {
+                    product.Price2 = price;
+                }
+                App.Context.SaveChanges();
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("Variazione non applicata.\nMessaggio dell'errore: " + ex.Message, "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+
+        private void ShowLookupWindow(Window window, object viewModel)
+        {
+            window.DataContext = viewModel;
+            window.Owner = this;
+            window.ShowDialog();
+        }
+
+        /// <summary>
+        /// Il nome scritto nella finestra a un campo, o null se annullata.
+        /// </summary>
+        private string AskName(Window dlg, TextEdit editor, string current)
+        {
+            dlg.Owner = this;
+            editor.EditValue = current;
+            return dlg.ShowDialog() == true ? editor.EditValue.ToString() : null;
+        }
+
+        /// <summary>
+        /// Salva una tabella modificata e aggiorna il suo elenco e quelli dei prodotti.
+        /// </summary>
+        private void SaveLookup(Action updateList)
+        {
+            try
+            {
+                App.Context.SaveChanges();
+                updateList();
+                m_cProductVm.UpdateList();
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("Si è verificato un problema e non è stato possibile effettuare il salvataggio dei dati.\nMessaggio dell'errore: " + ex.Message, "Fatturo", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         #endregion

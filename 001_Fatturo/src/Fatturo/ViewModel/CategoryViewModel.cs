@@ -156,6 +156,8 @@ namespace Fatturo.ViewModel
             // Unlike SaveExecute this call is not wrapped in try/catch, so a failed delete
             // propagates to the caller.
             App.Context.SaveChanges();
+            UpdateListCategories();
+            App.m_cMainWnd.m_cProductVm.UpdateList();
         }
 
         public ICommand CmdDeleteCategoryCommand

@@ -154,6 +154,8 @@ namespace Fatturo.ViewModel
             // Saved at once and outside any try/catch, so a database error here is not shown in
             // the error box used by SaveExecute.
             App.Context.SaveChanges();
+            UpdateListMeasurements();
+            App.m_cMainWnd.m_cProductVm.UpdateList();
         }
 
         public ICommand CmdDeleteMeasureCommand
