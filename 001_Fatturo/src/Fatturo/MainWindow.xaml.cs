@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -15,6 +16,8 @@ using Fatturo.View.Pages.QuotePage;
 using Fatturo.View.Pages.VatPages;
 using DevExpress.Xpf.Editors;
 using Fatturo.Models;
+using Fatturo.Utilities;
+using Fatturo.View.Windows;
 using Fatturo.View.Windows.Category;
 using Fatturo.View.Windows.ClientsWindows;
 using Fatturo.View.Windows.ProductsWindow;
@@ -51,6 +54,12 @@ namespace Fatturo
 
         private UpdateUserWindow m_cUpdateUserWnd;
         private AddClientWindow m_cAddClientWnd;
+        private RapidSearchClientWindow m_cRapidSearchWnd;
+
+        /// <summary>
+        /// Percorso dell'ultimo documento Word stampato (fattura o preventivo).
+        /// </summary>
+        private string m_csPrintedDocument;
 
         #endregion
 
@@ -270,6 +279,127 @@ namespace Fatturo
 
             #endregion
 
+            #region Preventivi
+
+            App.Msn.Register("UpdateQuoteLineInformationExecute", () =>
+            {
+                Quote quote = m_cQuoteVm != null ? m_cQuoteVm.Selection : null;
+                if (quote == null)
+                {
+                    return;
+                }
+                Calculus calculus = new Calculus(userViewModel);
+                calculus.CalculateSingleLineTotal(quote);
+                calculus.CalculateExpenses(quote);
+                calculus.CalculateAllRows(quote);
+                calculus.CalculateInsurance(quote);
+                calculus.CalculateHolding(quote);
+            });
+            App.Msn.Register("ViewImportProductExecute", () =>
+            {
+                CImportProductWindow dlg = new CImportProductWindow();
+                dlg.DataContext = m_cProductVm;
+                dlg.Owner = this;
+                Product product = dlg.ShowDialog() == true ? dlg.ProductDataGrid.SelectedItem as Product : null;
+                if (product == null)
+                {
+                    return;
+                }
+                QuoteLine line = m_cQuoteVm.SelectedQuoteLine;
+                if (line == null)
+                {
+                    line = new QuoteLine();
+                    m_cQuoteVm.Selection.QuoteLines.Add(line);
+                    m_cQuoteVm.SelectedQuoteLine = line;
+                }
+                line.Code = product.Code;
+                line.Description = product.Description;
+                line.ElementPrice = Convert.ToDecimal(product.Price1);
+                line.UnitMeasure = product.MeasurementType != null ? product.MeasurementType.Description : null;
+                line.VAT = product.VatType;
+            });
+            App.Msn.Register("ViewDiscountExecute", () =>
+            {
+                QuoteLine line = m_cQuoteVm.SelectedQuoteLine;
+                if (line == null)
+                {
+                    return;
+                }
+                CDiscountWindow dlg = new CDiscountWindow();
+                dlg.Owner = this;
+                dlg.m_cDiscount.EditValue = line.Discount;
+                if (dlg.ShowDialog() == true)
+                {
+                    try
+                    {
+                        line.Discount = Convert.ToDouble(dlg.m_cDiscount.EditValue);
+                        App.Msn.NotifyColleagues("UpdateQuoteLineInformationExecute");
+                    }
+                    catch (Exception ex)
+                    {
+                        DXMessageBox.Show("Sconto non valido.\nMessaggio dell'errore: " + ex.Message, "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
+                }
+            });
+            App.Msn.Register("ViewRapidAddClientForQuoteWindowExecute", () =>
+            {
+                Client client = PickClient(clientViewModel);
+                if (client != null && m_cQuoteVm.Selection != null)
+                {
+                    m_cQuoteVm.Selection.Client = InvClient.FromClient(client);
+                }
+            });
+            App.Msn.Register("ViewPrintQuoteWindowExecute", () => ShowPrintedDocument(new PrintQuotes().PrintQuote(m_cQuoteVm, userViewModel)));
+
+            #endregion
+
+            #region Documento stampato
+
+            App.Msn.Register("ViewDocumentWindowExecute", () =>
+            {
+                DocumentWindow wnd = new DocumentWindow(m_csPrintedDocument);
+                wnd.DataContext = new DocumentWindowViewModel(m_csPrintedDocument);
+                wnd.Owner = this;
+                wnd.ShowDialog();
+            });
+            App.Msn.Register("ConvertPdfExecute", () =>
+            {
+                try
+                {
+                    string pdf = Path.ChangeExtension(m_csPrintedDocument, ".pdf");
+                    ProcessStartInfo info = new ProcessStartInfo(Properties.Settings.Default.LibreOfficePath,
+                        "--headless --convert-to pdf --outdir \"" + Path.GetDirectoryName(m_csPrintedDocument) + "\" \"" + m_csPrintedDocument + "\"");
+                    info.UseShellExecute = false;
+                    info.CreateNoWindow = true;
+                    using (Process soffice = Process.Start(info))
+                    {
+                        soffice.WaitForExit();
+                    }
+                    if (!File.Exists(pdf))
+                    {
+                        throw new FileNotFoundException("Il PDF non è stato creato.", pdf);
+                    }
+                    Process.Start(pdf);
+                }
+                catch (Exception ex)
+                {
+                    DXMessageBox.Show("Conversione in PDF non riuscita (LibreOffice: " + Properties.Settings.Default.LibreOfficePath + ").\nMessaggio dell'errore: " + ex.Message, "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            });
+            App.Msn.Register("ConvertWordExecute", () =>
+            {
+                try
+                {
+                    Process.Start(m_csPrintedDocument);
+                }
+                catch (Exception ex)
+                {
+                    DXMessageBox.Show("Impossibile aprire il documento.\nMessaggio dell'errore: " + ex.Message, "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            });
+
+            #endregion
+
             #region Liste PA
 
             App.Msn.Register("DownloadAmministrazioniPaExecute", () => DownloadPaList(Properties.Settings.Default.UrlAmministrazioniPa, "amministrazioni.txt",
@@ -278,6 +408,36 @@ namespace Fatturo
                 status => MainVm.CurDownloadStatusDip = status, "Agg. Dipartimenti", LoadDipartimenti));
 
             #endregion
+        }
+
+        #endregion
+
+        #region Documenti e clienti
+
+        /// <summary>
+        /// Mostra il documento stampato; null vuol dire stampa annullata o non riuscita.
+        /// </summary>
+        private void ShowPrintedDocument(string path)
+        {
+            if (path != null)
+            {
+                m_csPrintedDocument = path;
+                App.Msn.NotifyColleagues("ViewDocumentWindowExecute");
+            }
+        }
+
+        /// <summary>
+        /// Il cliente scelto nella finestra di ricerca, sull'elenco clienti del view model dato; null se annullata.
+        /// </summary>
+        private Client PickClient(object viewModel)
+        {
+            m_cRapidSearchWnd = new RapidSearchClientWindow();
+            m_cRapidSearchWnd.DataContext = viewModel;
+            m_cRapidSearchWnd.Owner = this;
+            bool confirmed = m_cRapidSearchWnd.ShowDialog() == true;
+            Client client = confirmed ? m_cRapidSearchWnd.ClientDataGrid.SelectedItem as Client : null;
+            m_cRapidSearchWnd = null;
+            return client;
         }
 
         #endregion

@@ -116,6 +116,15 @@ namespace Fatturo.Properties {
                 return ((string)(this["UrlUfficiPa"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("C:\\Program Files\\LibreOffice\\program\\soffice.exe")]
+        public string LibreOfficePath {
+            get {
+                return ((string)(this["LibreOfficePath"]));
+            }
+        }
     }
 }
 

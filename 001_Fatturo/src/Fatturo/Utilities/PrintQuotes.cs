@@ -359,8 +359,8 @@ namespace Fatturo.Utilities
             t6.Alignment = Alignment.center;
 
             // The VAT code of the first quote line alone decides whether the flat-rate notice is
-            // added below. This needs at least one line with a non-null VAT.
-            string key = m_cQuoteVM.Selection.QuoteLines[0].VAT.Code;
+            // added below; a first line without VAT gets no notice.
+            string key = m_cQuoteVM.Selection.QuoteLines[0].VAT != null ? m_cQuoteVM.Selection.QuoteLines[0].VAT.Code : null;
 
             Formatting f5 = new Formatting();
             f5.Size = 10;
@@ -532,7 +532,7 @@ namespace Fatturo.Utilities
 
                 t9b.Rows[0].Cells[0].Paragraphs.First().InsertText("Operazione effettuata ai sensi dell’articolo 1, commi da 54 a 89, della Legge n. 190/2014 così come modificato dalla Legge numero 208/2015."
                                                                 + " Si richiede la non applicazione della ritenuta alla fonte a titolo d’acconto ai sensi dell’articolo 1 comma 67 della Legge numero 190/2014."
-                                                                + "Imposta di bollo da 2 euro assolta sull’originale per importi maggiori di 77,47 euro.", false, f6);
+                                                                + " Imposta di bollo da 2 euro assolta sull’originale per importi maggiori di 77,47 euro.", false, f6);
                 t9b.Rows[0].Cells[0].Paragraphs.First().Alignment = Alignment.left;
 
                 t9b.Alignment = Alignment.left;
@@ -869,9 +869,8 @@ namespace Fatturo.Utilities
             {
                 decimal importoSpese = Math.Round(m_cQuoteVM.Selection.ExpensesAmount, 2);
 
-                // With positive expenses, VATOnExpenses is dereferenced, so it must be set
-                // whenever an expenses amount is present.
-                if (m_cQuoteVM.Selection.VATOnExpenses.Value == 0)
+                // Expenses without a VAT rate are shown as not subject to VAT.
+                if (m_cQuoteVM.Selection.VATOnExpenses == null || m_cQuoteVM.Selection.VATOnExpenses.Value == 0)
                 {
                     dts.Rows.Add("Spese non soggette ad IVA:", "€", importoSpese.ToString("N2"));
                 }

@@ -503,12 +503,11 @@ namespace Fatturo.ViewModel
         }
 
         /// <summary>
-        /// Only a selected line is needed; the count check adds nothing, and it throws if Selection
-        /// is null.
+        /// Only a selected line is needed; the count check adds nothing.
         /// </summary>
         public bool CanDeleteQuoteLineExecute(Object param)
         {
-            if ((Selection.QuoteLines.Count() > 0) && SelectedQuoteLine != null)
+            if (Selection != null && (Selection.QuoteLines.Count() > 0) && SelectedQuoteLine != null)
                 return true;
 
             if(SelectedQuoteLine != null)

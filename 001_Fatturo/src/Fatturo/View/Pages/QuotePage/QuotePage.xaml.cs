@@ -587,6 +587,14 @@ namespace Fatturo.View.Pages.QuotePage
         {
             ((DataGrid)sender).CommitEdit(DataGridEditingUnit.Row, true);
         }
+        /// <summary>
+        /// Sceglie il cliente del preventivo.
+        /// </summary>
+        private void cmdClient_Click(object sender, RoutedEventArgs e)
+        {
+            App.Msn.NotifyColleagues("ViewRapidAddClientForQuoteWindowExecute");
+        }
+
         private void m_cMainInfoQuote_PreviewKeyDown(object sender, KeyEventArgs e)
         {
            

@@ -21,5 +21,16 @@ namespace Fatturo.View.Windows.ClientsWindows
 			// this call.
 			InitializeComponent();
 		}
+
+		/// <summary>
+		/// Conferma il cliente selezionato: chi ha aperto la finestra lo legge da ClientDataGrid.
+		/// </summary>
+		private void okButton_Click(object sender, RoutedEventArgs e)
+		{
+			if (ClientDataGrid.SelectedItem is Client)
+			{
+				DialogResult = true;
+			}
+		}
 	}
 }
