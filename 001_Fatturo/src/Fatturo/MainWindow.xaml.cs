@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -20,6 +21,7 @@ using Fatturo.Utilities;
 using Fatturo.View.Windows;
 using Fatturo.View.Windows.Category;
 using Fatturo.View.Windows.ClientsWindows;
+using Fatturo.View.Windows.InvoicesWindows;
 using Fatturo.View.Windows.ProductsWindow;
 using Fatturo.View.Windows.SubCategory;
 using Fatturo.View.Windows.UnitMeasure;
@@ -55,6 +57,14 @@ namespace Fatturo
         private UpdateUserWindow m_cUpdateUserWnd;
         private AddClientWindow m_cAddClientWnd;
         private RapidSearchClientWindow m_cRapidSearchWnd;
+        private RapidAddClientWindow m_cRapidAddClientWnd;
+        private CreateInvoiceWindow m_cCreateInvoiceWnd;
+
+        /// <summary>
+        /// Cliente e preventivo da cui nasce la prossima fattura nuova (vedi NewInvoice).
+        /// </summary>
+        private Client m_cInvoiceForClient;
+        private Quote m_cInvoiceFromQuote;
 
         /// <summary>
         /// Percorso dell'ultimo documento Word stampato (fattura o preventivo).
@@ -353,6 +363,106 @@ namespace Fatturo
 
             #endregion
 
+            #region Fatture
+
+            App.Msn.Register("ViewOpenInvoiceWindowExecute", OpenInvoiceWindow);
+            App.Msn.Register("ViewOpenNewPAInvoiceWindowExecute", () =>
+            {
+                m_cInvoiceVm.IsPa = true;
+                m_cInvoiceVm.AddNewCommand.Execute(null);
+            });
+            App.Msn.Register("ViewEditInvoiceWindowExecute", () =>
+            {
+                m_cInvoiceVm.Selection = clientViewModel.CurInvoice;
+                OpenInvoiceWindow();
+            });
+            App.Msn.Register("ViewCloseCreateInvoiceWindowExecute", () =>
+            {
+                if (m_cCreateInvoiceWnd != null)
+                {
+                    m_cCreateInvoiceWnd.Close();
+                }
+            });
+            App.Msn.Register("ViewOpenSearchClientForInvoiceWindowExecute", () =>
+            {
+                Client client = PickClient(m_cInvoiceVm);
+                if (client != null)
+                {
+                    m_cInvoiceVm.ClientForInvoice = InvClient.FromClient(client);
+                }
+            });
+            App.Msn.Register("ViewCloseRapidSearchWindowExecute", () =>
+            {
+                if (m_cRapidSearchWnd != null)
+                {
+                    m_cRapidSearchWnd.Close();
+                }
+            });
+            App.Msn.Register("ViewRapidAddClientFromInvoiceWindowSelfExecute", () =>
+            {
+                m_cInvoiceVm.NewClient = null;
+                m_cRapidAddClientWnd = new RapidAddClientWindow();
+                m_cRapidAddClientWnd.DataContext = m_cInvoiceVm;
+                m_cRapidAddClientWnd.Owner = this;
+                m_cRapidAddClientWnd.ShowDialog();
+                m_cRapidAddClientWnd = null;
+            });
+            App.Msn.Register("ViewCloseRapidAddClientExecute", () =>
+            {
+                if (m_cRapidAddClientWnd != null)
+                {
+                    m_cRapidAddClientWnd.Close();
+                }
+            });
+            App.Msn.Register("ViewCloseRapidAddClientAfterSelectionExecute", () =>
+            {
+                // Il cliente scelto nell'elenco diventa il cliente della fattura
+                if (m_cInvoiceVm.NewClient != null)
+                {
+                    m_cInvoiceVm.ClientForInvoice = InvClient.FromClient(m_cInvoiceVm.NewClient);
+                    m_cInvoiceVm.NewClient = null;
+                }
+                if (m_cRapidAddClientWnd != null)
+                {
+                    m_cRapidAddClientWnd.Close();
+                }
+            });
+            App.Msn.Register("UpdateInvoiceLineInformationExecute", () =>
+            {
+                Invoice invoice = m_cInvoiceVm != null ? m_cInvoiceVm.Selection : null;
+                if (invoice == null)
+                {
+                    return;
+                }
+                Calculus calculus = new Calculus(userViewModel);
+                calculus.CalculateSingleLineTotal(invoice);
+                calculus.CalculateExpenses(invoice);
+                calculus.CalculateAllRows(invoice);
+                calculus.CalculateInsurance(invoice);
+                calculus.CalculateHolding(invoice);
+            });
+            App.Msn.Register("PrintExecute", () => ShowPrintedDocument(new Print().PrintInvoice(m_cInvoiceVm, userViewModel)));
+            App.Msn.Register("VIEW_SELECT_INVOICE_TYPE_EXECUTE", () =>
+            {
+                // Il preventivo aperto nella pagina preventivo, o quello scelto nella pagina cliente
+                Quote quote = m_cFrame.Content is QuotePage ? m_cQuoteVm.Selection : clientViewModel.CurQuote;
+                bool? isPa = AskInvoiceType();
+                if (isPa.HasValue && quote != null)
+                {
+                    NewInvoice(isPa.Value, null, quote);
+                }
+            });
+            App.Msn.Register("VIEW_SELECT_NEW_INVOICE_TYPE_CLIENT_EXECUTE", () =>
+            {
+                bool? isPa = AskInvoiceType();
+                if (isPa.HasValue)
+                {
+                    NewInvoice(isPa.Value, clientViewModel.Selection, null);
+                }
+            });
+
+            #endregion
+
             #region Documento stampato
 
             App.Msn.Register("ViewDocumentWindowExecute", () =>
@@ -438,6 +548,120 @@ namespace Fatturo
             Client client = confirmed ? m_cRapidSearchWnd.ClientDataGrid.SelectedItem as Client : null;
             m_cRapidSearchWnd = null;
             return client;
+        }
+
+        #endregion
+
+        #region Fatture
+
+        /// <summary>
+        /// Apre la fattura selezionata: una fattura già salvata si apre bloccata e si salva come
+        /// modifica, una nuova si salva come inserimento.
+        /// </summary>
+        private void OpenInvoiceWindow()
+        {
+            InvoiceViewModel vm = m_cInvoiceVm;
+            vm.IsToModify = vm.Selection.ID != 0;
+            vm.OldSerialNumber = vm.IsToModify ? vm.Selection.InvoiceSerial : null;
+            if (vm.IsToModify)
+            {
+                vm.IsPa = vm.Selection.IsPAInvoice;
+            }
+            vm.EnableGridsAfterUnlock = !vm.IsToModify;
+            vm.LockInvoiceButtonVisibility = vm.IsToModify ? Visibility.Visible : Visibility.Collapsed;
+            vm.XMLButtonVisibility = vm.IsPa ? Visibility.Visible : Visibility.Collapsed;
+            vm.DocumentTypeList = new List<string> { "Fattura", "Nota credito" };
+            if (vm.Selection.DocumentType == null)
+            {
+                vm.Selection.DocumentType = "Fattura";
+            }
+
+            Models.User user = userViewModel.MainUser;
+            vm.InsuranceVisibility = user.Insurance ? Visibility.Visible : Visibility.Hidden;
+            vm.HoldingVisibility = user.Holding ? Visibility.Visible : Visibility.Hidden;
+            vm.TypeInsuranceLabelVisibility = vm.Selection.Insurance ? Visibility.Visible : Visibility.Hidden;
+            vm.HoldingLabelVisibility = vm.Selection.Holding ? Visibility.Visible : Visibility.Hidden;
+            vm.InsuranceLabelContent = InsuranceLabel(user);
+            vm.HoldingLabelContent = HoldingLabel(user);
+
+            if (m_cInvoiceForClient != null)
+            {
+                vm.ClientForInvoice = InvClient.FromClient(m_cInvoiceForClient);
+            }
+            if (m_cInvoiceFromQuote != null)
+            {
+                FillInvoiceFromQuote(vm.Selection, m_cInvoiceFromQuote);
+            }
+
+            m_cCreateInvoiceWnd = new CreateInvoiceWindow(vm.UserCanAddRow);
+            m_cCreateInvoiceWnd.DataContext = vm;
+            m_cCreateInvoiceWnd.Owner = this;
+            m_cCreateInvoiceWnd.ShowDialog();
+            m_cCreateInvoiceWnd = null;
+
+            // Il preventivo resta legato alla fattura solo se questa è stata salvata
+            if (m_cInvoiceFromQuote != null && vm.IsToModify)
+            {
+                m_cInvoiceFromQuote.RelInvoice = vm.Selection;
+            }
+        }
+
+        /// <summary>
+        /// Fattura o fattura PA? null se la scelta è annullata.
+        /// </summary>
+        private bool? AskInvoiceType()
+        {
+            CInvoiceTypeWindow dlg = new CInvoiceTypeWindow();
+            dlg.Owner = this;
+            return dlg.ShowDialog() == true ? dlg.IsPaInvoice : (bool?)null;
+        }
+
+        /// <summary>
+        /// Nuova fattura (o fattura PA) per un cliente o da un preventivo, aperta nella finestra fattura.
+        /// </summary>
+        private void NewInvoice(bool bIsPa, Client client, Quote quote)
+        {
+            m_cInvoiceVm.IsPa = bIsPa;
+            m_cInvoiceForClient = client;
+            m_cInvoiceFromQuote = quote;
+            try
+            {
+                m_cInvoiceVm.AddNewCommand.Execute(null);
+            }
+            finally
+            {
+                m_cInvoiceForClient = null;
+                m_cInvoiceFromQuote = null;
+            }
+        }
+
+        /// <summary>
+        /// Copia nel documento cliente, righe (con lo sconto nel prezzo), spese, cassa e ritenuta del preventivo.
+        /// </summary>
+        private static void FillInvoiceFromQuote(Invoice invoice, Quote quote)
+        {
+            if (quote.Client != null)
+            {
+                invoice.Client = InvClient.FromClient(Client.FromInvClient(quote.Client));
+            }
+            foreach (QuoteLine quoteLine in quote.QuoteLines)
+            {
+                InvoiceLine line = new InvoiceLine();
+                line.Invoice = invoice;
+                line.Description = quoteLine.Description;
+                line.UnitMeasure = quoteLine.UnitMeasure;
+                line.Quantity = quoteLine.Quantity;
+                line.ElementPrice = quoteLine.ElementPrice - quoteLine.ElementPrice * Convert.ToDecimal(quoteLine.Discount) / 100;
+                line.VAT = quoteLine.VAT;
+                line.Insurance = quoteLine.Insurance;
+                line.Holding = quoteLine.Holding;
+                invoice.InvoiceLines.Add(line);
+            }
+            invoice.ExpensesDescription = quote.ExpensesDescription;
+            invoice.VATOnExpenses = quote.VATOnExpenses;
+            invoice.ExpensesAmount = quote.ExpensesAmount;
+            invoice.Insurance = quote.Insurance;
+            invoice.Holding = quote.Holding;
         }
 
         #endregion
@@ -620,10 +844,21 @@ namespace Fatturo
         public void CheckMainUserInsuranceAndHolding()
         {
             Models.User user = userViewModel.MainUser;
-            m_cQuoteVm.InsuranceVisibility = m_cQuoteVm.TypeInsuranceLabelVisibility = user.Insurance ? Visibility.Visible : Visibility.Collapsed;
-            m_cQuoteVm.HoldingVisibility = m_cQuoteVm.HoldingLabelVisibility = user.Holding ? Visibility.Visible : Visibility.Collapsed;
-            m_cQuoteVm.InsuranceLabelContent = (user.InsuranceFund != null ? user.InsuranceFund.Name : "Cassa") + " " + user.InsuranceRatio + "%";
-            m_cQuoteVm.HoldingLabelContent = "Ritenuta d'acconto " + user.HoldingRatio + "%";
+            // Hidden, non Collapsed: CheckInsuranceCommand e CheckHoldingCommand alternano Hidden e Visible
+            m_cQuoteVm.InsuranceVisibility = m_cQuoteVm.TypeInsuranceLabelVisibility = user.Insurance ? Visibility.Visible : Visibility.Hidden;
+            m_cQuoteVm.HoldingVisibility = m_cQuoteVm.HoldingLabelVisibility = user.Holding ? Visibility.Visible : Visibility.Hidden;
+            m_cQuoteVm.InsuranceLabelContent = InsuranceLabel(user);
+            m_cQuoteVm.HoldingLabelContent = HoldingLabel(user);
+        }
+
+        private static string InsuranceLabel(Models.User user)
+        {
+            return (user.InsuranceFund != null ? user.InsuranceFund.Name : "Cassa") + " " + user.InsuranceRatio + "%";
+        }
+
+        private static string HoldingLabel(Models.User user)
+        {
+            return "Ritenuta d'acconto " + user.HoldingRatio + "%";
         }
 
         #endregion

@@ -11,13 +11,13 @@ namespace Fatturo.Utilities
     {
         DataClass ctx = new DataClass();
         /// <summary>
-        /// True when any invoice has this serial and a date in the same year as date, which must
-        /// have a value.
+        /// True when an invoice of the same PA kind has this serial and a date in the same year as
+        /// date, which must have a value.
         /// </summary>
         public bool CheckSerialExistence(string serial, bool isPa, DateTime? date)
         {
             var result =
-                App.Context.Invoices.Where(i => i.InvoiceSerial == serial && i.Date.Value.Year == date.Value.Year).Count();
+                App.Context.Invoices.Where(i => i.IsPAInvoice == isPa && i.InvoiceSerial == serial && i.Date.Value.Year == date.Value.Year).Count();
 
             if (result > 0)
                 return true;

@@ -40,7 +40,7 @@ namespace Fatturo.ViewModel
 
         #region Ricerca fattura per
         private string _TextForClientSearch;
-        private InvClient _ClientForInvoiceSearch;
+        private Client _ClientForInvoiceSearch;
         private Client _Client;
         private ObservableCollection<Client> _Clients;
         private DateTime _DateToForSearch;
@@ -441,7 +441,7 @@ namespace Fatturo.ViewModel
         }
 
         #region Ricerca fattura per
-        public InvClient ClientForInvoiceSearch
+        public Client ClientForInvoiceSearch
         {
             get { return _ClientForInvoiceSearch; }
             set
@@ -1103,9 +1103,8 @@ namespace Fatturo.ViewModel
             {
                 thisMonth = DateTime.Now.Month;
                 thisYear = DateTime.Now.Year;
-                // The range runs from the 1st to the last day of the month at midnight. For
-                // example, a February in a leap year gives 1 to 29 February. An invoice dated with
-                // a time after midnight on the last day is outside the range.
+                // The range runs from the 1st to the whole last day of the month. For example, a
+                // February in a leap year gives 1 to 29 February.
                 daysInMonth = DateTime.DaysInMonth(thisYear, thisMonth);
 
                 DateTime dateFrom = new DateTime(thisYear, thisMonth, 1);
@@ -1113,7 +1112,7 @@ namespace Fatturo.ViewModel
 
                 // Period searches are sorted by serial only, since every result falls in a single
                 // year.
-                Invoices = new ObservableCollection<Invoice>(App.Context.Invoices.Local.Where(i => i.IsPAInvoice == IsPa && i.Date >= dateFrom && i.Date <= dateTo).OrderBy(c => c.IntInvoiceSerial));
+                Invoices = new ObservableCollection<Invoice>(App.Context.Invoices.Local.Where(i => i.IsPAInvoice == IsPa && i.Date >= dateFrom && i.Date < dateTo.AddDays(1)).OrderBy(c => c.IntInvoiceSerial));
             }
             catch (Exception ex)
             {
@@ -1156,7 +1155,7 @@ namespace Fatturo.ViewModel
                 DateTime dateFrom = new DateTime(thisYear, lastMonth, 1);
                 DateTime dateTo = new DateTime(thisYear, lastMonth, daysInMonth);
 
-                Invoices = new ObservableCollection<Invoice>(App.Context.Invoices.Local.Where(i => i.IsPAInvoice == IsPa && i.Date >= dateFrom && i.Date <= dateTo).OrderBy(c => c.IntInvoiceSerial));
+                Invoices = new ObservableCollection<Invoice>(App.Context.Invoices.Local.Where(i => i.IsPAInvoice == IsPa && i.Date >= dateFrom && i.Date < dateTo.AddDays(1)).OrderBy(c => c.IntInvoiceSerial));
             }
             catch (Exception ex)
             {
@@ -1187,12 +1186,11 @@ namespace Fatturo.ViewModel
             {
                 thisYear = DateTime.Now.Year;
 
-                // The range ends at midnight on 31 December, so the same time-of-day limit applies
-                // as for the month searches.
+                // The range ends with the whole of 31 December, as for the month searches.
                 DateTime dateFrom = new DateTime(thisYear, 1, 1);
                 DateTime dateTo = new DateTime(thisYear, 12, 31);
 
-                Invoices = new ObservableCollection<Invoice>(App.Context.Invoices.Local.Where(i => i.IsPAInvoice == IsPa && i.Date >= dateFrom && i.Date <= dateTo).OrderBy(c => c.IntInvoiceSerial));
+                Invoices = new ObservableCollection<Invoice>(App.Context.Invoices.Local.Where(i => i.IsPAInvoice == IsPa && i.Date >= dateFrom && i.Date < dateTo.AddDays(1)).OrderBy(c => c.IntInvoiceSerial));
             }
             catch (Exception ex)
             {
@@ -1227,7 +1225,7 @@ namespace Fatturo.ViewModel
                 DateTime dateFrom = new DateTime(lastYear, 1, 1);
                 DateTime dateTo = new DateTime(lastYear, 12, 31);
 
-                Invoices = new ObservableCollection<Invoice>(App.Context.Invoices.Local.Where(i => i.IsPAInvoice == IsPa && i.Date >= dateFrom && i.Date <= dateTo).OrderBy(c => c.IntInvoiceSerial));
+                Invoices = new ObservableCollection<Invoice>(App.Context.Invoices.Local.Where(i => i.IsPAInvoice == IsPa && i.Date >= dateFrom && i.Date < dateTo.AddDays(1)).OrderBy(c => c.IntInvoiceSerial));
             }
             catch (Exception ex)
             {
@@ -1259,7 +1257,7 @@ namespace Fatturo.ViewModel
                 // The user's dates are used as they are, with both ends included. A From date
                 // later than the To date simply gives an empty list.
                 Invoices = new ObservableCollection<Invoice>(App.Context.Invoices.Local.Where(i => i.IsPAInvoice == IsPa && i.Date >= DateFromForSearch
-                    && i.Date <= DateToForSearch).OrderBy(c => c.IntInvoiceSerial));
+                    && i.Date < DateToForSearch.AddDays(1)).OrderBy(c => c.IntInvoiceSerial));
             }
             catch (Exception ex)
             {
@@ -1560,9 +1558,9 @@ namespace Fatturo.ViewModel
             {
                 if (ClientForInvoice != null)
                 {
-                    // Only an empty company name is refused here. The exceptions below exist only
-                    // to reach the shared error message in the catch.
-                    if (ClientForInvoice.CompanyName != "")
+                    // A missing company name is refused here. The exceptions below exist only to
+                    // reach the shared error message in the catch.
+                    if (!String.IsNullOrEmpty(ClientForInvoice.CompanyName))
                     {
                         // A client counts as already present when its VAT number or tax code
                         // equals that of a stored client. Empty values are never compared.

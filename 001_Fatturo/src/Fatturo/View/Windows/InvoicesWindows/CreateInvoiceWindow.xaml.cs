@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -43,9 +44,12 @@ namespace Fatturo.View.Windows.InvoicesWindows
             ((DataGrid) sender).CommitEdit(DataGridEditingUnit.Row, true);
         }
         
+        /// <summary>
+        /// Le unità di misura della colonna "Unità" delle righe.
+        /// </summary>
         private void CreateInvoiceWindow_OnLoaded(object sender, RoutedEventArgs e)
         {
-            
+            Resources["Measurements"] = new System.Collections.Generic.List<Models.Measurement>(App.Context.Measurements.OrderBy(m => m.Description));
         }
     }
 }
