@@ -21,6 +21,7 @@ using Fatturo.Utilities;
 using Fatturo.View.Windows;
 using Fatturo.View.Windows.Category;
 using Fatturo.View.Windows.ClientsWindows;
+using Fatturo.View.Windows.HelpWindows;
 using Fatturo.View.Windows.InvoicesWindows;
 using Fatturo.View.Windows.ProductsWindow;
 using Fatturo.View.Windows.SubCategory;
@@ -59,6 +60,8 @@ namespace Fatturo
         private RapidSearchClientWindow m_cRapidSearchWnd;
         private RapidAddClientWindow m_cRapidAddClientWnd;
         private CreateInvoiceWindow m_cCreateInvoiceWnd;
+        private DocLexWindow m_cDocLexWnd;
+        private InfoWindow m_cInfoWnd;
 
         /// <summary>
         /// Cliente e preventivo da cui nasce la prossima fattura nuova (vedi NewInvoice).
@@ -510,6 +513,48 @@ namespace Fatturo
 
             #endregion
 
+            #region Aiuto e documentazione
+
+            App.Msn.Register("ViewDocLexExecute", () =>
+            {
+                m_cDocLexWnd = new DocLexWindow();
+                m_cDocLexWnd.DataContext = DataContext;
+                m_cDocLexWnd.Owner = this;
+                m_cDocLexWnd.ShowDialog();
+            });
+            App.Msn.Register("CloseViewDocLex_Execute", () =>
+            {
+                if (m_cDocLexWnd != null)
+                {
+                    m_cDocLexWnd.Close();
+                }
+            });
+            App.Msn.Register("ViewInfoWindowExecute", () =>
+            {
+                m_cInfoWnd = new InfoWindow();
+                m_cInfoWnd.DataContext = DataContext;
+                m_cInfoWnd.Owner = this;
+                m_cInfoWnd.ShowDialog();
+            });
+            App.Msn.Register("ViewCloseInfoWindowExecute", () =>
+            {
+                if (m_cInfoWnd != null)
+                {
+                    m_cInfoWnd.Close();
+                }
+            });
+            App.Msn.Register("OpenBrowserViewLexExecute", () => OpenAddress(Properties.Settings.Default.UrlNormativa));
+            App.Msn.Register("TelAssExecute", () => OpenAddress(Properties.Settings.Default.UrlTeleassistenza));
+            App.Msn.Register("InlineGuideExecute", () => OpenAddress(Properties.Settings.Default.UrlGuida));
+            App.Msn.Register("VideoExecute", () => OpenAddress(Properties.Settings.Default.UrlVideo));
+            App.Msn.Register("InvoiceSchExecute", () => OpenAddress(Properties.Settings.Default.UrlSchemaFatturaPA));
+            App.Msn.Register("InvoiceTechnicalSpecificationExecute", () => OpenAddress(Properties.Settings.Default.UrlSpecificheTecniche));
+            App.Msn.Register("InvoicePdfTableExecute", () => OpenAddress(Properties.Settings.Default.UrlTabellaPdf));
+            App.Msn.Register("InvoiceExlTableExecute", () => OpenAddress(Properties.Settings.Default.UrlTabellaExcel));
+            App.Msn.Register("InvoiceSuggestionsExecute", () => OpenAddress(Properties.Settings.Default.UrlSuggerimenti));
+
+            #endregion
+
             #region Liste PA
 
             App.Msn.Register("DownloadAmministrazioniPaExecute", () => DownloadPaList(Properties.Settings.Default.UrlAmministrazioniPa, "amministrazioni.txt",
@@ -523,6 +568,21 @@ namespace Fatturo
         #endregion
 
         #region Documenti e clienti
+
+        /// <summary>
+        /// Apre un indirizzo (pagina o documento) con il programma predefinito.
+        /// </summary>
+        private static void OpenAddress(string address)
+        {
+            try
+            {
+                Process.Start(address);
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("Impossibile aprire " + address + "\nMessaggio dell'errore: " + ex.Message, "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
 
         /// <summary>
         /// Mostra il documento stampato; null vuol dire stampa annullata o non riuscita.

@@ -125,6 +125,105 @@ namespace Fatturo.Properties {
                 return ((string)(this["LibreOfficePath"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.fatturapa.gov.it/it/norme-e-regole/normativa/")]
+        public string UrlNormativa {
+            get {
+                return ((string)(this["UrlNormativa"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://licensing.example/App/Teleassistenza")]
+        public string UrlTeleassistenza {
+            get {
+                return ((string)(this["UrlTeleassistenza"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://licensing.example/App/Guida")]
+        public string UrlGuida {
+            get {
+                return ((string)(this["UrlGuida"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://licensing.example/App/Video")]
+        public string UrlVideo {
+            get {
+                return ((string)(this["UrlVideo"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.fatturapa.gov.it/export/fatturazione/sdi/fatturapa/v1.2/Schema_del_file_xml_FatturaPA_versione_1.2.xsd")]
+        public string UrlSchemaFatturaPA {
+            get {
+                return ((string)(this["UrlSchemaFatturaPA"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.fatturapa.gov.it/export/fatturazione/sdi/Specifiche_tecniche_del_formato_FatturaPA_v1.2.pdf")]
+        public string UrlSpecificheTecniche {
+            get {
+                return ((string)(this["UrlSpecificheTecniche"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.fatturapa.gov.it/export/fatturazione/sdi/fatturapa/v1.2/Rappresentazione_tabellare_del_tracciato_FatturaPA_versione_1.2.pdf")]
+        public string UrlTabellaPdf {
+            get {
+                return ((string)(this["UrlTabellaPdf"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.fatturapa.gov.it/export/fatturazione/sdi/fatturapa/v1.2/Rappresentazione_tabellare_del_tracciato_FatturaPA_versione_1.2.xls")]
+        public string UrlTabellaExcel {
+            get {
+                return ((string)(this["UrlTabellaExcel"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.fatturapa.gov.it/export/fatturazione/sdi/fatturapa/v1.2/Suggerimenti_Compilazione_FatturaPA_1.0.pdf")]
+        public string UrlSuggerimenti {
+            get {
+                return ((string)(this["UrlSuggerimenti"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://sdi.fatturapa.gov.it/SdI2FatturaPAWeb/AccediAlServizioAction.do?pagina=controlla_fattura")]
+        public string UrlControlloXml {
+            get {
+                return ((string)(this["UrlControlloXml"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.fatturapa.gov.it/it/sistemainterscambio/")]
+        public string UrlInvioPec {
+            get {
+                return ((string)(this["UrlInvioPec"]));
+            }
+        }
     }
 }
 
