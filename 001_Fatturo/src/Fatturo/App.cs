@@ -514,6 +514,7 @@ namespace Fatturo {
             ShutdownMode = System.Windows.ShutdownMode.OnMainWindowClose;
             
             splash.Close();
+            mainWindow.OfferDatabaseUpdate();
             
             var invoicelinesToRemove = Context.InvoiceLines.Where(x => x.Invoice == null).ToList();  
             var quotelinesToRemove = Context.QuoteLines.Where(x => x.Parent == null).ToList();

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -16,6 +18,7 @@ using Fatturo.View.Pages.ProductPage;
 using Fatturo.View.Pages.QuotePage;
 using Fatturo.View.Pages.VatPages;
 using DevExpress.Xpf.Editors;
+using Microsoft.Win32;
 using Fatturo.Models;
 using Fatturo.Utilities;
 using Fatturo.View.Windows;
@@ -62,6 +65,12 @@ namespace Fatturo
         private CreateInvoiceWindow m_cCreateInvoiceWnd;
         private DocLexWindow m_cDocLexWnd;
         private InfoWindow m_cInfoWnd;
+        private UpdateDatabaseWindow m_cUpdateDbWnd;
+
+        /// <summary>
+        /// Chiave del registro dove App legge ShowPub; NoUpdateDb=1 vuol dire "non chiedere più".
+        /// </summary>
+        private const string REGISTRY_KEY = "Software\\Applicazioni RENNOLOR Software\\Fatturo";
 
         /// <summary>
         /// Cliente e preventivo da cui nasce la prossima fattura nuova (vedi NewInvoice).
@@ -513,6 +522,76 @@ namespace Fatturo
 
             #endregion
 
+            #region Dati
+
+            App.Msn.Register("UpDateDataBaseExecute", () =>
+            {
+                try
+                {
+                    BulkCopy bulkCopy = new BulkCopy();
+                    bulkCopy.UserBulkCopy();
+                    bulkCopy.ClientBulkCopy();
+                    ReloadData();
+                }
+                catch (Exception ex)
+                {
+                    DXMessageBox.Show("Aggiornamento dei dati non riuscito.\nMessaggio dell'errore: " + ex.Message, "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+                CloseUpdateDatabaseWindow();
+            });
+            App.Msn.Register("NoUpDateDataBaseWithIsCheckedExecute", () =>
+            {
+                RegistryKey key = Registry.CurrentUser.CreateSubKey(REGISTRY_KEY);
+                key.SetValue("NoUpdateDb", 1, RegistryValueKind.DWord);
+                key.Close();
+                CloseUpdateDatabaseWindow();
+            });
+            App.Msn.Register("NoUpDateDataBaseNoCheckedExecute", CloseUpdateDatabaseWindow);
+            App.Msn.Register("TransferDataExecute", () =>
+            {
+                SaveFileDialog dlg = new SaveFileDialog();
+                dlg.Filter = "Copia dei dati di Fatturo (*.bak)|*.bak";
+                dlg.FileName = "Fatturo_" + DateTime.Now.ToString("yyyyMMdd") + ".bak";
+                if (dlg.ShowDialog() != true)
+                {
+                    return;
+                }
+                try
+                {
+                    App.Context.Database.ExecuteSqlCommand(TransactionalBehavior.DoNotEnsureTransaction,
+                        "BACKUP DATABASE @database TO DISK = @file WITH INIT",
+                        new SqlParameter("@database", App.Context.Database.Connection.Database),
+                        new SqlParameter("@file", dlg.FileName));
+                    DXMessageBox.Show("Dati salvati in " + dlg.FileName, "Fatturo", MessageBoxButton.OK, MessageBoxImage.Information);
+                }
+                catch (Exception ex)
+                {
+                    DXMessageBox.Show("Salvataggio dei dati non riuscito.\nMessaggio dell'errore: " + ex.Message, "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            });
+            App.Msn.Register("RestoreDataExecute", () =>
+            {
+                OpenFileDialog dlg = new OpenFileDialog();
+                dlg.Filter = "Copia dei dati di Fatturo (*.bak)|*.bak";
+                if (dlg.ShowDialog() != true
+                    || DXMessageBox.Show("I dati attuali saranno sostituiti da quelli della copia e Fatturo verrà riavviato. Proseguire?", "Fatturo", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+                {
+                    return;
+                }
+                try
+                {
+                    RestoreDatabase(dlg.FileName);
+                    Process.Start(System.Reflection.Assembly.GetExecutingAssembly().Location);
+                    Application.Current.Shutdown();
+                }
+                catch (Exception ex)
+                {
+                    DXMessageBox.Show("Ripristino dei dati non riuscito.\nMessaggio dell'errore: " + ex.Message, "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            });
+
+            #endregion
+
             #region Aiuto e documentazione
 
             App.Msn.Register("ViewDocLexExecute", () =>
@@ -563,6 +642,76 @@ namespace Fatturo
                 status => MainVm.CurDownloadStatusDip = status, "Agg. Dipartimenti", LoadDipartimenti));
 
             #endregion
+        }
+
+        #endregion
+
+        #region Dati
+
+        /// <summary>
+        /// All'avvio propone di importare l'archivio della versione precedente (AppData\FatturaPADB.sdf),
+        /// se esiste e l'utente non ha chiesto di non essere più avvisato.
+        /// </summary>
+        public void OfferDatabaseUpdate()
+        {
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(REGISTRY_KEY);
+            bool dontAsk = key != null && (int)key.GetValue("NoUpdateDb", 0) == 1;
+            if (dontAsk || !File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AppData", "FatturaPADB.sdf")))
+            {
+                return;
+            }
+            m_cUpdateDbWnd = new UpdateDatabaseWindow();
+            m_cUpdateDbWnd.DataContext = userViewModel;
+            m_cUpdateDbWnd.Owner = this;
+            m_cUpdateDbWnd.ShowDialog();
+        }
+
+        private void CloseUpdateDatabaseWindow()
+        {
+            if (m_cUpdateDbWnd != null)
+            {
+                m_cUpdateDbWnd.Close();
+                m_cUpdateDbWnd = null;
+            }
+        }
+
+        /// <summary>
+        /// Dopo un'importazione fatta su un altro contesto: ricarica utenti, clienti e fatture e i
+        /// view model che li mostrano.
+        /// </summary>
+        private void ReloadData()
+        {
+            App.Context.Users.Load();
+            App.Context.Clients.Load();
+            App.Context.Invoices.Load();
+            userViewModel = new UserViewModel();
+            clientViewModel = new ClientViewModel();
+            m_cInvoiceVm = new InvoiceViewModel();
+            ShowPage(new ViewNull(), null);
+        }
+
+        /// <summary>
+        /// Sostituisce il database con la copia: dal database master, con il database in uso esclusivo.
+        /// </summary>
+        private static void RestoreDatabase(string file)
+        {
+            string database = App.Context.Database.Connection.Database;
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(App.Context.Database.Connection.ConnectionString);
+            builder.InitialCatalog = "master";
+            App.Context.Database.Connection.Close();
+            SqlConnection.ClearAllPools();
+            using (SqlConnection connection = new SqlConnection(builder.ConnectionString))
+            using (SqlCommand command = connection.CreateCommand())
+            {
+                connection.Open();
+                command.CommandText =
+                    "DECLARE @sql nvarchar(max) = N'ALTER DATABASE ' + QUOTENAME(@database) + N' SET SINGLE_USER WITH ROLLBACK IMMEDIATE'; EXEC (@sql); " +
+                    "RESTORE DATABASE @database FROM DISK = @file WITH REPLACE; " +
+                    "SET @sql = N'ALTER DATABASE ' + QUOTENAME(@database) + N' SET MULTI_USER'; EXEC (@sql);";
+                command.Parameters.AddWithValue("@database", database);
+                command.Parameters.AddWithValue("@file", file);
+                command.ExecuteNonQuery();
+            }
         }
 
         #endregion

@@ -46,7 +46,7 @@ namespace Fatturo.Models
         /// Database table containing list of invoice rows. 
         /// </summary>
         
-        public DbSet<InvoiceLine> InvoiceLines
+        public DbSet<InvoiceLine1_0> InvoiceLines
         {
             get;
             set;
@@ -66,7 +66,7 @@ namespace Fatturo.Models
         /// Database table containing list of applied vat.
         /// </summary>
         
-        public DbSet<VAT> VATs
+        public DbSet<Vat1_0> VATs
         {
             get;
             set;

@@ -1021,7 +1021,7 @@ namespace Fatturo.Models.Versione_Precedente
             }
         }
 
-        public Vat1_0 VATOnExpenses
+        public virtual Vat1_0 VATOnExpenses
         {
             get
             {
@@ -1185,7 +1185,7 @@ namespace Fatturo.Models.Versione_Precedente
         /// <summary>
         /// User is an auto-property and raises no change notification, unlike the other members.
         /// </summary>
-        public virtual User User
+        public virtual User1_0 User
         {
             get;
             set;

@@ -154,6 +154,7 @@ namespace Fatturo.Utilities
                     client.TaxCode = reader.IsDBNull(reader.GetOrdinal("CodiceFiscale")) ? null : reader.GetString(reader.GetOrdinal("CodiceFiscale"));
                     client.Notes = reader.IsDBNull(reader.GetOrdinal("Note")) ? null : reader.GetString(reader.GetOrdinal("Note"));
                     client.Fax = reader.IsDBNull(reader.GetOrdinal("Fax")) ? null : reader.GetString(reader.GetOrdinal("Fax"));
+                    client.Phone = reader.IsDBNull(reader.GetOrdinal("Telefono")) ? null : reader.GetString(reader.GetOrdinal("Telefono"));
                     client.Mobile = reader.IsDBNull(reader.GetOrdinal("Cellulare")) ? null : reader.GetString(reader.GetOrdinal("Cellulare"));
                     client.E_mail = reader.IsDBNull(reader.GetOrdinal("E_Mail")) ? null : reader.GetString(reader.GetOrdinal("E_Mail"));
                     client.Reference = reader.IsDBNull(reader.GetOrdinal("Referente")) ? null : reader.GetString(reader.GetOrdinal("Referente"));
