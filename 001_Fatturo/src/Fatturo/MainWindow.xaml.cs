@@ -26,6 +26,8 @@ using Fatturo.View.Windows.Category;
 using Fatturo.View.Windows.ClientsWindows;
 using Fatturo.View.Windows.HelpWindows;
 using Fatturo.View.Windows.InvoicesWindows;
+using Fatturo.View.Windows.InvoicesWindows.XMLCreation;
+using Fatturo.View.Windows.InvoicesWindows.XMLCreation.UC;
 using Fatturo.View.Windows.ProductsWindow;
 using Fatturo.View.Windows.SubCategory;
 using Fatturo.View.Windows.UnitMeasure;
@@ -66,6 +68,11 @@ namespace Fatturo
         private DocLexWindow m_cDocLexWnd;
         private InfoWindow m_cInfoWnd;
         private UpdateDatabaseWindow m_cUpdateDbWnd;
+        private XMLCreationViewModel m_cXmlVm;
+        private XMLMainWindow m_cXmlMainWnd;
+        private AssociateLineWindow m_cAssociateLineWnd;
+        private CauseHelpWindow m_cCauseHelpWnd;
+        private StepsForXMLWindow m_cStepsForXmlWnd;
 
         /// <summary>
         /// Chiave del registro dove App legge ShowPub; NoUpdateDb=1 vuol dire "non chiedere più".
@@ -472,6 +479,83 @@ namespace Fatturo
                     NewInvoice(isPa.Value, clientViewModel.Selection, null);
                 }
             });
+
+            #endregion
+
+            #region Fattura elettronica
+
+            App.Msn.Register("CreateXmlExecute", () =>
+            {
+                m_cXmlVm = new XMLCreationViewModel(m_cInvoiceVm.Selection, userViewModel.MainUser);
+                m_cXmlMainWnd = new XMLMainWindow();
+                m_cXmlMainWnd.DataContext = m_cXmlVm;
+                m_cXmlMainWnd.Owner = this;
+                m_cXmlMainWnd.m_cStep.Content = new WelcomeUserControl();
+                m_cXmlMainWnd.ShowDialog();
+                m_cXmlMainWnd = null;
+            });
+            App.Msn.Register("ViewWelcomeUcForXmlExecute", () => m_cXmlMainWnd.m_cStep.Content = new WelcomeUserControl());
+            App.Msn.Register("ViewUserAndClientUcForXmlExecute", () => m_cXmlMainWnd.m_cStep.Content = new UserAndClientUserControl());
+            App.Msn.Register("ViewContractUcForXmlExecute", () => m_cXmlMainWnd.m_cStep.Content = new ContractUserControl());
+            App.Msn.Register("ViewOtherDataUcForXmlExecute", () => m_cXmlMainWnd.m_cStep.Content = new OtherDataUserControl());
+            App.Msn.Register("ViewPaymentsUcForXmlExecute", () => m_cXmlMainWnd.m_cStep.Content = new PaymentsUserControl());
+            App.Msn.Register("ViewAttachUcForXmlExecute", () => m_cXmlMainWnd.m_cStep.Content = new AttachUserControl());
+            App.Msn.Register("ViewCloseXmlProcedureExecute", () =>
+            {
+                if (m_cXmlMainWnd != null)
+                {
+                    m_cXmlMainWnd.Close();
+                }
+            });
+            App.Msn.Register("ViewProductAssociationWindowExecute", () =>
+            {
+                m_cXmlVm.UpdateAvailableLines();
+                m_cAssociateLineWnd = new AssociateLineWindow();
+                m_cAssociateLineWnd.DataContext = m_cXmlVm;
+                m_cAssociateLineWnd.Owner = m_cXmlMainWnd;
+                m_cAssociateLineWnd.ShowDialog();
+                m_cAssociateLineWnd = null;
+            });
+            App.Msn.Register("ViewCloseProductAssociationWindowExecute", () =>
+            {
+                if (m_cAssociateLineWnd != null)
+                {
+                    m_cAssociateLineWnd.Close();
+                }
+            });
+            App.Msn.Register("ViewOpenWindowCauseHelp", () =>
+            {
+                m_cCauseHelpWnd = new CauseHelpWindow();
+                m_cCauseHelpWnd.DataContext = m_cXmlVm;
+                m_cCauseHelpWnd.Owner = m_cXmlMainWnd;
+                m_cCauseHelpWnd.ShowDialog();
+                m_cCauseHelpWnd = null;
+            });
+            App.Msn.Register("ViewCloseWindowCauseHelpExecute", () =>
+            {
+                if (m_cCauseHelpWnd != null)
+                {
+                    m_cCauseHelpWnd.Close();
+                }
+            });
+            App.Msn.Register("ViewStepsForXmlExecute", () =>
+            {
+                m_cStepsForXmlWnd = new StepsForXMLWindow();
+                m_cStepsForXmlWnd.DataContext = m_cXmlVm;
+                m_cStepsForXmlWnd.Owner = (Window)m_cXmlMainWnd ?? this;
+                m_cStepsForXmlWnd.ShowDialog();
+                m_cStepsForXmlWnd = null;
+            });
+            App.Msn.Register("ViewCloseStepsForXmlExecute", () =>
+            {
+                if (m_cStepsForXmlWnd != null)
+                {
+                    m_cStepsForXmlWnd.Close();
+                }
+            });
+            App.Msn.Register("ViewWebPageForXmlCheck", () => OpenAddress(Properties.Settings.Default.UrlControlloXml));
+            App.Msn.Register("ViewWebPageForPecStepExecute", () => OpenAddress(Properties.Settings.Default.UrlInvioPec));
+            App.Msn.Register("ViewSignInvoiceExecute", () => ShowPage(new SignInvoicePage(), null));
 
             #endregion
 

@@ -65,8 +65,30 @@ namespace Fatturo.Classes
             return objResult;
         }
 
-        static void SignP7M(X509Certificate2 card, string sourcepath)
+        /// <summary>
+        /// Firma il file con il certificato e scrive accanto &lt;file&gt;.p7m: busta CAdES-BES con il
+        /// contenuto incluso (SHA-256 e attributo signing-certificate-v2).
+        /// </summary>
+        public static void SignP7M(X509Certificate2 card, string sourcepath)
         {
+            SignedCms signedCms = new SignedCms(new ContentInfo(System.IO.File.ReadAllBytes(sourcepath)), false);
+            CmsSigner signer = new CmsSigner(SubjectIdentifierType.IssuerAndSerialNumber, card);
+            signer.DigestAlgorithm = new Oid("2.16.840.1.101.3.4.2.1");
+            signer.IncludeOption = X509IncludeOption.EndCertOnly;
+            signer.SignedAttributes.Add(new Pkcs9SigningTime());
+
+            // SigningCertificateV2 ::= SEQUENCE { SEQUENCE OF ESSCertIDv2 { certHash OCTET STRING } },
+            // con l'algoritmo di hash predefinito (SHA-256) omesso.
+            byte[] certHash;
+            using (SHA256 sha256 = SHA256.Create())
+            {
+                certHash = sha256.ComputeHash(card.RawData);
+            }
+            byte[] signingCertificate = new byte[] { 0x30, 0x26, 0x30, 0x24, 0x30, 0x22, 0x04, 0x20 }.Concat(certHash).ToArray();
+            signer.SignedAttributes.Add(new AsnEncodedData(new Oid("1.2.840.113549.1.9.16.2.47"), signingCertificate));
+
+            signedCms.ComputeSignature(signer, false);
+            System.IO.File.WriteAllBytes(sourcepath + ".p7m", signedCms.Encode());
         }
 
         /// <summary>

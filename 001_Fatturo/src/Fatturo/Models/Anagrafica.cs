@@ -4,8 +4,7 @@ namespace Fatturo.Models
 
     /// <summary>
     /// Plain public fields with no change notification, so bound views do not refresh when these
-    /// are edited. The fields serialize under their own names, so the lowercase cognome produces a
-    /// lowercase element.
+    /// are edited. The fields serialize under their own names; cognome is written as Cognome.
     /// </summary>
     [Serializable()]
     public class Anagrafica
@@ -22,6 +21,7 @@ namespace Fatturo.Models
         /// <summary>
         /// (Obbligatorio in alternativa alla Deominazione. Max 50 caratteri)
         /// </summary>
+        [System.Xml.Serialization.XmlElement("Cognome")]
         public string cognome ;
         /// <summary>
         /// Formato stringa libera

@@ -51,7 +51,7 @@ namespace Fatturo.Models
         [XmlElement(Order = 3)]
         public Anagrafica Anagrafica;
 
-        [XmlElement(Order = 4)]
+        [XmlElement(Order = 8)]
         public string RegimeFiscale
         {
             get
@@ -64,13 +64,13 @@ namespace Fatturo.Models
                 OnPropertyChanged("RegimeFiscale");
             }
         }
-        [XmlElement(Order = 5)]
+        [XmlElement(Order = 4)]
         public string AlboProfessionale;
-        [XmlElement(Order = 6)]
+        [XmlElement(Order = 5)]
         public string ProvinciaAlbo;
-        [XmlElement(Order = 7)]
+        [XmlElement(Order = 6)]
         public string NumeroIscrizioneAlbo;
-        [XmlElement(Order = 8)]
+        [XmlElement(Order = 7)]
         public string DataIscrizioneAlbo;
         #endregion
     }

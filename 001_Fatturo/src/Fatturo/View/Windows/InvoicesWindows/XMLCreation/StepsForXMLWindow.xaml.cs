@@ -15,5 +15,26 @@ namespace Fatturo.View.Windows.InvoicesWindows.XMLCreation
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// Mostra il file XML appena salvato.
+        /// </summary>
+        private void m_btnView_Click(object sender, RoutedEventArgs e)
+        {
+            CInvoiceViewerWindow viewer = new CInvoiceViewerWindow();
+            viewer.Owner = this;
+            viewer.m_InvoiceBrowser.Navigate(new System.Uri(App.m_cMainWnd.CurInvoicePa));
+            viewer.ShowDialog();
+        }
+
+        /// <summary>
+        /// Chiude la procedura e apre la firma del file.
+        /// </summary>
+        private void m_btnSign_Click(object sender, RoutedEventArgs e)
+        {
+            App.Msn.NotifyColleagues("ViewCloseStepsForXmlExecute");
+            App.Msn.NotifyColleagues("ViewCloseXmlProcedureExecute");
+            App.Msn.NotifyColleagues("ViewSignInvoiceExecute");
+        }
     }
 }
