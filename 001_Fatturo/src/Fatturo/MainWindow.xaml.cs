@@ -9,7 +9,10 @@ using System.Net;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Editors;
 using Fatturo.Classes;
+using Fatturo.Models;
+using Fatturo.Utilities;
 using Fatturo.View.Pages;
 using Fatturo.View.Pages.ClientsPages;
 using Fatturo.View.Pages.InvoicePages;
@@ -17,10 +20,6 @@ using Fatturo.View.Pages.PaymentPage;
 using Fatturo.View.Pages.ProductPage;
 using Fatturo.View.Pages.QuotePage;
 using Fatturo.View.Pages.VatPages;
-using DevExpress.Xpf.Editors;
-using Microsoft.Win32;
-using Fatturo.Models;
-using Fatturo.Utilities;
 using Fatturo.View.Windows;
 using Fatturo.View.Windows.Category;
 using Fatturo.View.Windows.ClientsWindows;
@@ -33,6 +32,7 @@ using Fatturo.View.Windows.SubCategory;
 using Fatturo.View.Windows.UnitMeasure;
 using Fatturo.View.Windows.UserWindows;
 using Fatturo.ViewModel;
+using Microsoft.Win32;
 
 namespace Fatturo
 {
@@ -489,7 +489,7 @@ namespace Fatturo
                 m_cXmlVm = new XMLCreationViewModel(m_cInvoiceVm.Selection, userViewModel.MainUser);
                 m_cXmlMainWnd = new XMLMainWindow();
                 m_cXmlMainWnd.DataContext = m_cXmlVm;
-                m_cXmlMainWnd.Owner = this;
+                m_cXmlMainWnd.Owner = (Window)m_cCreateInvoiceWnd ?? this;
                 m_cXmlMainWnd.m_cStep.Content = new WelcomeUserControl();
                 m_cXmlMainWnd.ShowDialog();
                 m_cXmlMainWnd = null;
@@ -856,7 +856,8 @@ namespace Fatturo
             InvoiceViewModel vm = m_cInvoiceVm;
             vm.IsToModify = vm.Selection.ID != 0;
             vm.OldSerialNumber = vm.IsToModify ? vm.Selection.InvoiceSerial : null;
-            if (vm.IsToModify)
+            // IsPa ricarica l'elenco fatture: solo se cambia (fattura aperta dalla pagina cliente)
+            if (vm.IsToModify && vm.IsPa != vm.Selection.IsPAInvoice)
             {
                 vm.IsPa = vm.Selection.IsPAInvoice;
             }
