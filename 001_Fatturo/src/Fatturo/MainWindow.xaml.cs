@@ -246,64 +246,34 @@ namespace Fatturo
             App.Msn.Register("ViewOpenSubCategoryAddWindowExecute", () =>
             {
                 CSubCategoryGestWindow dlg = new CSubCategoryGestWindow();
-                string name = AskName(dlg, dlg.m_cVariation, null);
-                if (name != null)
-                {
-                    App.Context.SubCategories.Add(new SubCategory() { Description = name });
-                    SaveLookup(m_cSubCategoryVm.UpdateListSubCategories);
-                }
+                EditLookup(dlg, dlg.m_cVariation, null, name => App.Context.SubCategories.Add(new SubCategory() { Description = name }), m_cSubCategoryVm.UpdateListSubCategories);
             });
             App.Msn.Register("ViewOpenSubCategoryEditWindowExecute", () =>
             {
                 CSubCategoryGestWindow dlg = new CSubCategoryGestWindow();
-                string name = AskName(dlg, dlg.m_cVariation, m_cSubCategoryVm.Selection.Description);
-                if (name != null)
-                {
-                    m_cSubCategoryVm.Selection.Description = name;
-                    SaveLookup(m_cSubCategoryVm.UpdateListSubCategories);
-                }
+                EditLookup(dlg, dlg.m_cVariation, m_cSubCategoryVm.Selection.Description, name => m_cSubCategoryVm.Selection.Description = name, m_cSubCategoryVm.UpdateListSubCategories);
             });
             App.Msn.Register("ViewOpenUnitCategoryWindowExecute", () => ShowLookupWindow(new CCategoryWindow(), m_cCategoryVm));
             App.Msn.Register("ViewOpenUnitCategoryAddWindowExecute", () =>
             {
                 CCategoryGestWindow dlg = new CCategoryGestWindow();
-                string name = AskName(dlg, dlg.m_cVariation, null);
-                if (name != null)
-                {
-                    App.Context.Categories.Add(new Category() { Description = name });
-                    SaveLookup(m_cCategoryVm.UpdateListCategories);
-                }
+                EditLookup(dlg, dlg.m_cVariation, null, name => App.Context.Categories.Add(new Category() { Description = name }), m_cCategoryVm.UpdateListCategories);
             });
             App.Msn.Register("ViewOpenUnitCategoryEditWindowExecute", () =>
             {
                 CCategoryGestWindow dlg = new CCategoryGestWindow();
-                string name = AskName(dlg, dlg.m_cVariation, m_cCategoryVm.Selection.Description);
-                if (name != null)
-                {
-                    m_cCategoryVm.Selection.Description = name;
-                    SaveLookup(m_cCategoryVm.UpdateListCategories);
-                }
+                EditLookup(dlg, dlg.m_cVariation, m_cCategoryVm.Selection.Description, name => m_cCategoryVm.Selection.Description = name, m_cCategoryVm.UpdateListCategories);
             });
             App.Msn.Register("ViewOpenUnitMeasureWindowExecute", () => ShowLookupWindow(new CUnitMeasureWindow(), m_cUnitMeasureVm));
             App.Msn.Register("ViewOpenUnitMeasureAddWindowExecute", () =>
             {
                 CUnitMeasureGestWindow dlg = new CUnitMeasureGestWindow();
-                string name = AskName(dlg, dlg.m_cVariation, null);
-                if (name != null)
-                {
-                    App.Context.Measurements.Add(new Measurement() { Description = name });
-                    SaveLookup(m_cUnitMeasureVm.UpdateListMeasurements);
-                }
+                EditLookup(dlg, dlg.m_cVariation, null, name => App.Context.Measurements.Add(new Measurement() { Description = name }), m_cUnitMeasureVm.UpdateListMeasurements);
             });
             App.Msn.Register("ViewOpenUnitMeasureEditWindowExecute", () =>
             {
                 CUnitMeasureGestWindow dlg = new CUnitMeasureGestWindow();
-                string name = AskName(dlg, dlg.m_cVariation, m_cUnitMeasureVm.Selection.Description);
-                if (name != null)
-                {
-                    m_cUnitMeasureVm.Selection.Description = name;
-                    SaveLookup(m_cUnitMeasureVm.UpdateListMeasurements);
-                }
+                EditLookup(dlg, dlg.m_cVariation, m_cUnitMeasureVm.Selection.Description, name => m_cUnitMeasureVm.Selection.Description = name, m_cUnitMeasureVm.UpdateListMeasurements);
             });
 
             #endregion
@@ -1006,22 +976,20 @@ namespace Fatturo
         }
 
         /// <summary>
-        /// Il nome scritto nella finestra a un campo, o null se annullata.
+        /// Chiede il nome nella finestra a un campo e, se confermato, lo applica, salva e aggiorna
+        /// l'elenco della tabella e quelli dei prodotti.
         /// </summary>
-        private string AskName(Window dlg, TextEdit editor, string current)
+        private void EditLookup(Window dlg, TextEdit editor, string current, Action<string> apply, Action updateList)
         {
             dlg.Owner = this;
             editor.EditValue = current;
-            return dlg.ShowDialog() == true ? editor.EditValue.ToString() : null;
-        }
-
-        /// <summary>
-        /// Salva una tabella modificata e aggiorna il suo elenco e quelli dei prodotti.
-        /// </summary>
-        private void SaveLookup(Action updateList)
-        {
+            if (dlg.ShowDialog() != true)
+            {
+                return;
+            }
             try
             {
+                apply(editor.EditValue.ToString());
                 App.Context.SaveChanges();
                 updateList();
                 m_cProductVm.UpdateList();
