@@ -11,7 +11,7 @@ namespace Fatturo.Classes
             // with a space, e.g. null, "A", "B" gives "A B".
             if (values[0] != null)
                 return values[0].ToString();
-            else return values[1].ToString() + " " + values[2].ToString();
+            else return System.Convert.ToString(values[1]) + " " + System.Convert.ToString(values[2]);
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)

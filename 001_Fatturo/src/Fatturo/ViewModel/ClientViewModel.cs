@@ -321,12 +321,20 @@ namespace Fatturo.ViewModel
 							{
 								founded = true;
 							}
+							if (!string.IsNullOrEmpty(Selection.CompanyVATNumber) && Selection.CompanyVATNumber == item.CompanyVATNumber)
+							{
+								founded = true;
+							}
+							if (!string.IsNullOrEmpty(Selection.CompanyTaxCode) && Selection.CompanyTaxCode == item.CompanyTaxCode)
+							{
+								founded = true;
+							}
 						}
 						if (!founded)
 						{
 							// Address, ZIP code, province and city are all required, together with
-							// at least one of TaxCode and VAT.
-							if (string.IsNullOrEmpty(Selection.ZipCode) || string.IsNullOrEmpty(Selection.Address) || string.IsNullOrEmpty(Selection.Province) || string.IsNullOrEmpty(Selection.City) || (string.IsNullOrEmpty(Selection.TaxCode) && string.IsNullOrEmpty(Selection.VAT)))
+							// at least one of TaxCode and VAT (a company's CompanyTaxCode and CompanyVATNumber).
+							if (string.IsNullOrEmpty(Selection.ZipCode) || string.IsNullOrEmpty(Selection.Address) || string.IsNullOrEmpty(Selection.Province) || string.IsNullOrEmpty(Selection.City) || (string.IsNullOrEmpty(Selection.TaxCode) && string.IsNullOrEmpty(Selection.VAT) && string.IsNullOrEmpty(Selection.CompanyTaxCode) && string.IsNullOrEmpty(Selection.CompanyVATNumber)))
 							{
 								DXMessageBox.Show("Inserire indirizzo, comune, provincia, CAP e partita IVA o codice fiscale", "Compilazione incompleta", MessageBoxButton.OK, MessageBoxImage.Error);
 								return;
@@ -559,7 +567,7 @@ namespace Fatturo.ViewModel
 		{
 			if (TextForClientSearch != null)
 			{
-				var searchQuery = App.Context.Clients.Where(c => (c.CompanyName != null && c.CompanyName.ToLower().Contains(TextForClientSearch)) || (c.VAT != null && c.VAT.ToLower().Contains(TextForClientSearch)) || (c.City != null && c.City.ToLower().Contains(TextForClientSearch)) || (c.Address != null && c.Address.ToLower().Contains(TextForClientSearch)) || (c.TaxCode != null && c.TaxCode.ToLower().Contains(TextForClientSearch)) || (c.Reference != null && c.Reference.ToLower().Contains(TextForClientSearch)));
+				var searchQuery = App.Context.Clients.Where(c => (c.CompanyName != null && c.CompanyName.ToLower().Contains(TextForClientSearch)) || (c.VAT != null && c.VAT.ToLower().Contains(TextForClientSearch)) || (c.CompanyVATNumber != null && c.CompanyVATNumber.ToLower().Contains(TextForClientSearch)) || (c.City != null && c.City.ToLower().Contains(TextForClientSearch)) || (c.Address != null && c.Address.ToLower().Contains(TextForClientSearch)) || (c.TaxCode != null && c.TaxCode.ToLower().Contains(TextForClientSearch)) || (c.Reference != null && c.Reference.ToLower().Contains(TextForClientSearch)));
 				Clients = new ObservableCollection<Client>(searchQuery);
 			}
 		}

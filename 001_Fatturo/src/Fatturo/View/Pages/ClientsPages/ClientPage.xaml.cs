@@ -372,6 +372,15 @@ namespace Fatturo.View.Pages.ClientsPages
         }
 
         #endregion Costruttori e Distruttori
+
+        #region Eventi
+
+        private void cmdAddClientWindow_Click(object sender, RoutedEventArgs e)
+        {
+            App.Msn.NotifyColleagues("ViewOpenClientWindowExecute");
+        }
+
+        #endregion Eventi
     }
 }
 #pragma warning restore 1591
