@@ -149,16 +149,11 @@ namespace Fatturo
             App.Msn.Register("ViewProductExecute", () => ShowPage(new ProductManagerPage(), m_cProductVm));
             App.Msn.Register("ViewInfoProductExecute", () => ShowPage(new ProductPage(), m_cProductVm));
             App.Msn.Register("ViewQuoteExecute", () => ShowPage(new QuoteManagerPage(), m_cQuoteVm));
-            App.Msn.Register("ViewInfoQuoteExecute", () =>
-            {
-                CheckMainUserInsuranceAndHolding();
-                ShowPage(new QuotePage(), m_cQuoteVm);
-            });
+            App.Msn.Register("ViewInfoQuoteExecute", OpenQuotePage);
             App.Msn.Register("ViewEditQuoteExecute", () =>
             {
                 m_cQuoteVm.Selection = clientViewModel.CurQuote;
-                CheckMainUserInsuranceAndHolding();
-                ShowPage(new QuotePage(), m_cQuoteVm);
+                OpenQuotePage();
             });
             App.Msn.Register("ViewInvoiceExecute", () =>
             {
@@ -357,8 +352,11 @@ namespace Fatturo
             App.Msn.Register("ViewOpenInvoiceWindowExecute", OpenInvoiceWindow);
             App.Msn.Register("ViewOpenNewPAInvoiceWindowExecute", () =>
             {
+                bool bListIsPa = m_cInvoiceVm.IsPa;
                 m_cInvoiceVm.IsPa = true;
                 m_cInvoiceVm.AddNewCommand.Execute(null);
+                // Chiusa la finestra, l'elenco torna al suo tipo
+                m_cInvoiceVm.IsPa = bListIsPa;
             });
             App.Msn.Register("ViewEditInvoiceWindowExecute", () =>
             {
@@ -831,6 +829,12 @@ namespace Fatturo
             {
                 vm.IsPa = vm.Selection.IsPAInvoice;
             }
+            if (vm.IsToModify)
+            {
+                // Le righe si caricano prima che la finestra le leghi, poi i totali si ricalcolano su tutte
+                App.Context.Entry(vm.Selection).Collection(i => i.InvoiceLines).Load();
+                App.Msn.NotifyColleagues("UpdateInvoiceLineInformationExecute");
+            }
             vm.EnableGridsAfterUnlock = !vm.IsToModify;
             vm.LockInvoiceButtonVisibility = vm.IsToModify ? Visibility.Visible : Visibility.Collapsed;
             vm.XMLButtonVisibility = vm.IsPa ? Visibility.Visible : Visibility.Collapsed;
@@ -838,6 +842,14 @@ namespace Fatturo
             if (vm.Selection.DocumentType == null)
             {
                 vm.Selection.DocumentType = "Fattura";
+            }
+            if (m_cInvoiceForClient != null)
+            {
+                vm.ClientForInvoice = InvClient.FromClient(m_cInvoiceForClient);
+            }
+            if (m_cInvoiceFromQuote != null)
+            {
+                FillInvoiceFromQuote(vm.Selection, m_cInvoiceFromQuote);
             }
 
             Models.User user = userViewModel.MainUser;
@@ -847,15 +859,6 @@ namespace Fatturo
             vm.HoldingLabelVisibility = vm.Selection.Holding ? Visibility.Visible : Visibility.Hidden;
             vm.InsuranceLabelContent = InsuranceLabel(user);
             vm.HoldingLabelContent = HoldingLabel(user);
-
-            if (m_cInvoiceForClient != null)
-            {
-                vm.ClientForInvoice = InvClient.FromClient(m_cInvoiceForClient);
-            }
-            if (m_cInvoiceFromQuote != null)
-            {
-                FillInvoiceFromQuote(vm.Selection, m_cInvoiceFromQuote);
-            }
 
             m_cCreateInvoiceWnd = new CreateInvoiceWindow(vm.UserCanAddRow);
             m_cCreateInvoiceWnd.DataContext = vm;
@@ -908,6 +911,9 @@ namespace Fatturo
             {
                 invoice.Client = InvClient.FromClient(Client.FromInvClient(quote.Client));
             }
+            // Cassa e ritenuta prima di righe e spese, che ricalcolano i totali
+            invoice.Insurance = quote.Insurance;
+            invoice.Holding = quote.Holding;
             foreach (QuoteLine quoteLine in quote.QuoteLines)
             {
                 InvoiceLine line = new InvoiceLine();
@@ -924,8 +930,6 @@ namespace Fatturo
             invoice.ExpensesDescription = quote.ExpensesDescription;
             invoice.VATOnExpenses = quote.VATOnExpenses;
             invoice.ExpensesAmount = quote.ExpensesAmount;
-            invoice.Insurance = quote.Insurance;
-            invoice.Holding = quote.Holding;
         }
 
         #endregion
@@ -1101,16 +1105,34 @@ namespace Fatturo
         #region Cassa e ritenuta
 
         /// <summary>
-        /// Mostra nel preventivo cassa previdenziale e ritenuta d'acconto secondo l'utente principale.
+        /// Mostra nel preventivo cassa previdenziale e ritenuta d'acconto secondo l'utente principale,
+        /// le loro etichette secondo il preventivo.
         /// </summary>
         public void CheckMainUserInsuranceAndHolding()
         {
             Models.User user = userViewModel.MainUser;
             // Hidden, non Collapsed: CheckInsuranceCommand e CheckHoldingCommand alternano Hidden e Visible
-            m_cQuoteVm.InsuranceVisibility = m_cQuoteVm.TypeInsuranceLabelVisibility = user.Insurance ? Visibility.Visible : Visibility.Hidden;
-            m_cQuoteVm.HoldingVisibility = m_cQuoteVm.HoldingLabelVisibility = user.Holding ? Visibility.Visible : Visibility.Hidden;
+            m_cQuoteVm.InsuranceVisibility = user.Insurance ? Visibility.Visible : Visibility.Hidden;
+            m_cQuoteVm.HoldingVisibility = user.Holding ? Visibility.Visible : Visibility.Hidden;
+            m_cQuoteVm.TypeInsuranceLabelVisibility = m_cQuoteVm.Selection.Insurance ? Visibility.Visible : Visibility.Hidden;
+            m_cQuoteVm.HoldingLabelVisibility = m_cQuoteVm.Selection.Holding ? Visibility.Visible : Visibility.Hidden;
             m_cQuoteVm.InsuranceLabelContent = InsuranceLabel(user);
             m_cQuoteVm.HoldingLabelContent = HoldingLabel(user);
+        }
+
+        /// <summary>
+        /// Apre il preventivo selezionato; di uno già salvato carica le righe prima che la pagina
+        /// le leghi, poi ricalcola i totali su tutte.
+        /// </summary>
+        private void OpenQuotePage()
+        {
+            CheckMainUserInsuranceAndHolding();
+            if (m_cQuoteVm.Selection.ID != 0)
+            {
+                App.Context.Entry(m_cQuoteVm.Selection).Collection(q => q.QuoteLines).Load();
+                App.Msn.NotifyColleagues("UpdateQuoteLineInformationExecute");
+            }
+            ShowPage(new QuotePage(), m_cQuoteVm);
         }
 
         private static string InsuranceLabel(Models.User user)

@@ -333,8 +333,8 @@ namespace Fatturo.Models
         }
 
         /// <summary>
-        /// When the UpdateSerial setting is on, InvoiceSerial is rebuilt as number plus suffix,
-        /// e.g. 12 and "/A" give "12/A". No InvoiceSerial notice is raised, so bound views do not
+        /// When the invoice has a number (or the UpdateSerial setting is on), InvoiceSerial is rebuilt
+        /// as number plus suffix, e.g. 12 and "/A" give "12/A"; an imported text serial with number 0 is kept. No InvoiceSerial notice is raised, so bound views do not
         /// refresh it.
         /// </summary>
         public int IntInvoiceSerial
@@ -347,7 +347,7 @@ namespace Fatturo.Models
             {
                 _IntInvoiceSerial = value;
                 OnPropertyChanged("IntInvoiceSerial");
-                if (Properties.Settings.Default.UpdateSerial)
+                if (Properties.Settings.Default.UpdateSerial || _IntInvoiceSerial != 0)
                 {
                     _InvoiceSerial = _IntInvoiceSerial.ToString() + _SuffixStringInvoiceSerial;
                 }
@@ -368,7 +368,7 @@ namespace Fatturo.Models
             {
                 _SuffixStringInvoiceSerial = value;
                 OnPropertyChanged("SuffixStringInvoiceSerial");
-                if (Properties.Settings.Default.UpdateSerial)
+                if (Properties.Settings.Default.UpdateSerial || _IntInvoiceSerial != 0)
                 {
                     _InvoiceSerial = _IntInvoiceSerial.ToString() + _SuffixStringInvoiceSerial;
                 }

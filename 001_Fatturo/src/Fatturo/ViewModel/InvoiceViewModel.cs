@@ -647,8 +647,8 @@ namespace Fatturo.ViewModel
                 else
                 {
                     //vedo quale è il numero di fattura (nello stesso anno e per un determinato tipo, conta anche il suffisso, se c'è) massimo in assoluto
-                    List<Invoice> invoiceCountInt2 = App.Context.Invoices.Where(i => i.Date.Value.Year == DateTime.Now.Year).ToList();
-                    Selection.IntInvoiceSerial = invoiceCountInt2.Select(t => t.IntInvoiceSerial).Max() + 1;
+                    List<Invoice> invoiceCountInt2 = App.Context.Invoices.Where(i => i.Date.Value.Year == DateTime.Now.Year && i.IsPAInvoice == IsPa).ToList();
+                    Selection.IntInvoiceSerial = invoiceCountInt2.Select(t => t.IntInvoiceSerial).DefaultIfEmpty().Max() + 1;
                     Selection.SuffixStringInvoiceSerial = "";
                 }
             }
@@ -1490,8 +1490,8 @@ namespace Fatturo.ViewModel
             if (parameter != null)
             {
                 // Invoices are matched through IDOrgClient on their client record against the ID
-                // of the chosen client.
-                var resultList = App.Context.Invoices.Local.Where(i => i.IsPAInvoice == IsPa && i.Client.IDOrgClient == (parameter as Client).ID);
+                // of the chosen client; invoices without a client are skipped.
+                var resultList = App.Context.Invoices.Local.Where(i => i.IsPAInvoice == IsPa && i.Client != null && i.Client.IDOrgClient == (parameter as Client).ID);
                 Invoices = new ObservableCollection<Invoice>(resultList);
             }
         }

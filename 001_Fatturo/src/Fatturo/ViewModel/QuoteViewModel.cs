@@ -352,7 +352,8 @@ namespace Fatturo.ViewModel
                         // The quote's client record and all of its lines are removed together with
                         // the quote.
                         App.Context.Quotes.Remove(Selection);
-                        App.Context.InvClients.Remove(Selection.Client);
+                        if (Selection.Client != null)
+                            App.Context.InvClients.Remove(Selection.Client);
                         App.Context.QuoteLines.RemoveRange(Selection.QuoteLines);
                         App.Context.SaveChanges();
                         // Selection is cleared before the list reloads, so the views stop showing

@@ -565,7 +565,12 @@ namespace Fatturo.View.Pages.QuotePage
         private void m_cCustomer_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             // The Tag must hold an InvClient. Proceeds only when exactly one Client has its ID;
-            // zero or duplicate matches show the message instead.
+            // zero or duplicate matches show the message instead. With no client the click chooses one.
+            if (m_cCustomer.Tag == null)
+            {
+                App.Msn.NotifyColleagues("ViewRapidAddClientForQuoteWindowExecute");
+                return;
+            }
             var cCliLink = Client.FromInvClient(m_cCustomer.Tag as InvClient);
             if (App.Context.Clients.Where(c => c.ID == cCliLink.ID).Count() == 1)
             {
