@@ -1,9 +1,11 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows;
 using System.Windows.Input;
 using Fatturo.Models;
@@ -27,7 +29,7 @@ namespace Fatturo.ViewModel
         public FatturaElettronica invoice;
 
         /// <summary>
-        /// Tutte le righe costruite dalla fattura; il documento ne contiene quelle associate.
+        /// Tutte le righe costruite dalla fattura; il documento ne contiene quelle associate (e le spese).
         /// </summary>
         private readonly List<DettaglioLinee> m_cAllLines = new List<DettaglioLinee>();
 
@@ -35,6 +37,11 @@ namespace Fatturo.ViewModel
         /// Le righe ad aliquota zero, nello stesso ordine di NatureZeroList.
         /// </summary>
         private readonly List<DettaglioLinee> m_cZeroVatLines = new List<DettaglioLinee>();
+
+        /// <summary>
+        /// La riga delle spese, sempre nel documento e ultima.
+        /// </summary>
+        private DettaglioLinee m_cExpensesLine;
 
         private ObservableCollection<DettaglioLinee> m_cAvailableLines = new ObservableCollection<DettaglioLinee>();
         private string m_csVATEsig = "IVA ad esigibilità immediata";
@@ -84,10 +91,12 @@ namespace Fatturo.ViewModel
             invoice.FatturaElettronicaBody.DatiGenerali.TempDatiContratto = new ObservableCollection<DatiContratto>();
             DatiGeneraliDocumento cDocument = new DatiGeneraliDocumento();
             cDocument.TipoDocumento = cInvoice.DocumentType == "Nota credito" ? "TD04" : "TD01";
+            // La nota di credito ha nel programma quantità e importi negativi; il TD04 li porta positivi
+            decimal dSign = cDocument.TipoDocumento == "TD04" ? -1 : 1;
             cDocument.Divisa = "EUR";
             cDocument.Data = cInvoice.Date.HasValue ? cInvoice.Date.Value.ToString("yyyy-MM-dd") : null;
             cDocument.Numero = cInvoice.InvoiceSerial;
-            cDocument.ImportoTotaleDocumento = Amount(cInvoice.TotalDocument);
+            cDocument.ImportoTotaleDocumento = Amount(dSign * cInvoice.TotalDocument);
             cDocument.DatiCassaPrevidenziale = new List<DatiCassaPrevidenziale>();
             if (cInvoice.Insurance && cUser.InsuranceFund != null)
             {
@@ -95,8 +104,8 @@ namespace Fatturo.ViewModel
                 {
                     TipoCassa = cUser.InsuranceFund.Code,
                     AlCassa = Amount(cUser.InsuranceRatio ?? 0),
-                    ImportoContributoCassa = Amount(cInvoice.InsuranceAmount),
-                    ImponibileCassa = Amount(cInvoice.NetTotal),
+                    ImportoContributoCassa = Amount(dSign * cInvoice.InsuranceAmount),
+                    ImponibileCassa = Amount(dSign * cInvoice.NetTotal),
                     AliquotaIVA = cInvoice.InvoiceLines.Count > 0 && cInvoice.InvoiceLines[0].VAT != null ? Amount(cInvoice.InvoiceLines[0].VAT.Value) : Amount(0),
                     Ritenuta = cInvoice.Holding ? "SI" : null
                 });
@@ -105,8 +114,9 @@ namespace Fatturo.ViewModel
             {
                 cDocument.DatiRitenuta = new DatiRitenuta
                 {
-                    TipoRitenuta = cClient.IsPhysicalPerson ? "RT01" : "RT02",
-                    ImportoRitenuta = Amount(cInvoice.HoldingAmount),
+                    // RT01/RT02: il cedente (l'utente) è persona fisica (codice fiscale di 16 caratteri) o giuridica
+                    TipoRitenuta = cUser.TaxCode != null && cUser.TaxCode.Length == 16 ? "RT01" : "RT02",
+                    ImportoRitenuta = Amount(dSign * cInvoice.HoldingAmount),
                     AliquotaRitenuta = Amount(cUser.HoldingRatio ?? 0),
                     CausalePagamento = "A"
                 };
@@ -118,32 +128,33 @@ namespace Fatturo.ViewModel
             foreach (InvoiceLine cLine in cInvoice.InvoiceLines)
             {
                 DettaglioLinee cDetail = new DettaglioLinee();
-                cDetail.NumeroLinea = m_cAllLines.Count + 1;
                 cDetail.Descrizione = cLine.Description;
-                cDetail.Quantita = Amount(Convert.ToDecimal(cLine.Quantity));
+                cDetail.Quantita = Amount(dSign * Convert.ToDecimal(cLine.Quantity));
                 cDetail.UnitaMisura = cLine.UnitMeasure;
                 cDetail.PrezzoUnitario = Amount(cLine.ElementPrice);
-                cDetail.PrezzoTotale = Amount(cLine.TotalPrice);
+                cDetail.PrezzoTotale = Amount(dSign * cLine.TotalPrice);
                 cDetail.AliquotaIVA = Amount(cLine.VAT != null ? cLine.VAT.Value : 0);
-                cDetail.Ritenuta = cLine.Holding ? "SI" : null;
+                cDetail.Ritenuta = cInvoice.Holding && cLine.Holding ? "SI" : null;
                 cDetail.DataInizioPeriodo = cLine.StartPeriod.HasValue ? cLine.StartPeriod.Value.ToString("dd/MM/yyyy") : null;
                 cDetail.DataFinePeriodo = cLine.EndPeriod.HasValue ? cLine.EndPeriod.Value.ToString("dd/MM/yyyy") : null;
-                cDetail.CodiceArticolo = new List<CodiceArticolo>();
-                cDetail.AltriDatiGestionali = new List<AltriDatiGestionali>();
-                m_cAllLines.Add(cDetail);
-                invoice.FatturaElettronicaBody.DatiBeniServizi.DettaglioLinee.Add(cDetail);
-                if (cDetail.AliquotaIVA == "0.00")
-                {
-                    m_cZeroVatLines.Add(cDetail);
-                    NatureZeroList.Add(new NatureOnZeroVat { Amount = cLine.TotalPrice });
-                }
+                AddLine(cDetail, dSign * cLine.TotalPrice);
+            }
+            // Le spese sono una riga del documento, alla loro aliquota
+            if (cInvoice.ExpensesAmount != 0)
+            {
+                m_cExpensesLine = new DettaglioLinee();
+                m_cExpensesLine.Descrizione = String.IsNullOrEmpty(cInvoice.ExpensesDescription) ? "Spese" : cInvoice.ExpensesDescription;
+                m_cExpensesLine.PrezzoUnitario = m_cExpensesLine.PrezzoTotale = Amount(dSign * cInvoice.ExpensesAmount);
+                m_cExpensesLine.AliquotaIVA = Amount(cInvoice.VATOnExpenses != null ? cInvoice.VATOnExpenses.Value : 0);
+                AddLine(m_cExpensesLine, dSign * cInvoice.ExpensesAmount);
+                invoice.FatturaElettronicaBody.DatiBeniServizi.DettaglioLinee.Add(m_cExpensesLine);
             }
 
             invoice.FatturaElettronicaBody.DatiPagamento = new ObservableCollection<DatiPagamento>();
             invoice.FatturaElettronicaBody.DatiPagamento.Add(new DatiPagamento
             {
                 CondizioniPagamento = "TP02",
-                DettaglioPagamento = new DettaglioPagamento { ModalitaPagamento = "MP05", ImportoPagamento = Amount(cInvoice.Total), IBAN = cUser.IBAN }
+                DettaglioPagamento = new DettaglioPagamento { ModalitaPagamento = "MP05", ImportoPagamento = Amount(dSign * cInvoice.Total), IBAN = cUser.IBAN }
             });
             invoice.FatturaElettronicaBody.CodiceArticolo = new ObservableCollection<CodiceArticolo>();
             invoice.FatturaElettronicaBody.AltriDatiGestionali = new ObservableCollection<AltriDatiGestionali>();
@@ -207,9 +218,51 @@ namespace Fatturo.ViewModel
             AvailableLines = new ObservableCollection<DettaglioLinee>(m_cAllLines.Where(l => !invoice.FatturaElettronicaBody.DatiBeniServizi.DettaglioLinee.Contains(l)));
         }
 
+        /// <summary>
+        /// Una riga costruita dalla fattura; quella ad aliquota zero chiede la sua natura.
+        /// </summary>
+        private void AddLine(DettaglioLinee cDetail, decimal dAmount)
+        {
+            cDetail.NumeroLinea = m_cAllLines.Count + 1;
+            cDetail.CodiceArticolo = new List<CodiceArticolo>();
+            cDetail.AltriDatiGestionali = new List<AltriDatiGestionali>();
+            m_cAllLines.Add(cDetail);
+            if (cDetail.AliquotaIVA == "0.00")
+            {
+                m_cZeroVatLines.Add(cDetail);
+                NatureZeroList.Add(new NatureOnZeroVat { Amount = dAmount });
+            }
+        }
+
         private static string Amount(decimal dValue)
         {
             return dValue.ToString("0.00", CultureInfo.InvariantCulture);
+        }
+
+        private static decimal Value(string csAmount)
+        {
+            return Convert.ToDecimal(csAmount.Replace(",", "."), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Copia profonda del documento: XmlCreation converte sul posto quello che riceve.
+        /// </summary>
+        private static object Copy(object cSource)
+        {
+            if (cSource == null || cSource is string || cSource.GetType().IsValueType)
+                return cSource;
+            object cCopy = Activator.CreateInstance(cSource.GetType());
+            if (cSource is IList)
+            {
+                foreach (object cItem in (IList)cSource)
+                    ((IList)cCopy).Add(Copy(cItem));
+                return cCopy;
+            }
+            for (Type cType = cSource.GetType(); cType != null; cType = cType.BaseType)
+                foreach (FieldInfo cField in cType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!typeof(Delegate).IsAssignableFrom(cField.FieldType))
+                        cField.SetValue(cCopy, Copy(cField.GetValue(cSource)));
+            return cCopy;
         }
 
         #endregion
@@ -240,7 +293,8 @@ namespace Fatturo.ViewModel
         }
 
         /// <summary>
-        /// Numera le righe del documento, una riga di riepilogo per riga, e scrive il file XML.
+        /// Numera le righe del documento, una riga di riepilogo per riga (il contributo cassa in quella
+        /// della sua aliquota), e scrive il file XML da una copia del documento.
         /// </summary>
         private void SaveXmlExecute(object param)
         {
@@ -249,19 +303,34 @@ namespace Fatturo.ViewModel
                 ObservableCollection<DettaglioLinee> cLines = invoice.FatturaElettronicaBody.DatiBeniServizi.DettaglioLinee;
                 List<DatiRiepilogo> cSummary = new List<DatiRiepilogo>();
                 ObservableCollection<NatureOnZeroVat> cNatures = new ObservableCollection<NatureOnZeroVat>();
+                if (cLines.Remove(m_cExpensesLine))
+                {
+                    cLines.Add(m_cExpensesLine);
+                }
                 for (int i = 0; i < cLines.Count; i++)
                 {
                     cLines[i].NumeroLinea = i + 1;
-                    decimal dTotal = Convert.ToDecimal(cLines[i].PrezzoTotale.Replace(",", "."), CultureInfo.InvariantCulture);
-                    decimal dRate = Convert.ToDecimal(cLines[i].AliquotaIVA, CultureInfo.InvariantCulture);
-                    cSummary.Add(new DatiRiepilogo { AliquotaIVA = cLines[i].AliquotaIVA, ImponibileImporto = Amount(dTotal), Imposta = Amount(Math.Round(dTotal * dRate / 100, 2)) });
+                    decimal dTotal = Value(cLines[i].PrezzoTotale);
+                    cSummary.Add(new DatiRiepilogo { AliquotaIVA = cLines[i].AliquotaIVA, ImponibileImporto = Amount(dTotal), Imposta = Amount(Math.Round(dTotal * Value(cLines[i].AliquotaIVA) / 100, 2)) });
                     if (m_cZeroVatLines.Contains(cLines[i]))
                     {
                         cNatures.Add(NatureZeroList[m_cZeroVatLines.IndexOf(cLines[i])]);
                     }
                 }
+                foreach (DatiCassaPrevidenziale cFund in invoice.FatturaElettronicaBody.DatiGenerali.DatiGeneraliDocumento.DatiCassaPrevidenziale)
+                {
+                    DatiRiepilogo cRow = cSummary.FirstOrDefault(r => r.AliquotaIVA == cFund.AliquotaIVA);
+                    if (cRow == null)
+                    {
+                        cRow = new DatiRiepilogo { AliquotaIVA = cFund.AliquotaIVA, ImponibileImporto = Amount(0) };
+                        cSummary.Add(cRow);
+                    }
+                    decimal dTaxable = Value(cRow.ImponibileImporto) + Value(cFund.ImportoContributoCassa);
+                    cRow.ImponibileImporto = Amount(dTaxable);
+                    cRow.Imposta = Amount(Math.Round(dTaxable * Value(cRow.AliquotaIVA) / 100, 2));
+                }
                 invoice.FatturaElettronicaBody.DatiBeniServizi.DatiRiepilogo = cSummary;
-                new XmlCreation().WriteXML(invoice, DocumentTypeTD06Checked, cNatures, VATEsig);
+                new XmlCreation().WriteXML((FatturaElettronica)Copy(invoice), DocumentTypeTD06Checked, cNatures, VATEsig);
             }
             catch (Exception ex)
             {

@@ -20,8 +20,8 @@ namespace Fatturo.View.Windows.InvoicesWindows.XMLCreation
         }
 
         /// <summary>
-        /// Every selected row is appended, not just the row clicked, and a repeat double-click
-        /// appends the same rows again.
+        /// Every selected row is appended, not just the row clicked; the list is then refreshed,
+        /// so a row cannot go in twice.
         /// </summary>
         private void InvoiceLineDataGrid_OnMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
@@ -32,6 +32,7 @@ namespace Fatturo.View.Windows.InvoicesWindows.XMLCreation
             {
                 vm.invoice.FatturaElettronicaBody.DatiBeniServizi.DettaglioLinee.Add(invoiceLine);
             }
+            vm.UpdateAvailableLines();
         }
     }
 }

@@ -28,12 +28,13 @@ namespace Fatturo.View.Windows.InvoicesWindows.XMLCreation
         }
 
         /// <summary>
-        /// Chiude la procedura e apre la firma del file.
+        /// Chiude la procedura e la finestra fattura, poi apre la firma del file.
         /// </summary>
         private void m_btnSign_Click(object sender, RoutedEventArgs e)
         {
             App.Msn.NotifyColleagues("ViewCloseStepsForXmlExecute");
             App.Msn.NotifyColleagues("ViewCloseXmlProcedureExecute");
+            App.Msn.NotifyColleagues("ViewCloseCreateInvoiceWindowExecute");
             App.Msn.NotifyColleagues("ViewSignInvoiceExecute");
         }
     }
