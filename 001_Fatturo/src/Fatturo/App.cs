@@ -359,20 +359,21 @@ namespace Fatturo {
                             if (System.IO.File.Exists(exePath + "\\MyApp\\my.app"))
                             {
                                 //--> Se esistono i file vuol dire che in precedenza è stato inserito un seriale che ha passato la verifica, quindi se inserito, lo ritorna.
-                                System.IO.StreamReader file = new System.IO.StreamReader(System.IO.File.OpenRead(exePath + "\\MyApp\\my.app"));
-                                string line;
-                                int lineCount = 0;
-                                
-                                while ((line = file.ReadLine()) != null)
+                                using (System.IO.StreamReader file = new System.IO.StreamReader(System.IO.File.OpenRead(exePath + "\\MyApp\\my.app")))
                                 {
-                                    //--> Recupera la prima riga >> Chiave di licenza
-                                    if (lineCount == 0)
+                                    string line;
+                                    int lineCount = 0;
+                                
+                                    while ((line = file.ReadLine()) != null)
                                     {
-                                        serial = StringCipher.Decrypt(line, "CIPHER_PASSPHRASE_PLACEHOLDER").Trim();
-                                        lineCount++;
+                                        //--> Recupera la prima riga >> Chiave di licenza
+                                        if (lineCount == 0)
+                                        {
+                                            serial = StringCipher.Decrypt(line, "CIPHER_PASSPHRASE_PLACEHOLDER").Trim();
+                                            lineCount++;
+                                        }
                                     }
                                 }
-                                file.Close();
                                 //--> Memorizza il serial number recuperato dal file nelle properties di Fatturo
                                 Fatturo.Properties.Settings.Default.Serial = serial;
                                 Fatturo.Properties.Settings.Default.Save();
@@ -652,24 +653,25 @@ namespace Fatturo {
                     {
                         if (System.IO.File.Exists(exePath + "\\MyApp\\my.app"))
                         {
-                            System.IO.StreamReader file = new System.IO.StreamReader(System.IO.File.OpenRead(exePath + "\\MyApp\\my.app"));
-                            string line;
-                            int lineCount = 0;
-                            while ((line = file.ReadLine()) != null)
+                            using (System.IO.StreamReader file = new System.IO.StreamReader(System.IO.File.OpenRead(exePath + "\\MyApp\\my.app")))
                             {
-                                //--> Recupera la seconda riga >> Nome utente
-                                if (lineCount == 1)
+                                string line;
+                                int lineCount = 0;
+                                while ((line = file.ReadLine()) != null)
                                 {
-                                    userName = StringCipher.Decrypt(line, "CIPHER_PASSPHRASE_PLACEHOLDER");
+                                    //--> Recupera la seconda riga >> Nome utente
+                                    if (lineCount == 1)
+                                    {
+                                        userName = StringCipher.Decrypt(line, "CIPHER_PASSPHRASE_PLACEHOLDER");
+                                    }
+                                    //--> Recupera la terza riga >> Cognome utente
+                                    else if (lineCount == 2)
+                                    {
+                                        userSurname = StringCipher.Decrypt(line, "CIPHER_PASSPHRASE_PLACEHOLDER");
+                                    }
+                                    lineCount++;
                                 }
-                                //--> Recupera la terza riga >> Cognome utente
-                                else if (lineCount == 2)
-                                {
-                                    userSurname = StringCipher.Decrypt(line, "CIPHER_PASSPHRASE_PLACEHOLDER");
-                                }
-                                lineCount++;
                             }
-                            file.Close();
                         }
                         else { throw new System.Exception(); }
                     }

@@ -583,21 +583,18 @@ namespace Fatturo
                     BulkCopy bulkCopy = new BulkCopy();
                     bulkCopy.UserBulkCopy();
                     bulkCopy.ClientBulkCopy();
-                    ReloadData();
                 }
                 catch (Exception ex)
                 {
                     DXMessageBox.Show("Aggiornamento dei dati non riuscito.\nMessaggio dell'errore: " + ex.Message, "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
+                    CloseUpdateDatabaseWindow();
+                    return;
                 }
-                CloseUpdateDatabaseWindow();
+                // Copia riuscita: non la si propone più, e il programma riparte sui dati importati
+                NoMoreUpdateDatabase();
+                Restart();
             });
-            App.Msn.Register("NoUpDateDataBaseWithIsCheckedExecute", () =>
-            {
-                RegistryKey key = Registry.CurrentUser.CreateSubKey(REGISTRY_KEY);
-                key.SetValue("NoUpdateDb", 1, RegistryValueKind.DWord);
-                key.Close();
-                CloseUpdateDatabaseWindow();
-            });
+            App.Msn.Register("NoUpDateDataBaseWithIsCheckedExecute", NoMoreUpdateDatabase);
             App.Msn.Register("NoUpDateDataBaseNoCheckedExecute", CloseUpdateDatabaseWindow);
             App.Msn.Register("TransferDataExecute", () =>
             {
@@ -633,8 +630,7 @@ namespace Fatturo
                 try
                 {
                     RestoreDatabase(dlg.FileName);
-                    Process.Start(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                    Application.Current.Shutdown();
+                    Restart();
                 }
                 catch (Exception ex)
                 {
@@ -718,6 +714,17 @@ namespace Fatturo
             m_cUpdateDbWnd.ShowDialog();
         }
 
+        /// <summary>
+        /// "Non chiedere più": l'aggiornamento dall'archivio precedente non viene più proposto.
+        /// </summary>
+        private void NoMoreUpdateDatabase()
+        {
+            RegistryKey key = Registry.CurrentUser.CreateSubKey(REGISTRY_KEY);
+            key.SetValue("NoUpdateDb", 1, RegistryValueKind.DWord);
+            key.Close();
+            CloseUpdateDatabaseWindow();
+        }
+
         private void CloseUpdateDatabaseWindow()
         {
             if (m_cUpdateDbWnd != null)
@@ -728,22 +735,17 @@ namespace Fatturo
         }
 
         /// <summary>
-        /// Dopo un'importazione fatta su un altro contesto: ricarica utenti, clienti e fatture e i
-        /// view model che li mostrano.
+        /// Riavvia il programma, che rilegge i dati cambiati fuori dal suo contesto.
         /// </summary>
-        private void ReloadData()
+        private static void Restart()
         {
-            App.Context.Users.Load();
-            App.Context.Clients.Load();
-            App.Context.Invoices.Load();
-            userViewModel = new UserViewModel();
-            clientViewModel = new ClientViewModel();
-            m_cInvoiceVm = new InvoiceViewModel();
-            ShowPage(new ViewNull(), null);
+            Process.Start(System.Reflection.Assembly.GetExecutingAssembly().Location);
+            Application.Current.Shutdown();
         }
 
         /// <summary>
-        /// Sostituisce il database con la copia: dal database master, con il database in uso esclusivo.
+        /// Sostituisce il database con la copia: dal database master, con il database in uso esclusivo;
+        /// ogni file della copia va sul file dello stesso tipo (dati o log) del database in uso.
         /// </summary>
         private static void RestoreDatabase(string file)
         {
@@ -756,12 +758,35 @@ namespace Fatturo
             using (SqlCommand command = connection.CreateCommand())
             {
                 connection.Open();
-                command.CommandText =
-                    "DECLARE @sql nvarchar(max) = N'ALTER DATABASE ' + QUOTENAME(@database) + N' SET SINGLE_USER WITH ROLLBACK IMMEDIATE'; EXEC (@sql); " +
-                    "RESTORE DATABASE @database FROM DISK = @file WITH REPLACE; " +
-                    "SET @sql = N'ALTER DATABASE ' + QUOTENAME(@database) + N' SET MULTI_USER'; EXEC (@sql);";
                 command.Parameters.AddWithValue("@database", database);
                 command.Parameters.AddWithValue("@file", file);
+                Dictionary<string, string> currentFiles = new Dictionary<string, string>();
+                command.CommandText = "SELECT CASE type WHEN 1 THEN 'L' ELSE 'D' END, physical_name FROM sys.master_files WHERE database_id = DB_ID(@database)";
+                using (SqlDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        currentFiles[reader.GetString(0)] = reader.GetString(1);
+                    }
+                }
+                List<SqlParameter> moveParameters = new List<SqlParameter>();
+                string move = "";
+                command.CommandText = "RESTORE FILELISTONLY FROM DISK = @file";
+                using (SqlDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        int i = moveParameters.Count;
+                        move += ", MOVE @logical" + i + " TO @physical" + i;
+                        moveParameters.Add(new SqlParameter("@logical" + i, (string)reader["LogicalName"]));
+                        moveParameters.Add(new SqlParameter("@physical" + i, currentFiles[(string)reader["Type"]]));
+                    }
+                }
+                command.Parameters.AddRange(moveParameters.ToArray());
+                command.CommandText =
+                    "DECLARE @sql nvarchar(max) = N'ALTER DATABASE ' + QUOTENAME(@database) + N' SET SINGLE_USER WITH ROLLBACK IMMEDIATE'; EXEC (@sql); " +
+                    "RESTORE DATABASE @database FROM DISK = @file WITH REPLACE" + move + "; " +
+                    "SET @sql = N'ALTER DATABASE ' + QUOTENAME(@database) + N' SET MULTI_USER'; EXEC (@sql);";
                 command.ExecuteNonQuery();
             }
         }

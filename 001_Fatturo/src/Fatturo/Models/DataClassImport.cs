@@ -1,5 +1,9 @@
 using Fatturo.Models.Versione_Precedente;
+using System.Data.Common;
 using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
+using System.Data.SQLite;
+using System.Data.SQLite.EF6;
 
 namespace Fatturo.Models
 {
@@ -79,6 +83,23 @@ namespace Fatturo.Models
         /// </summary>
         protected override void OnModelCreating(DbModelBuilder builder)
         {
+        }
+    }
+
+    /// <summary>
+    /// Configurazione di Entity Framework per i contesti di Fatturo: la connessione SQLite dell'import
+    /// non indica la sua factory, quindi la si dà qui; le altre connessioni la indicano da sé.
+    /// </summary>
+    public class CDbConfiguration : DbConfiguration, IDbProviderFactoryResolver
+    {
+        public CDbConfiguration()
+        {
+            SetProviderFactoryResolver(this);
+        }
+
+        public DbProviderFactory ResolveProviderFactory(DbConnection connection)
+        {
+            return connection is SQLiteConnection ? SQLiteProviderFactory.Instance : DbProviderFactories.GetFactory(connection);
         }
     }
 }
