@@ -59,7 +59,7 @@ namespace Fatturo.ViewModel
             invoice.FatturaElettronicaHeader = new FatturaElettronicaHeader();
             invoice.FatturaElettronicaHeader.DatiTrasmissione = new DatiTrasmissione();
             invoice.FatturaElettronicaHeader.DatiTrasmissione.IdTrasmittente = new IdTrasmittente { IdPaese = "IT", IdCodice = String.IsNullOrEmpty(cUser.TaxCode) ? cUser.VAT : cUser.TaxCode };
-            invoice.FatturaElettronicaHeader.DatiTrasmissione.ProgressivoInvio = cInvoice.IntInvoiceSerial.ToString("D5");
+            invoice.FatturaElettronicaHeader.DatiTrasmissione.ProgressivoInvio = cInvoice.IntInvoiceSerial.ToString("D3");
             invoice.FatturaElettronicaHeader.DatiTrasmissione.FormatoTrasmissione = "FPA12";
             invoice.FatturaElettronicaHeader.DatiTrasmissione.CodiceDestinatario = cInvoice.Client != null ? cInvoice.Client.CodUniOu : null;
 
@@ -105,7 +105,8 @@ namespace Fatturo.ViewModel
                     TipoCassa = cUser.InsuranceFund.Code,
                     AlCassa = Amount(cUser.InsuranceRatio ?? 0),
                     ImportoContributoCassa = Amount(dSign * cInvoice.InsuranceAmount),
-                    ImponibileCassa = Amount(dSign * cInvoice.NetTotal),
+                    // Il contributo è calcolato (Calculus.CalculateInsurance) sulle sole righe con cassa
+                    ImponibileCassa = Amount(dSign * cInvoice.InvoiceLines.Where(l => l.Insurance).Sum(l => l.TotalPrice * (cUser.InsuranceRatioTotal ?? 0) / 100)),
                     AliquotaIVA = cInvoice.InvoiceLines.Count > 0 && cInvoice.InvoiceLines[0].VAT != null ? Amount(cInvoice.InvoiceLines[0].VAT.Value) : Amount(0),
                     Ritenuta = cInvoice.Holding ? "SI" : null
                 });
@@ -289,7 +290,7 @@ namespace Fatturo.ViewModel
 
         private bool CanSaveXmlExecute(object param)
         {
-            return invoice.FatturaElettronicaBody.DatiBeniServizi.DettaglioLinee.Count > 0 && NatureZeroList.All(n => !String.IsNullOrEmpty(n.Nature));
+            return invoice.FatturaElettronicaBody.DatiBeniServizi.DettaglioLinee.Any(l => l != m_cExpensesLine) && NatureZeroList.All(n => !String.IsNullOrEmpty(n.Nature));
         }
 
         /// <summary>
