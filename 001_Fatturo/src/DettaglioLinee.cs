@@ -2,10 +2,11 @@ using Fatturo.Models;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Xml.Serialization;
 
 [Serializable()]
-public class DettaglioLinee
+public class DettaglioLinee : INotifyPropertyChanged
 {
     #region Public Properties
     private int numeroLinea;
@@ -87,13 +88,17 @@ public class DettaglioLinee
 
                 prezzoU = prezzoU.Replace(".", ",");
                 quantit = quantit.Replace(".", ",");
-                decimal prezzoUni = Convert.ToDecimal(prezzoU);
-                decimal qant = Convert.ToDecimal(quantit);
-                decimal prezzo = Math.Round((prezzoUni * qant), 2);
-                prezzoT = String.Format("{0:N2}", prezzo);
-                prezzoT = prezzoT.Replace(".", "");
-                prezzoT = prezzoT.Replace(",", ".");
-                prezzoTotale = prezzoT;
+                CultureInfo italiano = CultureInfo.GetCultureInfo("it-IT");
+                decimal prezzoUni, qant;
+                if (Decimal.TryParse(prezzoU, NumberStyles.Number, italiano, out prezzoUni) && Decimal.TryParse(quantit, NumberStyles.Number, italiano, out qant))
+                {
+                    decimal prezzo = Math.Round((prezzoUni * qant), 2, MidpointRounding.AwayFromZero);
+                    prezzoT = String.Format(italiano, "{0:N2}", prezzo);
+                    prezzoT = prezzoT.Replace(".", "");
+                    prezzoT = prezzoT.Replace(",", ".");
+                    prezzoTotale = prezzoT;
+                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("PrezzoTotale"));
+                }
             }
 
         PropertyChangedEventHandler handler = PropertyChanged;

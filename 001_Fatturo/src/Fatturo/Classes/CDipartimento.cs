@@ -708,6 +708,7 @@ namespace Fatturo.Classes
                 m_bIsUpdating = true;
                 if (lstView.SelectedItem == null)
                 {               
+                    this.SelectedCommon = string.Empty;
                     this.SelectedCap = string.Empty;
                     this.SelectedProvince = string.Empty;
                     this.SelectedAdminCode = string.Empty;

@@ -153,6 +153,7 @@ namespace Fatturo.Classes
                 Storyboard.SetTarget(storyboard, this);
                 // The property path expects the border brush to be a SolidColorBrush.
                 Storyboard.SetTargetProperty(storyboard, new PropertyPath("(Border.BorderBrush).(SolidColorBrush.Color)"));
+                storyboard.Begin();
               
         }
 

@@ -6,12 +6,10 @@ using System.ComponentModel;
 namespace Fatturo.Models
 {
     /// <summary>
-    /// Attachment data for the invoice. The class raises PropertyChanged but does not declare
-    /// INotifyPropertyChanged, so binding only sees changes if the class is bound through that
-    /// event by name.
+    /// Attachment data for the invoice, with change notification for the bound views.
     /// </summary>
     [Serializable()]
-    public class Allegati
+    public class Allegati : INotifyPropertyChanged
     {
         private string nome;
         private string descrizione;

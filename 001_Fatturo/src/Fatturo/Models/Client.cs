@@ -570,8 +570,9 @@ namespace Fatturo.Models
                     if (!String.IsNullOrEmpty(App.txCode.GetProvinceFromIstatCode(_BirthIstatCode)))
                     {
                         // The backing field is written directly so the BirthCommon setter does not
-                        // run its own lookup again.
+                        // run its own lookup again; its notice is raised here.
                         _BirthCommon = App.txCode.GetCommonFromIstatCode(_BirthIstatCode);
+                        OnPropertyChanged("BirthCommon");
                         BirthProvince = App.txCode.GetProvinceFromIstatCode(_BirthIstatCode);
                         BirthState = "ITALIA";
 

@@ -5,11 +5,11 @@ using System.ComponentModel;
 namespace Fatturo.Models
 {
     /// <summary>
-    /// Article code. It has its own PropertyChanged event rather than BaseClass, and no XmlElement
+    /// Article code. It implements INotifyPropertyChanged itself rather than through BaseClass, and no XmlElement
     /// orders, so declaration order sets the XML order.
     /// </summary>
     [Serializable()]
-    public class CodiceArticolo
+    public class CodiceArticolo : INotifyPropertyChanged
     {
         private string codiceTipo;
         private string codiceValore;

@@ -12,7 +12,7 @@ namespace Fatturo.Models
     /// raise change notification.
     /// </summary>
     [Serializable()]
-    public class DatiPagamento
+    public class DatiPagamento : INotifyPropertyChanged
     {
         private DettaglioPagamento _DettaglioPagamento;
         private string condizioniPagamento;

@@ -334,7 +334,7 @@ namespace Fatturo.Models
 
         /// <summary>
         /// When the invoice has a number (or the UpdateSerial setting is on), InvoiceSerial is rebuilt
-        /// as number plus suffix, e.g. 12 and "/A" give "12/A"; an imported text serial with number 0 is kept. No InvoiceSerial notice is raised, so bound views do not
+        /// as number plus suffix, e.g. 12 and "/A" give "12/A"; an imported text serial with number 0 is kept. An InvoiceSerial notice is raised, so bound views
         /// refresh it.
         /// </summary>
         public int IntInvoiceSerial
@@ -350,6 +350,7 @@ namespace Fatturo.Models
                 if (Properties.Settings.Default.UpdateSerial || _IntInvoiceSerial != 0)
                 {
                     _InvoiceSerial = _IntInvoiceSerial.ToString() + _SuffixStringInvoiceSerial;
+                    OnPropertyChanged("InvoiceSerial");
                 }
             }
         }
@@ -371,6 +372,7 @@ namespace Fatturo.Models
                 if (Properties.Settings.Default.UpdateSerial || _IntInvoiceSerial != 0)
                 {
                     _InvoiceSerial = _IntInvoiceSerial.ToString() + _SuffixStringInvoiceSerial;
+                    OnPropertyChanged("InvoiceSerial");
                 }
             }
         }

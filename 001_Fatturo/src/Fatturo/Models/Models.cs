@@ -1220,10 +1220,10 @@ namespace Fatturo.Models.Versione_Precedente
                 base.OnPropertyChanged("IntInvoiceSerial");
                 if (Settings.Default.UpdateSerial)
                 {
-                    // This writes the backing field directly, so no "InvoiceSerial" change
-                    // notification is raised. Bindings to InvoiceSerial do not refresh until
-                    // something else notifies them.
+                    // This writes the backing field directly and raises the "InvoiceSerial" change
+                    // notification, so bindings to InvoiceSerial refresh.
                     this._InvoiceSerial = string.Concat(this._IntInvoiceSerial.ToString(), this._SuffixStringInvoiceSerial);
+                    base.OnPropertyChanged("InvoiceSerial");
                 }
             }
         }
@@ -1243,9 +1243,9 @@ namespace Fatturo.Models.Versione_Precedente
                 base.OnPropertyChanged("SuffixStringInvoiceSerial");
                 if (Settings.Default.UpdateSerial)
                 {
-                    // Like the number setter, this updates the field without notifying
-                    // "InvoiceSerial".
+                    // Like the number setter, this updates the field and notifies "InvoiceSerial".
                     this._InvoiceSerial = string.Concat(this._IntInvoiceSerial.ToString(), this._SuffixStringInvoiceSerial);
+                    base.OnPropertyChanged("InvoiceSerial");
                 }
             }
         }

@@ -200,8 +200,8 @@ namespace Fatturo.Models
         {
             // Copy for creating a new product from an existing one. ID is left at its default so
             // the copy is saved as a new record. Category, unit and VAT references are shared, not
-            // duplicated. Only Price1 is copied; Price2 and Price3 stay 0.
-            return new Product() { Code = this.Code, Description = this.Description, CurCategory = this.CurCategory, CurSubCategory = this.CurSubCategory, FreeField1 = this.FreeField1, FreeField2 = this.FreeField2, FreeField3 = this.FreeField3, KTypeProduct = this.KTypeProduct, Manufacter = this.Manufacter, MeasurementType = this.MeasurementType, Note = this.Note, Price1 = this.Price1, Url = this.Url, VatType = this.VatType };
+            // duplicated. All three prices are copied.
+            return new Product() { Code = this.Code, Description = this.Description, CurCategory = this.CurCategory, CurSubCategory = this.CurSubCategory, FreeField1 = this.FreeField1, FreeField2 = this.FreeField2, FreeField3 = this.FreeField3, KTypeProduct = this.KTypeProduct, Manufacter = this.Manufacter, MeasurementType = this.MeasurementType, Note = this.Note, Price1 = this.Price1, Price2 = this.Price2, Price3 = this.Price3, Url = this.Url, VatType = this.VatType };
         }
         #endregion
 

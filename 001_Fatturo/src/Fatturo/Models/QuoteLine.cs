@@ -130,8 +130,7 @@ namespace Fatturo.Models
         public virtual Quote Parent
         {
             get { return m_cParent; }
-            // Raises the notification under the name Invoice rather than Parent.
-            set { m_cParent = value; OnPropertyChanged("Invoice"); }
+            set { m_cParent = value; OnPropertyChanged("Parent"); }
         }
         #endregion
 

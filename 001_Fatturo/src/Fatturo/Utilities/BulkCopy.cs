@@ -360,9 +360,8 @@ namespace Fatturo.Utilities
                         invoiceLine.TotalPrice = reader.IsDBNull(reader.GetOrdinal("ImportoTotale")) ? 0 : System.Convert.ToDecimal(reader.GetString(reader.GetOrdinal("ImportoTotale")));
                         decimal tempQty = System.Convert.ToDecimal(invoiceLine.Quantity);
                         // Unit price is derived, not read: 150 total over quantity 3 gives 50. A
-                        // zero quantity, including a null one mapped to 0, throws here and stops
-                        // the lines still to be read.
-                        invoiceLine.ElementPrice = invoiceLine.TotalPrice / tempQty;
+                        // zero quantity, including a null one mapped to 0, keeps the total as price.
+                        invoiceLine.ElementPrice = tempQty == 0 ? invoiceLine.TotalPrice : invoiceLine.TotalPrice / tempQty;
                         invoiceLine.Holding = reader.IsDBNull(reader.GetOrdinal("Ritenuta")) ? false : reader.GetBoolean(reader.GetOrdinal("Ritenuta"));
                         invoiceLine.Insurance = reader.IsDBNull(reader.GetOrdinal("ACassa")) ? false : reader.GetBoolean(reader.GetOrdinal("ACassa"));
 

@@ -7,19 +7,18 @@ namespace Fatturo.Utilities
 {
     /// <summary>
     /// Fills in line and document totals of an Invoice or Quote in place. The running sums are
-    /// fields shared by both overloads, so invoice and quote calls on one instance feed each other.
+    /// fields shared by both overloads; CalculateAllRows starts them again from zero.
     /// </summary>
     public class Calculus
     {
         readonly DataClass ctx;
         /// <summary>
-        /// Zero until CalculateExpenses runs with a VAT rate; CalculateAllRows adds whatever value
-        /// it holds at that moment.
+        /// Set by CalculateExpenses (zero without a VAT rate on expenses); CalculateAllRows adds
+        /// whatever value it holds at that moment.
         /// </summary>
         private decimal vatOnExpenses;
         /// <summary>
-        /// tempNetTotal and tempIvaPrice only grow in CalculateAllRows and are never reset in this
-        /// class, so a second call adds every line again.
+        /// tempNetTotal and tempIvaPrice are reset and summed by CalculateAllRows.
         /// </summary>
         private decimal tempNetTotal;
         private decimal tempIvaPrice;
@@ -76,12 +75,13 @@ namespace Fatturo.Utilities
             var multiplier = 100.00m;
             try
             {
-                // Declared outside the loop, so a line with no VAT takes the previous line's rate,
-                // or zero on the first line.
-                decimal ivaPrice = 0.0m;
-                
+                tempNetTotal = 0;
+                tempIvaPrice = 0;
+
                 for (int countInvoice = 0; countInvoice < invoice.InvoiceLines.Count; countInvoice++)
                 {
+                    // A line with no VAT has a zero rate.
+                    decimal ivaPrice = 0.0m;
                     tempNetTotal += invoice.InvoiceLines[countInvoice].TotalPrice;
                     if (invoice.InvoiceLines[countInvoice].VAT != null)
                     {
@@ -126,17 +126,19 @@ namespace Fatturo.Utilities
         }
 
         /// <summary>
-        /// Same rules as the invoice overload, adding into the same shared sums.
+        /// Same rules as the invoice overload, in the same shared sums.
         /// </summary>
         public void CalculateAllRows(Quote cQuote)
         {
             var multiplier = 100.00m;
             try
             {
-                decimal ivaPrice = 0.0m;
+                tempNetTotal = 0;
+                tempIvaPrice = 0;
 
                 for (int countQuote = 0; countQuote < cQuote.QuoteLines.Count; countQuote++)
                 {
+                    decimal ivaPrice = 0.0m;
                     tempNetTotal += cQuote.QuoteLines[countQuote].TotalPrice;
                     if (cQuote.QuoteLines[countQuote].VAT != null)
                     {
@@ -175,13 +177,13 @@ namespace Fatturo.Utilities
 
         /// <summary>
         /// Reuses the sums from the last CalculateAllRows, so that method must run first. With no
-        /// VAT rate on expenses, nothing changes, not even NetTotal.
+        /// VAT rate on expenses, the expenses VAT is zero and the totals are left as they are.
         /// </summary>
         public void CalculateExpenses(Invoice invoice)
         {
             try
             {
-                
+                vatOnExpenses = 0;
                 if (invoice.VATOnExpenses != null)
                 {
                     decimal vatTemp = ((decimal)invoice.VATOnExpenses.Value)/100;
@@ -201,7 +203,7 @@ namespace Fatturo.Utilities
         {
             try
             {
-                
+                vatOnExpenses = 0;
                 if (cQuote.VATOnExpenses != null)
                 {
                     decimal vatTemp = ((decimal)cQuote.VATOnExpenses.Value) / 100;
@@ -361,14 +363,14 @@ namespace Fatturo.Utilities
             {
                 invoice.TotalDocument = invoice.VATTotal + invoice.NetTotal + invoice.InsuranceAmount;
                 // With Holding set, the withholding is deducted from the document total; otherwise
-                // HoldingAmount is added to it.
+                // the total is the document total.
                 if (invoice.Holding)
                 {
                     invoice.Total = invoice.TotalDocument - Convert.ToDecimal(invoice.HoldingAmount);
                 }
                 else
                 {
-                    invoice.Total = invoice.TotalDocument + Convert.ToDecimal(invoice.HoldingAmount);
+                    invoice.Total = invoice.TotalDocument;
                 }
             }
             catch (Exception ex)
@@ -388,7 +390,7 @@ namespace Fatturo.Utilities
                 }
                 else
                 {
-                    cQuote.Total = cQuote.TotalDocument + Convert.ToDecimal(cQuote.HoldingAmount);
+                    cQuote.Total = cQuote.TotalDocument;
                 }
             }
             catch (Exception ex)

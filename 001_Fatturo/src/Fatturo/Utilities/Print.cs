@@ -48,13 +48,13 @@ namespace Fatturo.Utilities
 
                 try
                 {
-                    // The template is looked up relative to the current working directory. If it
-                    // is not found, nothing happens and the method falls through to return null.
-                    if (File.Exists("TemplateBaseFattura2.docx"))
+                    // The template is looked up beside the program. If it is not found, nothing
+                    // happens and the method falls through to return null.
+                    if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TemplateBaseFattura2.docx")))
                     {
                         // CreateInvoiceFromTemplate2 is the layout actually used for export.
                         // CreateInvoiceFromTemplate is not called from here.
-                        gDocument = CreateInvoiceFromTemplate2(Novacode.DocX.Load("TemplateBaseFattura2.docx"));
+                        gDocument = CreateInvoiceFromTemplate2(Novacode.DocX.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TemplateBaseFattura2.docx")));
                         SaveFileDialog dlg = new SaveFileDialog();
                         // The d/M/yyyy format has no leading zeros. For example, 5 March 2024
                         // becomes 5/3/2024 and then 5_3_2024 in the file name.
@@ -659,6 +659,7 @@ namespace Fatturo.Utilities
                     heightnew = 100;
                     widthnew = (img.Width * heightnew) / img.Height;
                 }
+                img.Dispose();
 
                 Novacode.Picture p = template.AddImage(_UserViewModel.MainUser.LogoName).CreatePicture(heightnew, widthnew);
 
@@ -949,10 +950,9 @@ namespace Fatturo.Utilities
             int Id;
             // The row count of the lines table depends on the code of the first invoice line only.
             // Code "MIN" gives 9 rows and any other code gives 10. Row 0 is a blank spacer, so the
-            // invoice can hold at most 8 or 9 lines. The fill loop below indexes Rows[i] up to the
-            // line count, so this limit must hold. This line also requires at least one invoice
-            // line with a non-null VAT.
-            if (_InvoiceViewModel.Selection.InvoiceLines[0].VAT.Code == "MIN")
+            // table grows when the invoice has more than 8 or 9 lines, as the fill loop below
+            // indexes Rows[i] up to the line count.
+            if (_InvoiceViewModel.Selection.InvoiceLines.FirstOrDefault()?.VAT?.Code == "MIN")
             {
                 Id = 9;
             }
@@ -960,6 +960,7 @@ namespace Fatturo.Utilities
             {
                 Id = 10;
             }
+            Id = Math.Max(Id, dtFromDb.Rows.Count + 1);
 
             Novacode.Table nineTable = template.AddTable(Id, dtFromDb.Columns.Count);
             nineTable.Design = Novacode.TableDesign.TableGrid;
@@ -1123,7 +1124,7 @@ namespace Fatturo.Utilities
             // The check is case-insensitive here, while the "MIN" check above matches exactly and
             // case-sensitively. Only the first line's VAT code decides which legal note is added.
             // A code that matches neither "minimi" nor "forfettario2015" gets no note at all.
-            if (_InvoiceViewModel.Selection.InvoiceLines[0].VAT.Code.ToLower() == "minimi")
+            if (_InvoiceViewModel.Selection.InvoiceLines.FirstOrDefault()?.VAT?.Code.ToLower() == "minimi")
             {
                 //Dichiaro una nuova tabella a una riga e una colonna.
                 Novacode.Table nineTableZero = template.AddTable(1, 1);
@@ -1179,7 +1180,7 @@ namespace Fatturo.Utilities
                 template.InsertTable(nineTableMinimi);
             }
 
-            if (_InvoiceViewModel.Selection.InvoiceLines[0].VAT.Code.ToLower() == "forfettario2015")
+            if (_InvoiceViewModel.Selection.InvoiceLines.FirstOrDefault()?.VAT?.Code.ToLower() == "forfettario2015")
             {
                 //Dichiaro una nuova tabella a una riga e una colonna.
                 Novacode.Table nineTableZero = template.AddTable(1, 1);
@@ -1252,10 +1253,10 @@ namespace Fatturo.Utilities
                 // invoice.
                 if (DevExpress.Xpf.Core.DXMessageBox.Show("Questo cliente ha un indirizzo di destinazione diverso dall'indirizzo di fatturazione. Preferisci usare l'indirizzo di destinazione?", "Attenzione...", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    // Choosing the destination address always uses CompanyName, TaxCode and VAT,
-                    // even for a physical person. The company fields CompanyTaxCode and
-                    // CompanyVATNumber are not used in this branch.
-                    t.Rows.Add(_InvoiceViewModel.Selection.Client.CompanyName, _InvoiceViewModel.Selection.Client.OtherAddress, _InvoiceViewModel.Selection.Client.OtherZipCode, _InvoiceViewModel.Selection.Client.OtherCity, _InvoiceViewModel.Selection.Client.OtherProvince, _InvoiceViewModel.Selection.Client.TaxCode, _InvoiceViewModel.Selection.Client.VAT);
+                    // Choosing the destination address keeps the name, tax code and VAT of the
+                    // branches below: personal ones for a physical person, company ones otherwise.
+                    t.Rows.Add(_InvoiceViewModel.Selection.Client.IsPhysicalPerson ? _InvoiceViewModel.Selection.Client.Title + " " + _InvoiceViewModel.Selection.Client.Surname + " " + _InvoiceViewModel.Selection.Client.Name : _InvoiceViewModel.Selection.Client.CompanyName, _InvoiceViewModel.Selection.Client.OtherAddress, _InvoiceViewModel.Selection.Client.OtherZipCode, _InvoiceViewModel.Selection.Client.OtherCity, _InvoiceViewModel.Selection.Client.OtherProvince,
+                        _InvoiceViewModel.Selection.Client.IsPhysicalPerson ? _InvoiceViewModel.Selection.Client.TaxCode : _InvoiceViewModel.Selection.Client.CompanyTaxCode, _InvoiceViewModel.Selection.Client.IsPhysicalPerson ? _InvoiceViewModel.Selection.Client.VAT : _InvoiceViewModel.Selection.Client.CompanyVATNumber);
                 }
                 else if (_InvoiceViewModel.Selection.Client.IsPhysicalPerson)
                 {

@@ -45,11 +45,11 @@ namespace Fatturo.Utilities
 
             try
             {
-                // The template is looked up by a relative name, so it resolves against the
-                // process's current working directory, not the executable's folder.
-                if (File.Exists("TemplateBaseFattura2.docx"))
+                // The template is looked up in the executable's folder, whatever the process's
+                // current working directory.
+                if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TemplateBaseFattura2.docx")))
                 {
-                    gDocument = CreateQuoteFromTemplate(DocX.Load("TemplateBaseFattura2.docx"));
+                    gDocument = CreateQuoteFromTemplate(DocX.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TemplateBaseFattura2.docx")));
 
                     string strData = string.Format("{0:d/M/yyyy}", m_cQuoteVM.Selection.Date);
 
@@ -135,6 +135,7 @@ namespace Fatturo.Utilities
                     imgHeight = 100;
                     imgWidth = img.Width * imgHeight / img.Height;
                 }
+                img.Dispose();
 
                 // CreatePicture takes height first, then width.
                 Picture pic = template.AddImage(m_cUserViewModel.MainUser.LogoName).CreatePicture(imgHeight, imgWidth);
@@ -359,8 +360,8 @@ namespace Fatturo.Utilities
             t6.Alignment = Alignment.center;
 
             // The VAT code of the first quote line alone decides whether the flat-rate notice is
-            // added below; a first line without VAT gets no notice.
-            string key = m_cQuoteVM.Selection.QuoteLines[0].VAT != null ? m_cQuoteVM.Selection.QuoteLines[0].VAT.Code : null;
+            // added below; a quote without lines, or a first line without VAT, gets no notice.
+            string key = m_cQuoteVM.Selection.QuoteLines.FirstOrDefault()?.VAT?.Code;
 
             Formatting f5 = new Formatting();
             f5.Size = 10;
@@ -632,14 +633,14 @@ namespace Fatturo.Utilities
 
             // When the client has an alternate address, the user is asked during document
             // creation, so this method can block on a dialog. Answering Yes uses the alternate
-            // address fields together with the company name and the personal tax code and VAT,
-            // whether or not the client is a physical person.
+            // address fields with the name, tax code and VAT of the branches below.
             if (!string.IsNullOrEmpty(m_cQuoteVM.Selection.Client.OtherAddress))
             {
                 if (DXMessageBox.Show("Questo cliente ha un indirizzo di destinazione diverso dall'indirizzo di fatturazione. Preferisci usare l'indirizzo di destinazione?", "Fatturo", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    dt.Rows.Add(m_cQuoteVM.Selection.Client.CompanyName, m_cQuoteVM.Selection.Client.OtherAddress, m_cQuoteVM.Selection.Client.OtherZipCode,
-                            m_cQuoteVM.Selection.Client.OtherCity, m_cQuoteVM.Selection.Client.OtherProvince, m_cQuoteVM.Selection.Client.TaxCode, m_cQuoteVM.Selection.Client.VAT);
+                    dt.Rows.Add(m_cQuoteVM.Selection.Client.IsPhysicalPerson ? m_cQuoteVM.Selection.Client.Title + " " + m_cQuoteVM.Selection.Client.Surname + " " + m_cQuoteVM.Selection.Client.Name : m_cQuoteVM.Selection.Client.CompanyName, m_cQuoteVM.Selection.Client.OtherAddress, m_cQuoteVM.Selection.Client.OtherZipCode,
+                            m_cQuoteVM.Selection.Client.OtherCity, m_cQuoteVM.Selection.Client.OtherProvince, m_cQuoteVM.Selection.Client.IsPhysicalPerson ? m_cQuoteVM.Selection.Client.TaxCode : m_cQuoteVM.Selection.Client.CompanyTaxCode,
+                            m_cQuoteVM.Selection.Client.IsPhysicalPerson ? m_cQuoteVM.Selection.Client.VAT : m_cQuoteVM.Selection.Client.CompanyVATNumber);
                 }
                 else
                 {

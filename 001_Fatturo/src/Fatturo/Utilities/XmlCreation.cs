@@ -110,7 +110,7 @@ namespace Fatturo.Utilities
 
                     // Body-level management data is attached to every line. The same objects are
                     // shared by all lines, so the number conversion and date rewrite below act on
-                    // the shared object once for each line.
+                    // the shared object once for each line; both leave a converted value as it is.
                     if (fatturaElettronica.FatturaElettronicaBody.AltriDatiGestionali.Count > 0)
                     {
                         string format = "yyyy-MM-dd";
@@ -444,7 +444,9 @@ namespace Fatturo.Utilities
             }
             catch(Exception ex)
             {
+                // A conversion error is shown and no file is written.
                 DevExpress.Xpf.Core.DXMessageBox.Show(ex.Message);
+                return;
             }
             try
             {
@@ -539,11 +541,12 @@ namespace Fatturo.Utilities
         public string StringNumberWithPoint(string num)
         {
             string result = "";
-            // Numbers longer than six characters have their dots stripped, as if those dots were
-            // thousands separators; shorter ones turn a dot into a comma, as if it were a decimal
-            // point. The parse after this uses the current culture, so the result depends on the
-            // machine's decimal separator.
-            if (num.Length > 6)
+            // Numbers with a comma, or with more than one dot, have their dots stripped as
+            // thousands separators; otherwise a dot is a decimal point and becomes a comma. A
+            // number already normalised ("1234.50") thus comes out the same. The parse and the
+            // format after this use the Italian culture.
+            System.Globalization.CultureInfo italiano = System.Globalization.CultureInfo.GetCultureInfo("it-IT");
+            if (num.Contains(",") || num.Split('.').Length > 2)
             {
                 num = num.Replace(".", "");
             }
@@ -551,23 +554,22 @@ namespace Fatturo.Utilities
             {
                 num = num.Replace(".", ",");
             }
-            // The value is rounded to two decimals before formatting, so "12,345" becomes 12.35
-            // under the default midpoint rounding, which is to even (12.345 lies between 12.34 and
-            // 12.35, and 4 is... actually the default rounds to the even digit).
-            Decimal temp = Math.Round(Convert.ToDecimal(num), 2);
+            // The value is rounded to two decimals before formatting, so "12,345" becomes 12.34
+            // under the default midpoint rounding, which is to the even digit.
+            Decimal temp = Math.Round(Convert.ToDecimal(num, italiano), 2);
             if (temp % 1 == 0)
             {
                 // The N2 format gives two decimals with the culture's group and decimal marks.
                 // Stripping dots and then turning commas into dots gives a plain "1234.50" form,
-                // but only where the culture uses dots for groups and commas for decimals.
-                result = String.Format("{0:N2}", temp).Replace(".", "").Replace(",", ".");
+                // as the Italian culture uses dots for groups and commas for decimals.
+                result = String.Format(italiano, "{0:N2}", temp).Replace(".", "").Replace(",", ".");
             }
             else
             {
                 // This branch computes the same rounded value as the whole-number branch, so both
                 // paths yield identical output.
-                Decimal test2 = Math.Round(Convert.ToDecimal(num), 2);
-                result = String.Format("{0:N2}", test2).Replace(".", "").Replace(",", ".");
+                Decimal test2 = Math.Round(Convert.ToDecimal(num, italiano), 2);
+                result = String.Format(italiano, "{0:N2}", test2).Replace(".", "").Replace(",", ".");
             }
             return result;
         }

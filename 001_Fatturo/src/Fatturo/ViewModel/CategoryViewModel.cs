@@ -154,8 +154,9 @@ namespace Fatturo.ViewModel
             Selection = null;
 
             // Unlike SaveExecute this call is not wrapped in try/catch, so a failed delete
-            // propagates to the caller.
+            // propagates to the caller. After the save the list no longer shows the category.
             App.Context.SaveChanges();
+            UpdateListCategories();
             UpdateListCategories();
             App.m_cMainWnd.m_cProductVm.UpdateList();
         }

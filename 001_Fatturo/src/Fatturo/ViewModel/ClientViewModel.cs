@@ -197,9 +197,12 @@ namespace Fatturo.ViewModel
 			// so it does not include this unsaved one.
 			App.Context.Quotes.Local.Add(CurQuote);
             // The serial is the stored quote count plus one, padded to four digits: with 41 stored
-            // quotes it becomes "0042". After a quote is deleted the count drops, so a later
-            // serial can repeat an earlier one.
-            CurQuote.QuoteSerial = String.Format("{0,4:D4}", App.Context.Quotes.Count() + 1);
+            // quotes it becomes "0042". After a quote is deleted that serial can be in use, so the
+            // next free one is taken.
+            List<string> cSerials = App.Context.Quotes.Select(q => q.QuoteSerial).ToList();
+            int iSerial = cSerials.Count + 1;
+            while (cSerials.Contains(String.Format("{0,4:D4}", iSerial))) iSerial++;
+            CurQuote.QuoteSerial = String.Format("{0,4:D4}", iSerial);
 			// Takes the insurance text from the first locally loaded user; this throws if no user
 			// is loaded.
 			CurQuote.InfoInsurance = App.Context.Users.Local.First().InfoInsurance;
@@ -270,14 +273,14 @@ namespace Fatturo.ViewModel
 		{
 			try
 			{
-				// A failure during calculation is swallowed and leaves TaxCode unchanged. Sex 0
+				// A failure during calculation is shown and leaves TaxCode unchanged. Sex 0
 				// maps to "F" and any other value to "M".
 				Selection.TaxCode = App.txCode.CalculateTaxCode(Selection.Name, Selection.Surname,
 					Selection.Birthday.HasValue ? Selection.Birthday.Value.ToShortDateString() : "01/01/1930", Selection.Sex == 0 ? "F" : "M", Selection.BirthIstatCode);
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
-
+				DXMessageBox.Show(ex.Message, "Fatturo", MessageBoxButton.OK, MessageBoxImage.Error);
 			}
 		}
 
@@ -340,10 +343,9 @@ namespace Fatturo.ViewModel
 								return;
 							}
 								App.Context.Clients.Local.Add(Selection);
-								// The list is reloaded before saving, so a new client that has not
-								// been stored yet may not appear in it.
-								Clients = new ObservableCollection<Client>(App.Context.Clients.OrderByDescending(c => c.ID));
+								// The list is reloaded after saving, so the new client appears in it.
 								App.Context.SaveChanges();
+								Clients = new ObservableCollection<Client>(App.Context.Clients.OrderByDescending(c => c.ID));
 								App.Msn.NotifyColleagues("ViewCloseAddClientWindowExecute");
 						}
 

@@ -379,10 +379,16 @@ namespace Fatturo.ViewModel
                 _AddClientGridEnabled = value;
                 OnPropertyChanged("AddClientGridEnabled");
 
-                // Any change, whether it enables or disables the grid, replaces ClientForInvoice
-                // with an empty client. Because of the ClientForInvoice setter, this also clears
-                // the client of the selected invoice.
-                ClientForInvoice = InvClient.FromClient(new Client());
+                // Any change replaces ClientForInvoice with an empty client. Enabling the grid
+                // also gives it to the selected invoice, through the ClientForInvoice setter, to be
+                // filled in; disabling it leaves the invoice's client as it is.
+                if (value)
+                    ClientForInvoice = InvClient.FromClient(new Client());
+                else
+                {
+                    _ClientForInvoice = InvClient.FromClient(new Client());
+                    OnPropertyChanged("ClientForInvoice");
+                }
             }
         }
             
@@ -571,12 +577,14 @@ namespace Fatturo.ViewModel
         {
             try
             {
-                // A failed save is only reported. Pending changes stay in the context and are sent
-                // again on the next SaveChanges.
+                // A failed save is reported, and CheckInvoiceDataResult tells the print and XML
+                // paths to stop. Pending changes stay in the context and are sent again on the
+                // next SaveChanges.
                 App.Context.SaveChanges();
             }
             catch (Exception ex)
             {
+                CheckInvoiceDataResult = false;
                 DXMessageBox.Show("Si è verificato un problema e non è stato possibile effettuare il salvataggio dei dati." 
                     + "\nMessaggio dell'errore: " + ex.Message, "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
             }
@@ -631,11 +639,10 @@ namespace Fatturo.ViewModel
                     if (invoiceCountInt1.Count() > 0) //se non è la prima fattura inserita nell'anno, uso il successivo
                     {
                         Selection.IntInvoiceSerial = invoiceCountInt1.Max(t => t.Serial) + 1;
-                        // First() runs as a database query with no ordering, so which invoice
-                        // supplies the suffix depends on the order the store returns. It cannot
-                        // throw here, because the count above is greater than zero.
-                        Invoice lastInvoiceWithSuffix = App.Context.Invoices.Where(i => (i.IsPAInvoice == IsPa) && (i.Date.Value.Year == DateTime.Now.Year)).First();
-                        if (!String.IsNullOrEmpty(lastInvoiceWithSuffix.SuffixStringInvoiceSerial))
+                        // The suffix comes from the highest-numbered invoice of this type and year
+                        // that has one; with none, the new invoice gets no suffix.
+                        Invoice lastInvoiceWithSuffix = App.Context.Invoices.Where(i => (i.IsPAInvoice == IsPa) && (i.Date.Value.Year == DateTime.Now.Year) && i.SuffixStringInvoiceSerial != null && i.SuffixStringInvoiceSerial != "").OrderByDescending(i => i.IntInvoiceSerial).FirstOrDefault();
+                        if (lastInvoiceWithSuffix != null && !String.IsNullOrEmpty(lastInvoiceWithSuffix.SuffixStringInvoiceSerial))
                             Selection.SuffixStringInvoiceSerial = lastInvoiceWithSuffix.SuffixStringInvoiceSerial;
                     }
                     else //altrimenti resetto
@@ -777,6 +784,7 @@ namespace Fatturo.ViewModel
             }
             catch (Exception ex)
             {
+                CheckInvoiceDataResult = false;
                 DXMessageBox.Show(ex.Message, "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }

@@ -362,9 +362,10 @@ namespace Fatturo.ViewModel
 
             if (cOfDialog.ShowDialog() == true)
             {
+                DataClassImport dbImport = null;
                 try
                 {
-                    DataClassImport dbImport = new DataClassImport();
+                    dbImport = new DataClassImport();
                     // SQL Server Compact needs only the file path as its data source. The import
                     // context is pointed at the chosen file before the connection is opened.
                     dbImport.Database.Connection.ConnectionString = "Data Source=" + cOfDialog.FileName;
@@ -395,15 +396,14 @@ namespace Fatturo.ViewModel
                             App.Context.Users.First().Fax = cImportUser.Fax;
                             App.Context.Users.First().IBAN = cImportUser.IBAN;
                             // Math.Round with 0 digits uses round-half-to-even. For example, 4.5
-                            // becomes 4, 5.5 becomes 6 and 20.4 becomes 20. Reading .Value
-                            // requires the old ratio to be non-null, otherwise it throws into the
-                            // catch below.
-                            App.Context.Users.First().InsuranceRatio = Math.Round(cImportUser.InsuranceRatio.Value,0);
-                            App.Context.Users.First().InsuranceRatioTotal = Math.Round(cImportUser.InsuranceRatioTotal.Value, 0);
+                            // becomes 4, 5.5 becomes 6 and 20.4 becomes 20. An unset old ratio
+                            // stays unset.
+                            App.Context.Users.First().InsuranceRatio = cImportUser.InsuranceRatio.HasValue ? Math.Round(cImportUser.InsuranceRatio.Value, 0) : (decimal?)null;
+                            App.Context.Users.First().InsuranceRatioTotal = cImportUser.InsuranceRatioTotal.HasValue ? Math.Round(cImportUser.InsuranceRatioTotal.Value, 0) : (decimal?)null;
                             App.Context.Users.First().Insurance = cImportUser.Insurance;
                             App.Context.Users.First().Holding = cImportUser.Holding;
-                            App.Context.Users.First().HoldingRatio = Math.Round( cImportUser.HoldingRatio.Value,0);
-                            App.Context.Users.First().HoldingRatioTotal = Math.Round(cImportUser.HoldingRatioTotal.Value,0);
+                            App.Context.Users.First().HoldingRatio = cImportUser.HoldingRatio.HasValue ? Math.Round(cImportUser.HoldingRatio.Value, 0) : (decimal?)null;
+                            App.Context.Users.First().HoldingRatioTotal = cImportUser.HoldingRatioTotal.HasValue ? Math.Round(cImportUser.HoldingRatioTotal.Value, 0) : (decimal?)null;
                             App.Context.Users.First().LogoName = cImportUser.LogoName;
                             App.Context.Users.First().ZipCode = cImportUser.ZipCode;
                             App.Context.Users.First().VAT = cImportUser.VAT;
@@ -455,12 +455,12 @@ namespace Fatturo.ViewModel
                         cUsr.E_mail        = cImportUser.E_mail;
                         cUsr.Fax           = cImportUser.Fax;
                         cUsr.IBAN          = cImportUser.IBAN;
-                        cUsr.InsuranceRatio = Math.Round(cImportUser.InsuranceRatio.Value,0);
-                        cUsr.InsuranceRatioTotal = Math.Round(cImportUser.InsuranceRatioTotal.Value,0);
+                        cUsr.InsuranceRatio = cImportUser.InsuranceRatio.HasValue ? Math.Round(cImportUser.InsuranceRatio.Value, 0) : (decimal?)null;
+                        cUsr.InsuranceRatioTotal = cImportUser.InsuranceRatioTotal.HasValue ? Math.Round(cImportUser.InsuranceRatioTotal.Value, 0) : (decimal?)null;
                         cUsr.Insurance     = cImportUser.Insurance;
                         cUsr.Holding       = cImportUser.Holding;
-                        cUsr.HoldingRatio  = Math.Round(cImportUser.HoldingRatio.Value,0);
-                        cUsr.HoldingRatioTotal = Math.Round(cImportUser.HoldingRatioTotal.Value,0);
+                        cUsr.HoldingRatio  = cImportUser.HoldingRatio.HasValue ? Math.Round(cImportUser.HoldingRatio.Value, 0) : (decimal?)null;
+                        cUsr.HoldingRatioTotal = cImportUser.HoldingRatioTotal.HasValue ? Math.Round(cImportUser.HoldingRatioTotal.Value, 0) : (decimal?)null;
                         cUsr.LogoName      = cImportUser.LogoName;
                         cUsr.ZipCode       = cImportUser.ZipCode;
                         cUsr.VAT           = cImportUser.VAT;
@@ -661,14 +661,18 @@ namespace Fatturo.ViewModel
 
 
 
-                    // The import connection is closed only on success. If an exception occurs,
-                    // this line is skipped.
+                    // The import connection is closed here on success; after an exception the
+                    // context is disposed below, which closes it too.
                     dbImport.Database.Connection.Close();
                 }
                 catch ( Exception ex )
                 {
-                    // Only the stack trace is shown, not the exception message.
-                    MessageBox.Show(ex.StackTrace);
+                    MessageBox.Show(ex.Message + "\n" + ex.StackTrace);
+                }
+                finally
+                {
+                    if (dbImport != null)
+                        dbImport.Dispose();
                 }
 
 

@@ -277,11 +277,18 @@ namespace Fatturo.ViewModel
         }
         public void GoBackExecute(object param)
         {
-            // Going back saves pending changes with no confirmation and no error handling, so a
-            // failing save stops the return to the list.
-            App.Context.SaveChanges();
-            UpdateList();
-            App.Msn.NotifyColleagues("ViewTypePaymentExecute");
+            // Going back saves pending changes with no confirmation; a failing save is shown and
+            // the page stays open.
+            try
+            {
+                App.Context.SaveChanges();
+                UpdateList();
+                App.Msn.NotifyColleagues("ViewTypePaymentExecute");
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("Si è verificato un problema e non è stato possibile effettuare il salvataggio dei dati.\nMessaggio dell'errore: " + ex.Message, "Fatturo", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         public ICommand CmdGoBackCommand
         {

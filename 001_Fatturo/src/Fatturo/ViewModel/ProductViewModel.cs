@@ -223,10 +223,14 @@ namespace Fatturo.ViewModel
 
             Selection = new Product();
             // The code is the stored product count plus one, padded to four digits. With 12
-            // products it becomes "0013", and above 9998 it grows to five digits. Count() reads
-            // the database, so products added but not yet saved are not counted and two unsaved
+            // products it becomes "0013", and above 9998 it grows to five digits. After deletions
+            // that code can be in use, so the next free one is taken. The query reads the
+            // database, so products added but not yet saved are not counted and two unsaved
             // additions get the same code.
-            Selection.Code = String.Format("{0,4:D4}", App.Context.Products.Count() + 1);
+            List<string> cCodes = App.Context.Products.Select(p => p.Code).ToList();
+            int iCode = cCodes.Count + 1;
+            while (cCodes.Contains(String.Format("{0,4:D4}", iCode))) iCode++;
+            Selection.Code = String.Format("{0,4:D4}", iCode);
             // Adding the product to the context makes ChangeTracker report changes. That enables
             // Save and Undo before anything is typed.
             App.Context.Products.Add(Selection);
@@ -582,10 +586,10 @@ namespace Fatturo.ViewModel
                     {
                         bool esisteProd = false;
                         // Enumerating the DbSet queries the stored products, so entities added but
-                        // not yet saved are not compared. A stored product being edited matches
-                        // itself here.
+                        // not yet saved are not compared. A stored product being edited is skipped.
                         foreach (Product item in App.Context.Products)
                         {
+                            if (item == Selection) continue;
                             //verifico che non sia presente un prodotto con lo stesso codice o la stessa descrizione
                             if ((!string.IsNullOrEmpty(Selection.Code)) && (!string.IsNullOrEmpty(item.Code)) && (Selection.Code == item.Code))
                                 esisteProd = true;
@@ -598,8 +602,8 @@ namespace Fatturo.ViewModel
                             }
                         }
 
-                        // The required-field checks and the re-listing run only when no match was
-                        // found. When a match is found, pending changes are saved directly.
+                        // The required-field checks, the save and the re-listing run only when no
+                        // match was found. A match is shown and nothing is saved.
                         if (esisteProd == false)
                         {
                             if (string.IsNullOrEmpty(Selection.Code))
@@ -614,15 +618,15 @@ namespace Fatturo.ViewModel
                                 return;
                             }
 
-                            // The product is put into the local set before the list is rebuilt, so
-                            // the new collection is built around it. SaveChanges then writes it.
+                            // The product is put into the local set and saved before the list is
+                            // rebuilt from the database, so the new collection holds it.
                             App.Context.Products.Local.Add(Selection);
-                            Products = new ObservableCollection<Product>(App.Context.Products.OrderBy(c => c.Code));
                             App.Context.SaveChanges();
+                            Products = new ObservableCollection<Product>(App.Context.Products.OrderBy(c => c.Code));
                         }
                         else
                         {
-                            App.Context.SaveChanges();
+                            DXMessageBox.Show("Esiste già un prodotto con lo stesso codice o la stessa descrizione, verificare i dati inseriti prima di procedere", "Fatturo", MessageBoxButton.OK, MessageBoxImage.Error);
                         }
                     }
                     else
@@ -944,13 +948,20 @@ namespace Fatturo.ViewModel
 
         /// <summary>
         /// Going back always saves pending changes and reloads the lists before switching to the
-        /// product view. Nothing here catches a save failure.
+        /// product view. A save failure is shown and the page stays open.
         /// </summary>
         public void GoBackExecute(object param)
         {
-            App.Context.SaveChanges();
-            UpdateList();
-            App.Msn.NotifyColleagues("ViewProductExecute");
+            try
+            {
+                App.Context.SaveChanges();
+                UpdateList();
+                App.Msn.NotifyColleagues("ViewProductExecute");
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("Si è verificato un problema e non è stato possibile effettuare il salvataggio dei dati.\nMessaggio dell'errore: " + ex.Message, "Fatturo", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         public ICommand CmdGoBackCommand

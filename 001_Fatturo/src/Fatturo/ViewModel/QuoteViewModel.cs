@@ -243,9 +243,12 @@ namespace Fatturo.ViewModel
             Selection = new Quote();
             App.Context.Quotes.Local.Add(Selection);
             // Serial is the stored quote count plus one, zero-padded to four digits: with 41
-            // stored quotes it becomes "0042". Counts of 9999 or more give wider serials, and
-            // deleting quotes can make a new serial repeat an existing one.
-            Selection.QuoteSerial = String.Format("{0,4:D4}", App.Context.Quotes.Count() + 1);
+            // stored quotes it becomes "0042". Counts of 9999 or more give wider serials; after
+            // deletions that serial can be in use, so the next free one is taken.
+            List<string> cSerials = App.Context.Quotes.Select(q => q.QuoteSerial).ToList();
+            int iSerial = cSerials.Count + 1;
+            while (cSerials.Contains(String.Format("{0,4:D4}", iSerial))) iSerial++;
+            Selection.QuoteSerial = String.Format("{0,4:D4}", iSerial);
             // Called after the quote is created, so that Selection already refers to the new quote
             // when the main window checks insurance and holding.
             App.m_cMainWnd.CheckMainUserInsuranceAndHolding();
@@ -414,17 +417,16 @@ namespace Fatturo.ViewModel
         }
 
         /// <summary>
-        /// The text is matched as typed against lower-cased serial and description, so a search
-        /// containing capital letters finds nothing. A null search leaves the list unchanged, while
-        /// an empty string lists every quote.
+        /// The lower-cased text is matched against lower-cased serial and description. A null
+        /// search leaves the list unchanged, while an empty string lists every quote.
         /// </summary>
         private void SearchQuoteByParameterExecute(Object parameter)
         {
             if (Search != null)
             {
                 var result = from c in App.Context.Quotes
-                             where (c.QuoteSerial != null && c.QuoteSerial.ToLower().Contains(Search)) ||
-                                   (c.Description != null && c.Description.ToLower().Contains(Search))
+                             where (c.QuoteSerial != null && c.QuoteSerial.ToLower().Contains(Search.ToLower())) ||
+                                   (c.Description != null && c.Description.ToLower().Contains(Search.ToLower()))
                              select c;
 
                 Quotes = new ObservableCollection<Quote>(result);
@@ -486,9 +488,16 @@ namespace Fatturo.ViewModel
         /// </summary>
         public void GoBackExecute(Object param)
         {
-            App.Context.SaveChanges();
-            UpdateList();
-            App.Msn.NotifyColleagues("ViewQuoteExecute");
+            try
+            {
+                App.Context.SaveChanges();
+                UpdateList();
+                App.Msn.NotifyColleagues("ViewQuoteExecute");
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("Si è verificato un problema e non è stato possibile effettuare il salvataggio dei dati.\nMessaggio dell'errore: " + ex.Message, "Fatturo", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         public ICommand CmdGoBackCommand

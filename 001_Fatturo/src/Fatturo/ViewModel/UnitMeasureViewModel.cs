@@ -152,8 +152,9 @@ namespace Fatturo.ViewModel
             Selection = null;
 
             // Saved at once and outside any try/catch, so a database error here is not shown in
-            // the error box used by SaveExecute.
+            // the error box used by SaveExecute. After the save the list no longer shows the unit.
             App.Context.SaveChanges();
+            UpdateListMeasurements();
             UpdateListMeasurements();
             App.m_cMainWnd.m_cProductVm.UpdateList();
         }

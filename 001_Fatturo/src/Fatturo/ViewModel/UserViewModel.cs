@@ -27,9 +27,9 @@ namespace Fatturo.ViewModel
             Dictionary<string, string> _FiscalregimeDict;
         public UserViewModel()
         {
-            // Any exception while loading or reading the first user is treated as "no profile
-            // yet". First() throws on an empty Users table, which sends control to the catch
-            // block.
+            // An exception while loading or reading the first user is treated as "no profile
+            // yet" only when no user was loaded. First() throws on an empty Users table, which
+            // sends control to the catch block; other errors with users present are not caught.
             try
             {
                 // LOADING USERS DETA AND INSURANCE FUNDS
@@ -39,7 +39,7 @@ namespace Fatturo.ViewModel
                 // GET MAIN USER INFORMATIONS FROM DATABASE
                 MainUser = App.Context.Users.Local.First();
             }
-            catch (Exception ex)
+            catch (Exception ex) when (App.Context.Users.Local.Count == 0)
             {
                 // Seeds and immediately saves an empty profile with both options off, so MainUser
                 // is never null for the rest of the constructor and for the bindings.
@@ -312,11 +312,11 @@ namespace Fatturo.ViewModel
                 // message text.
                 if (Selection != null)
                 {
-                    // An empty string is rejected but a null CompanyName passes. Only zip code and
-                    // address are checked here, though the message names four fields.
-                    if (Selection.CompanyName != "")
+                    // A null or empty CompanyName is rejected, and the four fields the message names
+                    // are checked.
+                    if (!string.IsNullOrEmpty(Selection.CompanyName))
                     {
-                        if (string.IsNullOrEmpty(Selection.ZipCode) || string.IsNullOrEmpty(Selection.Address))
+                        if (string.IsNullOrEmpty(Selection.ZipCode) || string.IsNullOrEmpty(Selection.Address) || string.IsNullOrEmpty(Selection.City) || string.IsNullOrEmpty(Selection.Province))
                         {
                             DXMessageBox.Show("Inserire indirizzo, comune, provincia e CAP", "Compilazione incompleta", MessageBoxButton.OK, MessageBoxImage.Hand);
                             return;

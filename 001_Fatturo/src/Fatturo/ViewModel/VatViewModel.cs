@@ -203,12 +203,13 @@ namespace Fatturo.ViewModel
 
                 App.Context.SaveChanges();
 
-                // The list is rebuilt only when the save succeeds; if it fails the rate stays
-                // removed in the context while still shown in the grid.
+                // The list is rebuilt only when the save succeeds; if it fails the pending
+                // changes are undone, so the rate stays in the context as in the grid.
                 UpdateListVat();
             }
             catch (Exception)
             {
+                App.Context.RollBack();
                 // Any failure is reported as the rate still being in use by a product, which is
                 // the case this message covers.
                 DXMessageBox.Show("Impossibile eliminare questa aliquota IVA, verificare se è stata già associata ad un prodotto, in tal caso modificare l'aliquota di riferimento nel prodotto e ripetere l'operazione.");
@@ -327,11 +328,18 @@ namespace Fatturo.ViewModel
         }
         public void GoBackExecute(object param)
         {
-            // Going back saves pending changes with no confirmation and no error handling, so a
-            // failing save stops the return to the list.
-            App.Context.SaveChanges();
-            UpdateListVat();
-            App.Msn.NotifyColleagues("ViewVatExecute");
+            // Going back saves pending changes with no confirmation; a failing save is shown and
+            // the page stays open.
+            try
+            {
+                App.Context.SaveChanges();
+                UpdateListVat();
+                App.Msn.NotifyColleagues("ViewVatExecute");
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("Si è verificato un problema e non è stato possibile effettuare il salvataggio dei dati.\nMessaggio dell'errore: " + ex.Message, "Fatturo", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         public ICommand CmdGoBackCommand
         {

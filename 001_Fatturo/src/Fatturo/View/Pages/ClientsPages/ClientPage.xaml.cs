@@ -341,11 +341,11 @@ namespace Fatturo.View.Pages.ClientsPages
             // alone. Adding to Clients.Local makes the context track the object as a new entity.
             if (context.Selection.ID == 0)
             {
-                // All four values must be non-empty. If any one is empty, the new customer is
-                // dropped when the page unloads.
-                if (!string.IsNullOrEmpty(context.Selection.CompanyName)
-                    && !string.IsNullOrEmpty(context.Selection.Name)
-                    && !string.IsNullOrEmpty(context.Selection.Surname)
+                // A person needs name and surname, a company its company name, and both the
+                // town code. Otherwise the new customer is dropped when the page unloads.
+                if ((context.Selection.IsPhysicalPerson
+                        ? !string.IsNullOrEmpty(context.Selection.Name) && !string.IsNullOrEmpty(context.Selection.Surname)
+                        : !string.IsNullOrEmpty(context.Selection.CompanyName))
                     && !string.IsNullOrEmpty(context.Selection.IstatCode))
                 {
                     App.Context.Clients.Local.Add(context.Selection);
@@ -368,7 +368,7 @@ namespace Fatturo.View.Pages.ClientsPages
             InitializeComponent();
 
             //all'avvio della page, mette il cursore nel campo di ricerca
-            m_csSearchTextBox.Focus();
+            Loaded += (s, e) => m_csSearchTextBox.Focus();
         }
 
         #endregion Costruttori e Distruttori

@@ -14,17 +14,17 @@ namespace Fatturo.View.Pages.ProductPage
         public ProductManagerPage()
         {
             InitializeComponent();
-            m_csSearchTextBox.Focus();
+            Loaded += (s, e) => m_csSearchTextBox.Focus();
         }
 
         public IEnumerable<DataGridRow> GetDataGridRows(DataGrid cGrid)
         {
             var itemsSource = cGrid.ItemsSource;
             if (null == itemsSource) yield break;
-            // index counts positions in ItemsSource and is used to reach the same item through
-            // Items.
+            // index counts positions in Items, the grid's sorted and filtered view, so it reaches
+            // the same item as the loop.
             var index = 0;
-            foreach (var item in itemsSource)
+            foreach (var item in cGrid.Items)
             {
                 var row = cGrid.ItemContainerGenerator.ContainerFromItem(item) as DataGridRow;
                 if (null != row)

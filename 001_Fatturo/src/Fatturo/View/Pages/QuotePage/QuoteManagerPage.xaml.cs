@@ -8,7 +8,7 @@ namespace Fatturo.View.Pages.QuotePage
         {
             InitializeComponent();
             // Puts the cursor in the search box when the page opens.
-            m_csSearchTextBox.Focus();
+            Loaded += (s, e) => m_csSearchTextBox.Focus();
         }
     }
 }

@@ -48,10 +48,11 @@ namespace Fatturo.View.Pages.QuotePage
                 // Enter is left to the control on the unit (4), VAT (6) and discount (9) columns,
                 // so the combos and the discount cell get it. Display indices follow the XAML
                 // column order: 0 image, 1 code, 2 description, 3 quantity, 4 unit, 5 price, 6
-                // VAT, 7 with-invoice, 8 withholding, 9 discount, 10 subtotal.
-                if ((dgQuoteLines.CurrentCell.Column.DisplayIndex == 4)
-                    || (dgQuoteLines.CurrentCell.Column.DisplayIndex == 6)
-                    || (dgQuoteLines.CurrentCell.Column.DisplayIndex == 9))
+                // VAT, 7 with-invoice, 8 withholding, 9 discount, 10 subtotal. With no current cell
+                // (after a line is deleted) Column is null and no index matches.
+                if ((dgQuoteLines.CurrentCell.Column?.DisplayIndex == 4)
+                    || (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 6)
+                    || (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 9))
                 {
                     // serve per andare alla cella successiva
                 }
@@ -108,7 +109,7 @@ namespace Fatturo.View.Pages.QuotePage
 
             if (e.Key == Key.Tab)
             {
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 0)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 0)
                 {
                     // Moves the current cell to the code column. The editor is focused later at
                     // Loaded priority, after the grid has processed the cell change and built the
@@ -132,7 +133,7 @@ namespace Fatturo.View.Pages.QuotePage
 
             if (e.Key == Key.Space)
             {
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 0)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 0)
                 {
                     var vm = DataContext as QuoteViewModel;
                     var addRow = false;
@@ -200,7 +201,7 @@ namespace Fatturo.View.Pages.QuotePage
 
             if (e.Key == Key.Tab)
             {
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 1)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 1)
                 {
                     dgQuoteLines.CurrentCell = new DataGridCellInfo(GetSelectedRow(dgQuoteLines).Item, dgQuoteLines.ColumnFromDisplayIndex(2));
 
@@ -222,7 +223,7 @@ namespace Fatturo.View.Pages.QuotePage
 
             if (e.Key == Key.Tab)
             {
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 2)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 2)
                 {
                     dgQuoteLines.CurrentCell = new DataGridCellInfo(GetSelectedRow(dgQuoteLines).Item, dgQuoteLines.ColumnFromDisplayIndex(3));
 
@@ -245,7 +246,7 @@ namespace Fatturo.View.Pages.QuotePage
 
             if (e.Key == Key.Tab)
             {
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 3)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 3)
                 {
                     // Only the current cell changes here. e.Handled stays false, so the default
                     // Tab handling moves keyboard focus.
@@ -262,7 +263,7 @@ namespace Fatturo.View.Pages.QuotePage
 
             if (e.Key == Key.Space)
             {
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 4)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 4)
                 {
                     var cCombo = FindVisualChild<ComboBox>(unitySelectComboBox.GetCellContent(GetSelectedRow(dgQuoteLines)));
                     cCombo.IsDropDownOpen = true;
@@ -279,7 +280,7 @@ namespace Fatturo.View.Pages.QuotePage
 
             if (e.Key == Key.Tab)
             {
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 4)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 4)
                 {
                     dgQuoteLines.CurrentCell = new DataGridCellInfo(GetSelectedRow(dgQuoteLines).Item, dgQuoteLines.ColumnFromDisplayIndex(5));
 
@@ -304,7 +305,7 @@ namespace Fatturo.View.Pages.QuotePage
             {
                 // Despite the region title, this handles Space on the VAT column and opens its
                 // drop-down.
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 6)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 6)
                 {
                     var cCombo = FindVisualChild<ComboBox>(vatSelectComboBox.GetCellContent(GetSelectedRow(dgQuoteLines)));
                     cCombo.IsDropDownOpen = true;
@@ -321,7 +322,7 @@ namespace Fatturo.View.Pages.QuotePage
 
             if (e.Key == Key.Tab)
             {
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 6)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 6)
                 {
                     var cQuesto = cInsInlCheck.GetCellContent(GetSelectedRow(dgQuoteLines));
                     // GetCellContent is null for a row that is not realized. FindVisualChild needs
@@ -344,7 +345,7 @@ namespace Fatturo.View.Pages.QuotePage
 
             if (e.Key == Key.Tab)
             {
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 7)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 7)
                 {
                     var cQuesto = holdingCheckBox.GetCellContent(GetSelectedRow(dgQuoteLines));
                     if (cQuesto == null) return;
@@ -367,7 +368,7 @@ namespace Fatturo.View.Pages.QuotePage
             {
                 // On the placeholder row, SelectedQuoteLine keeps its previous value, so the
                 // discount dialog acts on that line.
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 9)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 9)
                 {
                     var vm = DataContext as QuoteViewModel;
 
@@ -391,7 +392,7 @@ namespace Fatturo.View.Pages.QuotePage
 
             if (e.Key == Key.Tab)
             {
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 9)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 9)
                 {
                     dgQuoteLines.CurrentCell = new DataGridCellInfo(GetSelectedRow(dgQuoteLines).Item, dgQuoteLines.ColumnFromDisplayIndex(10));
 
@@ -414,7 +415,7 @@ namespace Fatturo.View.Pages.QuotePage
 
             if (e.Key == Key.Tab)
             {
-                if (dgQuoteLines.CurrentCell.Column.DisplayIndex == 10)
+                if (dgQuoteLines.CurrentCell.Column?.DisplayIndex == 10)
                 {
                     var vm = DataContext as QuoteViewModel;
 
@@ -457,6 +458,7 @@ namespace Fatturo.View.Pages.QuotePage
                         }
                         cRow.MoveFocus(new TraversalRequest(FocusNavigationDirection.Up));
                     }));
+                    return;
                 }
             }
 
@@ -484,8 +486,8 @@ namespace Fatturo.View.Pages.QuotePage
 
             #endregion
 
-            // Reached only when no branch returned, which includes the subtotal-column Tab branch
-            // and Insert. The handled flag is cleared on this path.
+            // Reached only when no branch returned, which includes Insert. The handled flag is
+            // cleared on this path; the subtotal-column Tab branch returns with it set.
             e.Handled = false;
         }
 
@@ -703,7 +705,9 @@ namespace Fatturo.View.Pages.QuotePage
         private void dgQuoteLines_LoadingRow(object sender, DataGridRowEventArgs e)
         {
             // Turning CanUserAddRows off removes the placeholder. A placeholder that is loading is
-            // swapped for a real, saved QuoteLine, so the placeholder itself is never edited.
+            // swapped for a real, saved QuoteLine, so the placeholder itself is never edited. As
+            // with Tab, the line is added only when the last line has a description, so the new
+            // blank line's own load adds no further line.
             dgQuoteLines.CanUserAddRows = false;
 
             var index = e.Row.GetIndex();
@@ -711,10 +715,13 @@ namespace Fatturo.View.Pages.QuotePage
 
             if (e.Row.DataContext == CollectionView.NewItemPlaceholder)
             {
-                var newQuoteLine = new QuoteLine();
-                vm.Selection.QuoteLines.Add(newQuoteLine);
-                vm.SelectedQuoteLine = newQuoteLine;
-                App.Context.SaveChanges();
+                if (vm.Selection.QuoteLines.Count == 0 || !string.IsNullOrEmpty(vm.Selection.QuoteLines.Last().Description))
+                {
+                    var newQuoteLine = new QuoteLine();
+                    vm.Selection.QuoteLines.Add(newQuoteLine);
+                    vm.SelectedQuoteLine = newQuoteLine;
+                    App.Context.SaveChanges();
+                }
                 return;
             }
 

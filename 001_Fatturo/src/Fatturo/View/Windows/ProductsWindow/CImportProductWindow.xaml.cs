@@ -25,7 +25,7 @@ namespace Fatturo.View.Windows.ProductsWindow
         public CImportProductWindow()
         {
             InitializeComponent();
-            m_csSearchTextBox.Focus();
+            Loaded += (s, e) => m_csSearchTextBox.Focus();
         }
         private void m_btnOk_Click(object sender, RoutedEventArgs e)
         {
@@ -64,7 +64,7 @@ namespace Fatturo.View.Windows.ProductsWindow
                 yield break;
             }
             var index = -1;
-            foreach (var item in itemsSource)
+            foreach (var item in cGrid.Items)
             {
                 index++;
                 var row = cGrid.ItemContainerGenerator.ContainerFromItem(item) as DataGridRow;
