@@ -13,6 +13,7 @@ namespace Fatturo.Tests
         [InlineData("Maria", "Bianchi", "15/05/1975", "F", "F205", "BNCMRA75E55F205G")]
         [InlineData("Eva", "Fò", "10/12/1990", "M", "l219", "FOXVEA90T10L219B")]
         [InlineData("Gianfranco", "Rossi", "05/03/1985", "M", "H501", "RSSGFR85C05H501G")]
+        [InlineData("Gianfranco", "Rossi", "5/3/1985", "M", "H501", "RSSGFR85C05H501G")]
         public void CalculateTaxCode_FollowsThePublishedRules(string name, string surname, string birthday, string sex, string town, string expected)
         {
             Assert.Equal(expected, txCode.CalculateTaxCode(name, surname, birthday, sex, town));

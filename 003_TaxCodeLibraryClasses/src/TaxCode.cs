@@ -34,7 +34,10 @@ namespace TaxCodeLibrary.Classes
 
                 ExcelPackage package = new ExcelPackage(new FileInfo(codesPath), "<excel-password>");
 
-                package.Load(new FileStream(codesPath, FileMode.Open), "<excel-password>");
+                // Read-only, and closed once loaded, so the file is neither locked nor needs write
+                // access in the install folder.
+                using (FileStream codesStream = File.OpenRead(codesPath))
+                    package.Load(codesStream, "<excel-password>");
                 var worksheet = package.Workbook.Worksheets["Cities"];
 
                 // Any row where one of the four cells is empty throws on Value.ToString() and is
@@ -84,6 +87,7 @@ namespace TaxCodeLibrary.Classes
 
                 }
                 listProvinces = listProvinces.OrderBy(c => c.Name).ToList();
+                package.Dispose();
             }
             catch(Exception e)
             {
@@ -174,9 +178,10 @@ namespace TaxCodeLibrary.Classes
 
 
 
-            string presso_giorno = dataDiNascita.Substring(8, 2);
-            int presso_mese = int.Parse(dataDiNascita.Substring(3, 2));
-            int presso_anno = int.Parse(dataDiNascita.Substring(0, 2));
+            // Taken from the parsed date, so "5/3/1985" works as "05/03/1985" does.
+            string presso_giorno = data.Day.ToString("00");
+            int presso_mese = data.Month;
+            int presso_anno = data.Year % 100;
             // The last two digits of the year, e.g. 1985 gives "85".
             CF_en += data.Year.ToString().Substring(2);
 
