@@ -196,13 +196,8 @@ namespace Fatturo.ViewModel
 			// The quote goes into the local cache only; the serial below counts the stored quotes,
 			// so it does not include this unsaved one.
 			App.Context.Quotes.Local.Add(CurQuote);
-            // The serial is the stored quote count plus one, padded to four digits: with 41 stored
-            // quotes it becomes "0042". After a quote is deleted that serial can be in use, so the
-            // next free one is taken.
-            List<string> cSerials = App.Context.Quotes.Select(q => q.QuoteSerial).ToList();
-            int iSerial = cSerials.Count + 1;
-            while (cSerials.Contains(String.Format("{0,4:D4}", iSerial))) iSerial++;
-            CurQuote.QuoteSerial = String.Format("{0,4:D4}", iSerial);
+            // The serial is numbered as on the quote page.
+            CurQuote.QuoteSerial = QuoteViewModel.NewQuoteSerial();
 			// Takes the insurance text from the first locally loaded user; this throws if no user
 			// is loaded.
 			CurQuote.InfoInsurance = App.Context.Users.Local.First().InfoInsurance;

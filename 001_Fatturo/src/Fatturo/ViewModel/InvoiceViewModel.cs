@@ -642,7 +642,7 @@ namespace Fatturo.ViewModel
                         // The suffix comes from the highest-numbered invoice of this type and year
                         // that has one; with none, the new invoice gets no suffix.
                         Invoice lastInvoiceWithSuffix = App.Context.Invoices.Where(i => (i.IsPAInvoice == IsPa) && (i.Date.Value.Year == DateTime.Now.Year) && i.SuffixStringInvoiceSerial != null && i.SuffixStringInvoiceSerial != "").OrderByDescending(i => i.IntInvoiceSerial).FirstOrDefault();
-                        if (lastInvoiceWithSuffix != null && !String.IsNullOrEmpty(lastInvoiceWithSuffix.SuffixStringInvoiceSerial))
+                        if (lastInvoiceWithSuffix != null)
                             Selection.SuffixStringInvoiceSerial = lastInvoiceWithSuffix.SuffixStringInvoiceSerial;
                     }
                     else //altrimenti resetto

@@ -231,6 +231,19 @@ namespace Fatturo.ViewModel
         }
 
         /// <summary>
+        /// Serial for a new quote: the stored quote count plus one, zero-padded to four digits, so
+        /// with 41 stored quotes it becomes "0042". Counts of 9999 or more give wider serials;
+        /// after deletions that serial can be in use, so the next free one is taken.
+        /// </summary>
+        public static string NewQuoteSerial()
+        {
+            List<string> cSerials = App.Context.Quotes.Select(q => q.QuoteSerial).ToList();
+            int iSerial = cSerials.Count + 1;
+            while (cSerials.Contains(String.Format("{0,4:D4}", iSerial))) iSerial++;
+            return String.Format("{0,4:D4}", iSerial);
+        }
+
+        /// <summary>
         /// A new quote is added only to the context's Local set, so it is not persisted until
         /// SaveChanges runs.
         /// </summary>
@@ -242,13 +255,7 @@ namespace Fatturo.ViewModel
 
             Selection = new Quote();
             App.Context.Quotes.Local.Add(Selection);
-            // Serial is the stored quote count plus one, zero-padded to four digits: with 41
-            // stored quotes it becomes "0042". Counts of 9999 or more give wider serials; after
-            // deletions that serial can be in use, so the next free one is taken.
-            List<string> cSerials = App.Context.Quotes.Select(q => q.QuoteSerial).ToList();
-            int iSerial = cSerials.Count + 1;
-            while (cSerials.Contains(String.Format("{0,4:D4}", iSerial))) iSerial++;
-            Selection.QuoteSerial = String.Format("{0,4:D4}", iSerial);
+            Selection.QuoteSerial = NewQuoteSerial();
             // Called after the quote is created, so that Selection already refers to the new quote
             // when the main window checks insurance and holding.
             App.m_cMainWnd.CheckMainUserInsuranceAndHolding();
