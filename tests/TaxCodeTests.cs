@@ -32,7 +32,7 @@ namespace Fatturo.Tests
             Assert.Equal("RM", txCode.GetProvinceFromIstatCode("H501"));
             Assert.Equal("00118", txCode.GetCapFromIstatCode("H501"));
             Assert.Equal("ROMA", txCode.GetCommonFromIstatCode("H501"));
-            Assert.Equal("MI", txCode.GetProvinceFromCommn("MILANO"));
+            Assert.Equal("MI", txCode.GetProvinceFromCommon("MILANO"));
             Assert.Equal("20121", txCode.GetCapFromCommon("MILANO"));
         }
 

@@ -1,7 +1,7 @@
 namespace TaxCodeLibrary.Classes
 {
     /// <summary>
-    /// One row of the "Cities" sheet. The constructor trims Name and Province and upper-cases them,
+    /// One row of the "Cities" sheet. TaxCode's constructor trims Name and Province and upper-cases them,
     /// and trims IstatCode and CAP.
     /// </summary>
     public class City

@@ -1,7 +1,7 @@
 namespace TaxCodeLibrary.Classes
 {
     /// <summary>
-    /// One row of the "Provinces" sheet. The constructor trims Name and upper-cases it.
+    /// One row of the "Provinces" sheet. TaxCode's constructor trims Name and upper-cases it.
     /// </summary>
     public class Province
     {

@@ -50,7 +50,7 @@ namespace TaxCodeLibrary.Classes
                     {
                         City c = new City();
                         c.Name = worksheet.Cells[conta, 1].Value.ToString().Trim().ToUpper();
-                        c.IstatCode = (worksheet.Cells[conta, 2].Value).ToString().Trim();
+                        c.IstatCode = worksheet.Cells[conta, 2].Value.ToString().Trim();
                         c.Province = worksheet.Cells[conta, 3].Value.ToString().Trim().ToUpper();
                         c.CAP = worksheet.Cells[conta, 4].Value.ToString().Trim();
                         listCities.Add(c);
@@ -172,16 +172,12 @@ namespace TaxCodeLibrary.Classes
             CF_en += calcolaNome(g_nome.Trim());
 
             // The date is read with Italian day/month order, so "05/03/1985" means 5 March.
-            System.Globalization.DateTimeFormatInfo usDtfi = new System.Globalization.CultureInfo("IT-it").DateTimeFormat;
+            System.Globalization.DateTimeFormatInfo itDtfi = new System.Globalization.CultureInfo("it-IT").DateTimeFormat;
             DateTime data;
-            data = DateTime.Parse(dataDiNascita, usDtfi);
+            data = DateTime.Parse(dataDiNascita, itDtfi);
 
 
 
-            // Taken from the parsed date, so "5/3/1985" works as "05/03/1985" does.
-            string presso_giorno = data.Day.ToString("00");
-            int presso_mese = data.Month;
-            int presso_anno = data.Year % 100;
             // The last two digits of the year, e.g. 1985 gives "85".
             CF_en += data.Year.ToString().Substring(2);
 
@@ -215,7 +211,7 @@ namespace TaxCodeLibrary.Classes
                 string carattere_t = CF_en[i].ToString();
                 // Any character outside ASCII is encoded as '?', which has no table entry and adds
                 // 0.
-                indice = int.Parse(asciiEncoding.GetBytes(carattere_t)[0].ToString());
+                indice = asciiEncoding.GetBytes(carattere_t)[0];
                 divisore += corrisp_dispari[indice, (i % 2)];
             }
             // The sum modulo 26 picks the 16th character, e.g. a sum of 29 gives 29 % 26 = 3,
@@ -285,27 +281,27 @@ namespace TaxCodeLibrary.Classes
             string consonanti = "BCDFGHJKLMNPQRSTVWXYZ";
             nome = stripAccentate(nome);
             int i = 0;
-            string trty_nome = "";
+            string cons_nome = "";
             string last_nome = "";
             // Scanning stops after four consonants, because only the first four are ever needed.
-            while (trty_nome.Length < 4 && i < nome.Length)
+            while (cons_nome.Length < 4 && i < nome.Length)
             {
                 for (int j = 0; j < consonanti.Length; j++)
                 {
                     if (nome[i] == consonanti[j])
                     {
-                        trty_nome += nome[i].ToString();
+                        cons_nome += nome[i].ToString();
                     }
                 }
                 i++;
             }
-            if (trty_nome.Length > 3)
+            if (cons_nome.Length > 3)
             {
-                last_nome = trty_nome[0].ToString() + trty_nome[2].ToString() + trty_nome[3].ToString();
+                last_nome = cons_nome[0].ToString() + cons_nome[2].ToString() + cons_nome[3].ToString();
             }
             else
             {
-                last_nome = trty_nome;
+                last_nome = cons_nome;
             }
             i = 0;
 
@@ -376,7 +372,7 @@ namespace TaxCodeLibrary.Classes
         /// Matches the stored name exactly, so the caller must pass it trimmed and upper-case. No
         /// match gives "". With duplicate names the first in sorted order wins.
         /// </summary>
-        public string GetProvinceFromCommn(string Common)
+        public string GetProvinceFromCommon(string Common)
         {
       
             try
@@ -460,7 +456,7 @@ namespace TaxCodeLibrary.Classes
                 return this.listCities.Where(c => c.IstatCode == code).First().Name;
 
             }
-            catch (Exception e)
+            catch
             {
                 return "";
             }
