@@ -32,12 +32,12 @@ namespace Fatturo.Classes
 
             // With SingleSelection the returned collection holds at most one certificate, so
             // taking the first item is enough.
-            X509Certificate2Collection x509Certificate2Collection1 = X509Certificate2UI.SelectFromCollection(x509Certificates, "", "", X509SelectionFlag.SingleSelection);
-            if (x509Certificate2Collection1.Count > 0)
+            X509Certificate2Collection selectedCertificates = X509Certificate2UI.SelectFromCollection(x509Certificates, "", "", X509SelectionFlag.SingleSelection);
+            if (selectedCertificates.Count > 0)
             {
-                X509Certificate2Enumerator certificateEnumerator1 = x509Certificate2Collection1.GetEnumerator();
-                certificateEnumerator1.MoveNext();
-                objResult = certificateEnumerator1.Current;
+                X509Certificate2Enumerator certificateEnumerator = selectedCertificates.GetEnumerator();
+                certificateEnumerator.MoveNext();
+                objResult = certificateEnumerator.Current;
             }
             x509Store.Close();
             return objResult;
@@ -54,12 +54,12 @@ namespace Fatturo.Classes
             X509Certificate2Collection x509Certificates = x509Store.Certificates;
             X509Certificate2 objResult = null;
 
-            X509Certificate2Collection x509Certificate2Collection1 = X509Certificate2UI.SelectFromCollection(x509Certificates, "Certificates", "Select one to sign", X509SelectionFlag.SingleSelection);
-            if (x509Certificate2Collection1.Count > 0)
+            X509Certificate2Collection selectedCertificates = X509Certificate2UI.SelectFromCollection(x509Certificates, "Certificates", "Select one to sign", X509SelectionFlag.SingleSelection);
+            if (selectedCertificates.Count > 0)
             {
-                X509Certificate2Enumerator certificateEnumerator1 = x509Certificate2Collection1.GetEnumerator();
-                certificateEnumerator1.MoveNext();
-                objResult = certificateEnumerator1.Current;
+                X509Certificate2Enumerator certificateEnumerator = selectedCertificates.GetEnumerator();
+                certificateEnumerator.MoveNext();
+                objResult = certificateEnumerator.Current;
             }
             x509Store.Close();
             return objResult;
@@ -115,15 +115,15 @@ namespace Fatturo.Classes
 
             X509Store x509Store = new X509Store(store, location);
             x509Store.Open(OpenFlags.ReadOnly);
-            X509Certificate2Collection x509Certificate2Collection1 = X509Certificate2UI.SelectFromCollection(x509Store.Certificates,
+            X509Certificate2Collection selectedCertificates = X509Certificate2UI.SelectFromCollection(x509Store.Certificates,
                                                                        windowTitle,
                                                                        windowMsg,
                                                                        X509SelectionFlag.SingleSelection);
-            if (x509Certificate2Collection1.Count > 0)
+            if (selectedCertificates.Count > 0)
             {
-                X509Certificate2Enumerator certificateEnumerator1 = x509Certificate2Collection1.GetEnumerator();
-                certificateEnumerator1.MoveNext();
-                objResult = certificateEnumerator1.Current;
+                X509Certificate2Enumerator certificateEnumerator = selectedCertificates.GetEnumerator();
+                certificateEnumerator.MoveNext();
+                objResult = certificateEnumerator.Current;
             }
             x509Store.Close();
             return objResult;
@@ -143,7 +143,7 @@ namespace Fatturo.Classes
             // Provider type 1 is PROV_RSA_FULL; opening the card default key container and
             // exporting only its public part as XML yields the string each certificate is compared
             // against.
-            string rsaAlgoKeyi = new RSACryptoServiceProvider(new CspParameters(1, "Bit4id Universal Middleware Provider", "Fatturo", new CryptoKeySecurity(), pass)
+            string cardPublicKeyXml = new RSACryptoServiceProvider(new CspParameters(1, "Bit4id Universal Middleware Provider", "Fatturo", new CryptoKeySecurity(), pass)
             {
                 KeyPassword = pass,
                 Flags = CspProviderFlags.UseDefaultKeyContainer
@@ -156,7 +156,7 @@ namespace Fatturo.Classes
             while (enumerator.MoveNext())
             {
                 X509Certificate2 c = enumerator.Current;
-                if (c.PublicKey.Key.ToXmlString(false) == rsaAlgoKeyi
+                if (c.PublicKey.Key.ToXmlString(false) == cardPublicKeyXml
                    && c.HasPrivateKey)
                 {
                     return c;

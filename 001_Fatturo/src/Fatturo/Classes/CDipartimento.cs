@@ -787,36 +787,36 @@ namespace Fatturo.Classes
 
             // Exact match is checked only within the already filtered list, so a description typed
             // in full but shared by two departments selects neither.
-            ObservableCollection<CDipartimento> Provincias = new ObservableCollection<CDipartimento>(from c in Dipartimenti
+            ObservableCollection<CDipartimento> exactMatches = new ObservableCollection<CDipartimento>(from c in Dipartimenti
                                                                                                       where c.Description.ToLower().Equals(Text.ToLower())
                                                                             select c);
 
-            if (Provincias.Count == 1)
+            if (exactMatches.Count == 1)
             {              
-                this.SelectedCommon = Provincias.First().Common;
-                this.SelectedAdminCode = Provincias.First().AdministrationCode;
-                this.SelectedCap = Provincias.First().ZipCode;
-                this.SelectedProvince = Provincias.First().Prov;
+                this.SelectedCommon = exactMatches.First().Common;
+                this.SelectedAdminCode = exactMatches.First().AdministrationCode;
+                this.SelectedCap = exactMatches.First().ZipCode;
+                this.SelectedProvince = exactMatches.First().Prov;
                 // Text is replaced by the stored casing. This re-enters OnTextChanged without the
                 // update guard, where the same single match is found again.
-                Text = Provincias.First().Description;
-                this.SelectedTaxCode = Provincias.First().TaxCode;
-                this.SelectedVatCode = Provincias.First().VatCode;
-                this.SelectedCodUniOu = Provincias.First().CodUniOu;
+                Text = exactMatches.First().Description;
+                this.SelectedTaxCode = exactMatches.First().TaxCode;
+                this.SelectedVatCode = exactMatches.First().VatCode;
+                this.SelectedCodUniOu = exactMatches.First().CodUniOu;
                 // Address is split the same way as on Return: the part before the first comma is
                 // the street, the part after it is the number.
-                if (Provincias.First().Address.Contains(','))
+                if (exactMatches.First().Address.Contains(','))
                 {
                     char[] csDelim = ",".ToCharArray();
 
-                    String[] newAddress = Provincias.First().Address.Split(csDelim);
+                    String[] newAddress = exactMatches.First().Address.Split(csDelim);
 
                     SelectedAddress = newAddress[0];
                     SelectedAddressNum = newAddress[1];
                 }
                 else
                 {
-                    this.SelectedAddress = Provincias.First().Address;
+                    this.SelectedAddress = exactMatches.First().Address;
                     this.SelectedAddressNum = string.Empty;
                 }
                 this.CaretIndex = this.Text.Length;

@@ -25,7 +25,7 @@ namespace Fatturo.Classes
         /// <summary>
         /// Registered as "CanAnimate", which is the name bindings must use.
         /// </summary>
-        public static DependencyProperty AminateProperty =
+        public static DependencyProperty CanAnimateProperty =
             DependencyProperty.Register("CanAnimate", typeof(bool), typeof(CGTextBox));
         #endregion
 
@@ -35,11 +35,11 @@ namespace Fatturo.Classes
         {
             get
             {
-               return (bool)this.GetValue(AminateProperty);
+               return (bool)this.GetValue(CanAnimateProperty);
             }
             set
             {
-                SetValue(AminateProperty, value);
+                SetValue(CanAnimateProperty, value);
             }
         }
         #endregion
@@ -99,7 +99,7 @@ namespace Fatturo.Classes
             if (CanAnimate)
             {
                 Animate();
-                Animate2();
+                FadeOut();
                 CanAnimate = false;
             }
         }
@@ -107,7 +107,7 @@ namespace Fatturo.Classes
         /// <summary>
         /// Fades opacity to 0 over 400 ms, decelerating. FadeOutCompleted then fades it back in.
         /// </summary>
-        private void Animate2()
+        private void FadeOut()
         {
             DoubleAnimation fadeOutAnimation = new DoubleAnimation(0, new Duration(TimeSpan.FromMilliseconds(400)));
             fadeOutAnimation.DecelerationRatio = 1;

@@ -1268,12 +1268,10 @@ namespace Fatturo.Models.Versione_Precedente
                     // negative. Example: 3 becomes -3, while -2 stays -2.
                     if (this.InvoiceLines[i].Quantity > 0)
                     {
-                        InvoiceLine1_0 invoiceLine10 = this.InvoiceLines[i];
-                        var _Quantity = invoiceLine10.Quantity;
                         // Each Quantity assignment raises PropertyChanged and sends
                         // "UpdateInvoiceLineInformationExecute", so a credit note with n positive
                         // lines sends that message n times.
-                        invoiceLine10.Quantity = _Quantity * -1d;
+                        this.InvoiceLines[i].Quantity *= -1d;
                     }
                 }
             }
@@ -1292,9 +1290,7 @@ namespace Fatturo.Models.Versione_Precedente
                         // stays 0.
                         if (this.InvoiceLines[i].Quantity < 0)
                         {
-                            InvoiceLine1_0 invoiceLine10 = this.InvoiceLines[i];
-                            var _Quantity = invoiceLine10.Quantity;
-                            invoiceLine10.Quantity = _Quantity * -1d;
+                            this.InvoiceLines[i].Quantity *= -1d;
                         }
                     }
                 }

@@ -329,7 +329,6 @@ namespace Fatturo.Utilities
             // GetDataFromDatabase always defines seven columns, matching the seven header cells
             // and the seven widths set below.
             int numberOfColumns = dtDataFromDatabase.Columns.Count;
-            int tableWidth = 650;
 
             Table t6 = template.AddTable(3, numberOfColumns);
             t6.Design = TableDesign.TableGrid;

@@ -568,8 +568,8 @@ namespace Fatturo.Utilities
             {
                 // This branch computes the same rounded value as the whole-number branch, so both
                 // paths yield identical output.
-                Decimal test2 = Math.Round(Convert.ToDecimal(num, italiano), 2);
-                result = String.Format(italiano, "{0:N2}", test2).Replace(".", "").Replace(",", ".");
+                Decimal rounded = Math.Round(Convert.ToDecimal(num, italiano), 2);
+                result = String.Format(italiano, "{0:N2}", rounded).Replace(".", "").Replace(",", ".");
             }
             return result;
         }

@@ -24,7 +24,7 @@ namespace Fatturo.ViewModel
 
             bool _IsCheckedCheckBox;
 
-            Dictionary<string, string> _FiscalregimeDict;
+            Dictionary<string, string> _TaxSystemDic;
         public UserViewModel()
         {
             // An exception while loading or reading the first user is treated as "no profile
@@ -39,7 +39,7 @@ namespace Fatturo.ViewModel
                 // GET MAIN USER INFORMATIONS FROM DATABASE
                 MainUser = App.Context.Users.Local.First();
             }
-            catch (Exception ex) when (App.Context.Users.Local.Count == 0)
+            catch (Exception) when (App.Context.Users.Local.Count == 0)
             {
                 // Seeds and immediately saves an empty profile with both options off, so MainUser
                 // is never null for the rest of the constructor and for the bindings.
@@ -55,42 +55,42 @@ namespace Fatturo.ViewModel
             InsuranceFunds = App.Context.InsuranceFunds.Local.OrderBy(f => f.ID).ToList();
             // The combo box enabled states start from the stored flags, then follow the toggle
             // commands.
-            InsuranceIsEnabled = MainUser.Insurance ? (true) : (false);
-            HoldingIsEnabled = MainUser.Holding ? (true) : (false);
+            InsuranceIsEnabled = MainUser.Insurance;
+            HoldingIsEnabled = MainUser.Holding;
             // Keys are the codes shown as "RF01" to "RF18" and values are the Italian descriptions
             // shown to the user. Add throws on a duplicate key, so each code must appear once.
-            TaxsSystemDic = new Dictionary<string, string>();
-            TaxsSystemDic.Add("RF01", "Ordinario");
-            TaxsSystemDic.Add("RF02", "Contribuenti minimi (art. 1, c.96-117, L. 244/2007)");
-            TaxsSystemDic.Add("RF03", "Nuove iniziative produttive (art.13, L. 388/2000)");
-            TaxsSystemDic.Add("RF04", "Agricoltura e attività connesse e pesca (artt. 34 e 34-bis, D.P.R. 633/1972)");
-            TaxsSystemDic.Add("RF05", "Vendita sali e tabacchi (art. 74, c.1, D.P.R. 633/1972)");
-            TaxsSystemDic.Add("RF06", "Commercio dei fiammiferi (art. 74, c.1, D.P.R. 633/1972)");
-            TaxsSystemDic.Add("RF07", "Editoria (art. 74, c.1, D.P.R. 633/1972)");
-            TaxsSystemDic.Add("RF08", "Gestione di servizi di telefonia pubblica (art. 74, c.1,D.P.R. 633/1972)");
-            TaxsSystemDic.Add("RF09", "Rivendita di documenti di trasporto pubblico e di sosta (art. 74, c.1, D.P.R. 633/1972)");
-            TaxsSystemDic.Add("RF10", "Intrattenimenti, giochi e altre attività di cui alla tariffa allegata al D.P.R. n. 640/72 (art. 74, c.6, D.P.R. 633/1972)");
-            TaxsSystemDic.Add("RF11", "Agenzie di viaggi e turismo (art. 74-ter, D.P.R. 633/1972)");
-            TaxsSystemDic.Add("RF12", "Agriturismo (art. 5, c.2, L. 413/1991)");
-            TaxsSystemDic.Add("RF13", "Vendite a domicilio (art. 25-bis, c.6, D.P.R. 600/1973)");
-            TaxsSystemDic.Add("RF14", "Rivendita di beni usati, di oggetti d’arte, d’antiquariato o da collezione (art. 36, D.L. 41/1995)");
-            TaxsSystemDic.Add("RF15", "Agenzie di vendite all’asta di oggetti d’arte, antiquariato o da collezione (art. 40-bis, D.L. 41/1995)");
-            TaxsSystemDic.Add("RF16", "IVA per cassa P.A. (art. 6, c.5, D.P.R. 633/1972)");
-            TaxsSystemDic.Add("RF17", "IVA per cassa soggetti con volume d’affari inferiore a € 200.000 (art. 7, D.L. 185/2008)");
-            TaxsSystemDic.Add("RF18", "Altro");
+            TaxSystemDic = new Dictionary<string, string>();
+            TaxSystemDic.Add("RF01", "Ordinario");
+            TaxSystemDic.Add("RF02", "Contribuenti minimi (art. 1, c.96-117, L. 244/2007)");
+            TaxSystemDic.Add("RF03", "Nuove iniziative produttive (art.13, L. 388/2000)");
+            TaxSystemDic.Add("RF04", "Agricoltura e attività connesse e pesca (artt. 34 e 34-bis, D.P.R. 633/1972)");
+            TaxSystemDic.Add("RF05", "Vendita sali e tabacchi (art. 74, c.1, D.P.R. 633/1972)");
+            TaxSystemDic.Add("RF06", "Commercio dei fiammiferi (art. 74, c.1, D.P.R. 633/1972)");
+            TaxSystemDic.Add("RF07", "Editoria (art. 74, c.1, D.P.R. 633/1972)");
+            TaxSystemDic.Add("RF08", "Gestione di servizi di telefonia pubblica (art. 74, c.1,D.P.R. 633/1972)");
+            TaxSystemDic.Add("RF09", "Rivendita di documenti di trasporto pubblico e di sosta (art. 74, c.1, D.P.R. 633/1972)");
+            TaxSystemDic.Add("RF10", "Intrattenimenti, giochi e altre attività di cui alla tariffa allegata al D.P.R. n. 640/72 (art. 74, c.6, D.P.R. 633/1972)");
+            TaxSystemDic.Add("RF11", "Agenzie di viaggi e turismo (art. 74-ter, D.P.R. 633/1972)");
+            TaxSystemDic.Add("RF12", "Agriturismo (art. 5, c.2, L. 413/1991)");
+            TaxSystemDic.Add("RF13", "Vendite a domicilio (art. 25-bis, c.6, D.P.R. 600/1973)");
+            TaxSystemDic.Add("RF14", "Rivendita di beni usati, di oggetti d’arte, d’antiquariato o da collezione (art. 36, D.L. 41/1995)");
+            TaxSystemDic.Add("RF15", "Agenzie di vendite all’asta di oggetti d’arte, antiquariato o da collezione (art. 40-bis, D.L. 41/1995)");
+            TaxSystemDic.Add("RF16", "IVA per cassa P.A. (art. 6, c.5, D.P.R. 633/1972)");
+            TaxSystemDic.Add("RF17", "IVA per cassa soggetti con volume d’affari inferiore a € 200.000 (art. 7, D.L. 185/2008)");
+            TaxSystemDic.Add("RF18", "Altro");
 
 
         }
         /// <summary>
         /// Filled once in the constructor and read-only in practice.
         /// </summary>
-        public Dictionary<string, string> TaxsSystemDic
+        public Dictionary<string, string> TaxSystemDic
         {
-            get { return _FiscalregimeDict; }
+            get { return _TaxSystemDic; }
             set
             {
-                _FiscalregimeDict = value;
-                OnPropertyChanged("fiscalregimeDict");
+                _TaxSystemDic = value;
+                OnPropertyChanged("TaxSystemDic");
             }
         }
         /// <summary>

@@ -281,7 +281,6 @@ namespace Fatturo.View.Pages.ClientsPages
         {
             UpdateInterface();
 
-            var context = DataContext as ClientViewModel;
             // Every change to the administration name empties the department, including the first
             // change after loading. Emptying it can raise the department's own TextChanged.
             m_txtDipartimento.Text = string.Empty;

@@ -57,7 +57,7 @@ namespace Fatturo.View.Windows.ProductsWindow
         /// </summary>
         public IEnumerable<DataGridRow> GetDataGridRows(DataGrid cGrid)
         {
-            var itemsSource = cGrid.ItemsSource as System.Collections.IEnumerable;
+            var itemsSource = cGrid.ItemsSource;
             if (null == itemsSource)
             {
                 yield return null;
