@@ -238,11 +238,11 @@ namespace Fatturo.Utilities
                         string tempVatOnExpenses = reader.IsDBNull(reader.GetOrdinal("IvaSuSpese")) ? null : reader.GetString(reader.GetOrdinal("IvaSuSpese"));
                         // The source stores the expenses VAT rate as text. A null becomes rate 0,
                         // and non-numeric text throws a FormatException.
-                        int tempVatOnExpenses2 = tempVatOnExpenses == null ? 0 : Convert.ToInt32(tempVatOnExpenses);
+                        int vatOnExpensesRate = tempVatOnExpenses == null ? 0 : Convert.ToInt32(tempVatOnExpenses);
 
                         // First throws when no VAT row has this exact value, which ends this
                         // client's import through the catch below.
-                        invoice.VATOnExpenses = ctx.VATs.Where(v => v.Value == tempVatOnExpenses2).First();
+                        invoice.VATOnExpenses = ctx.VATs.Where(v => v.Value == vatOnExpensesRate).First();
 
                         // Lines must be attached before the three totals, because every Calculate
                         // method works only from invoice.InvoiceLines. With no lines, all three
@@ -290,9 +290,9 @@ namespace Fatturo.Utilities
 
 
                         string tempVatOnExpenses = readerPA.IsDBNull(readerPA.GetOrdinal("IvaSuSpese")) ? null : readerPA.GetString(readerPA.GetOrdinal("IvaSuSpese"));
-                        int tempVatOnExpenses2 = tempVatOnExpenses == null ? 0 : Convert.ToInt32(tempVatOnExpenses);
+                        int vatOnExpensesRate = tempVatOnExpenses == null ? 0 : Convert.ToInt32(tempVatOnExpenses);
 
-                        invoice.VATOnExpenses = ctx.VATs.Where(v => v.Value == tempVatOnExpenses2).First();
+                        invoice.VATOnExpenses = ctx.VATs.Where(v => v.Value == vatOnExpensesRate).First();
 
                         InvoiceLinesBulkCopy(invoice, invoice.InvoiceSerial, invoice.IsPAInvoice);
 

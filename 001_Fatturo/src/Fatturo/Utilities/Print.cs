@@ -1437,39 +1437,39 @@ namespace Fatturo.Utilities
             // set by index 0 in CreateInvoiceFromTemplate2.
             t.Rows.Add("", "", "");
             //Imponibile
-            decimal imponibile2 = Math.Round(_InvoiceViewModel.Selection.NetTotal, 2) - Math.Round(_InvoiceViewModel.Selection.ExpensesAmount, 2);
-            t.Rows.Add("Imponibile:", "€", imponibile2.ToString("N2"));
+            decimal imponibile = Math.Round(_InvoiceViewModel.Selection.NetTotal, 2) - Math.Round(_InvoiceViewModel.Selection.ExpensesAmount, 2);
+            t.Rows.Add("Imponibile:", "€", imponibile.ToString("N2"));
 
             //Se è stata checkata la cassa previdenziale
             if (_InvoiceViewModel.Selection.Insurance && _InvoiceViewModel.Selection.InsuranceAmount > 0)
             {
-                decimal cassaPrev2 = Math.Round(_InvoiceViewModel.Selection.InsuranceAmount, 2);
-                t.Rows.Add("Cassa previdenziale: ( " + _UserViewModel.MainUser.InsuranceRatio + " %)", "€", cassaPrev2.ToString("N2"));
+                decimal cassaPrev = Math.Round(_InvoiceViewModel.Selection.InsuranceAmount, 2);
+                t.Rows.Add("Cassa previdenziale: ( " + _UserViewModel.MainUser.InsuranceRatio + " %)", "€", cassaPrev.ToString("N2"));
             }
 
             //Se ci sono spese
             if (_InvoiceViewModel.Selection.ExpensesAmount > 0)
             {
-                decimal spese2 = Math.Round(_InvoiceViewModel.Selection.ExpensesAmount, 2);
+                decimal spese = Math.Round(_InvoiceViewModel.Selection.ExpensesAmount, 2);
                 // Expenses with no VAT code or a rate of 0 are labelled as not subject to VAT.
                 // Note that the value "Nessuna" is not checked here, unlike in GetDataForExpenses.
                 if (_InvoiceViewModel.Selection.VATOnExpenses == null || _InvoiceViewModel.Selection.VATOnExpenses.Value == 0)
                 {
-                    t.Rows.Add("Spese non soggette ad IVA:", "€", spese2.ToString("N2"));
+                    t.Rows.Add("Spese non soggette ad IVA:", "€", spese.ToString("N2"));
                 }
                 else
                 {
-                    t.Rows.Add("Spese: (IVA " + _InvoiceViewModel.Selection.VATOnExpenses.Value.ToString() + " %)", "€", spese2.ToString("N2"));
+                    t.Rows.Add("Spese: (IVA " + _InvoiceViewModel.Selection.VATOnExpenses.Value.ToString() + " %)", "€", spese.ToString("N2"));
                 }
             }
 
             //IVA
-            decimal iva2 = Math.Round(_InvoiceViewModel.Selection.VATTotal, 2);
-            t.Rows.Add("IVA:", "€", iva2.ToString("N2"));
+            decimal iva = Math.Round(_InvoiceViewModel.Selection.VATTotal, 2);
+            t.Rows.Add("IVA:", "€", iva.ToString("N2"));
 
             //Totale
-            decimal totale2 = Math.Round(_InvoiceViewModel.Selection.TotalDocument, 2);
-            t.Rows.Add("Totale:", "€", totale2.ToString("N2"));
+            decimal totale = Math.Round(_InvoiceViewModel.Selection.TotalDocument, 2);
+            t.Rows.Add("Totale:", "€", totale.ToString("N2"));
 
             // This spacer separates the totals from the withholding block. It is drawn 8 high
             // because it is not at index 0.

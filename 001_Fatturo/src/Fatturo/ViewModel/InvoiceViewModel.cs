@@ -628,17 +628,16 @@ namespace Fatturo.ViewModel
             if (App.Context.Invoices.Count(i => i.Date.Value.Year == DateTime.Now.Year) != 0)
             {
                 // When at least one invoice of this year has a suffix, only invoices of the
-                // current type (IsPa) are counted. The suffix is copied from the first invoice of
-                // that type and year that the query returns.
+                // current type (IsPa) are counted.
                 if ((App.Context.Invoices.Count(i => i.Date.Value.Year == DateTime.Now.Year && !String.IsNullOrEmpty(i.SuffixStringInvoiceSerial)) != 0))
                 {
                     //vedo quale è il numero di fattura (nello stesso anno, per un determinato tipo e con il suffisso, se c'è) massimo in assoluto
-                    var invoiceCountInt1 = App.Context.Invoices.ToList().Where(invoice => (invoice.IsPAInvoice == IsPa) && (invoice.Date.Value.Year == DateTime.Now.Year)).Select(invoice => new { Serial = invoice.IntInvoiceSerial });
+                    var serialsOfType = App.Context.Invoices.ToList().Where(invoice => (invoice.IsPAInvoice == IsPa) && (invoice.Date.Value.Year == DateTime.Now.Year)).Select(invoice => new { Serial = invoice.IntInvoiceSerial });
                     // Zero here means invoices of this year exist only for the other type, so this
                     // type starts again from 1.
-                    if (invoiceCountInt1.Count() > 0) //se non è la prima fattura inserita nell'anno, uso il successivo
+                    if (serialsOfType.Count() > 0) //se non è la prima fattura inserita nell'anno, uso il successivo
                     {
-                        Selection.IntInvoiceSerial = invoiceCountInt1.Max(t => t.Serial) + 1;
+                        Selection.IntInvoiceSerial = serialsOfType.Max(t => t.Serial) + 1;
                         // The suffix comes from the highest-numbered invoice of this type and year
                         // that has one; with none, the new invoice gets no suffix.
                         Invoice lastInvoiceWithSuffix = App.Context.Invoices.Where(i => (i.IsPAInvoice == IsPa) && (i.Date.Value.Year == DateTime.Now.Year) && i.SuffixStringInvoiceSerial != null && i.SuffixStringInvoiceSerial != "").OrderByDescending(i => i.IntInvoiceSerial).FirstOrDefault();
@@ -654,8 +653,8 @@ namespace Fatturo.ViewModel
                 else
                 {
                     //vedo quale è il numero di fattura (nello stesso anno e per un determinato tipo, conta anche il suffisso, se c'è) massimo in assoluto
-                    List<Invoice> invoiceCountInt2 = App.Context.Invoices.Where(i => i.Date.Value.Year == DateTime.Now.Year && i.IsPAInvoice == IsPa).ToList();
-                    Selection.IntInvoiceSerial = invoiceCountInt2.Select(t => t.IntInvoiceSerial).DefaultIfEmpty().Max() + 1;
+                    List<Invoice> invoicesOfType = App.Context.Invoices.Where(i => i.Date.Value.Year == DateTime.Now.Year && i.IsPAInvoice == IsPa).ToList();
+                    Selection.IntInvoiceSerial = invoicesOfType.Select(t => t.IntInvoiceSerial).DefaultIfEmpty().Max() + 1;
                     Selection.SuffixStringInvoiceSerial = "";
                 }
             }
