@@ -119,7 +119,7 @@ namespace Fatturo.ViewModel
         private ICommand _cmdSearchThisYearCommand;
         private ICommand _cmdSearchLastYearCommand;
         private ICommand _cmdSearchPeriodCommand;
-        private ICommand _cmdSerachInvoiceByClient;
+        private ICommand _cmdSearchInvoiceByClient;
         private ICommand _cmdCloseInvoiceByClient;
         private ICommand _cmdClickDefinePeriod;
         private ICommand _cmdCancelDefinePeriod;
@@ -1301,13 +1301,13 @@ namespace Fatturo.ViewModel
             }
         }
 
-        public ICommand SerachInvoiceByClientCommand
+        public ICommand SearchInvoiceByClientCommand
         {
             get
             {
-                if (_cmdSerachInvoiceByClient == null)
-                    _cmdSerachInvoiceByClient = new RelayCommand<Client>(param => this.SearchInvoiceByClientExecute(param), param => this.CanSearchInvoiceByClient(param));
-                return _cmdSerachInvoiceByClient;
+                if (_cmdSearchInvoiceByClient == null)
+                    _cmdSearchInvoiceByClient = new RelayCommand<Client>(param => this.SearchInvoiceByClientExecute(param), param => this.CanSearchInvoiceByClient(param));
+                return _cmdSearchInvoiceByClient;
             }
         }
         #endregion
@@ -1318,7 +1318,7 @@ namespace Fatturo.ViewModel
             return true;
         }
 
-        private void SearchCloseByClientExecute(object parameter)
+        private void CloseInvoiceByClientExecute(object parameter)
         {
         }
             
@@ -1327,7 +1327,7 @@ namespace Fatturo.ViewModel
             get 
             {
                 if (_cmdCloseInvoiceByClient == null)
-                    _cmdCloseInvoiceByClient = new RelayCommand<Invoice>(param => this.SearchCloseByClientExecute(param), param => this.CanCloseInvoiceByClient(param));
+                    _cmdCloseInvoiceByClient = new RelayCommand<Invoice>(param => this.CloseInvoiceByClientExecute(param), param => this.CanCloseInvoiceByClient(param));
                 return _cmdCloseInvoiceByClient;
             }
         }
