@@ -279,7 +279,6 @@ namespace Fatturo.Classes
             this.lstView.View = view;
             this.lstView.ItemsSource = AmministrazioniPub;
             this.lstView.MouseLeftButtonUp -= this.LstView_MouseLeftButtonUp;
-            this.lstView.MouseLeftButtonUp -= this.LstView_MouseLeftButtonUp;
             this.lstView.MouseLeftButtonUp += this.LstView_MouseLeftButtonUp;
 
             this.CityPopUp.Child = lstView;

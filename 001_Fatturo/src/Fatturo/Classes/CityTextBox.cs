@@ -265,7 +265,6 @@ namespace Fatturo.Classes
             // Shows the current collection. Later filters set ItemsSource themselves.
             this.lstView.ItemsSource = Cities;
             this.lstView.MouseLeftButtonUp -= this.LstView_MouseLeftButtonUp;
-            this.lstView.MouseLeftButtonUp -= this.LstView_MouseLeftButtonUp;
             this.lstView.MouseLeftButtonUp += this.LstView_MouseLeftButtonUp;
 
             this.CityPopUp.Child = lstView;

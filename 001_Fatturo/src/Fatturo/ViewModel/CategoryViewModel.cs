@@ -157,7 +157,6 @@ namespace Fatturo.ViewModel
             // propagates to the caller. After the save the list no longer shows the category.
             App.Context.SaveChanges();
             UpdateListCategories();
-            UpdateListCategories();
             App.m_cMainWnd.m_cProductVm.UpdateList();
         }
 

@@ -155,7 +155,6 @@ namespace Fatturo.ViewModel
             // the error box used by SaveExecute. After the save the list no longer shows the unit.
             App.Context.SaveChanges();
             UpdateListMeasurements();
-            UpdateListMeasurements();
             App.m_cMainWnd.m_cProductVm.UpdateList();
         }
 
