@@ -15,8 +15,8 @@ namespace Fatturo.Utilities
         
         /// <summary>
         /// Rewrites the invoice in place into the form the exchange schema expects, then asks for a
-        /// path and serialises it. The first block's errors are shown and swallowed, so
-        /// serialisation still runs on a partly converted invoice. Calling this twice on the same
+        /// path and serialises it. The first block's errors are shown and end the method, so a
+        /// partly converted invoice is not serialised. Calling this twice on the same
         /// object converts dates already in ISO form and appends article codes and management data
         /// again.
         /// </summary>

@@ -748,6 +748,7 @@ namespace Fatturo.ViewModel
                         }
                         else
                         {
+                            CheckInvoiceDataResult = false;
                             DXMessageBox.Show("Impossibile salvare senza aver inserito un numero seriale.", "Attenzione", MessageBoxButton.OK, MessageBoxImage.Error);
                         }
                     }
@@ -821,8 +822,8 @@ namespace Fatturo.ViewModel
                 if (!IsToModify || (IsToModify && App.Context.ChangeTracker.HasChanges()))
                 {
                     SaveNewExecute(null);
-                    // SaveNewExecute returns nothing, so the result of the last validation is read
-                    // from CheckInvoiceDataResult to stop before printing.
+                    // SaveNewExecute returns nothing, so the result of the last validation and save
+                    // is read from CheckInvoiceDataResult to stop before printing.
                     if (!CheckInvoiceDataResult)
                     {
                         return;

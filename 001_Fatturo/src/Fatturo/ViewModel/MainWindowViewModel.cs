@@ -352,8 +352,8 @@ namespace Fatturo.ViewModel
         /// Imports a database from the older version that the user picks (*.sdf). It copies, in
         /// order: the company user, insurance funds, clients, each client's invoices, and each
         /// invoice's lines. VAT rates are created on demand. Cancelling the dialog does nothing.
-        /// Any exception is caught and only its stack trace is shown, so rows saved before the
-        /// failure stay in App.Context's database.
+        /// Any exception is caught and its message and stack trace are shown; rows saved before
+        /// the failure stay in App.Context's database.
         /// </summary>
         public void ImpFromFatturoCommandExecute(object param)
         {
