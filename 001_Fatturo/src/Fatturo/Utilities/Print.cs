@@ -50,11 +50,12 @@ namespace Fatturo.Utilities
                 {
                     // The template is looked up beside the program. If it is not found, nothing
                     // happens and the method falls through to return null.
-                    if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TemplateBaseFattura2.docx")))
+                    string templatePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TemplateBaseFattura2.docx");
+                    if (File.Exists(templatePath))
                     {
                         // CreateInvoiceFromTemplate2 is the layout actually used for export.
                         // CreateInvoiceFromTemplate is not called from here.
-                        gDocument = CreateInvoiceFromTemplate2(Novacode.DocX.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TemplateBaseFattura2.docx")));
+                        gDocument = CreateInvoiceFromTemplate2(Novacode.DocX.Load(templatePath));
                         SaveFileDialog dlg = new SaveFileDialog();
                         // The d/M/yyyy format has no leading zeros. For example, 5 March 2024
                         // becomes 5/3/2024 and then 5_3_2024 in the file name.

@@ -47,9 +47,10 @@ namespace Fatturo.Utilities
             {
                 // The template is looked up in the executable's folder, whatever the process's
                 // current working directory.
-                if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TemplateBaseFattura2.docx")))
+                string templatePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TemplateBaseFattura2.docx");
+                if (File.Exists(templatePath))
                 {
-                    gDocument = CreateQuoteFromTemplate(DocX.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TemplateBaseFattura2.docx")));
+                    gDocument = CreateQuoteFromTemplate(DocX.Load(templatePath));
 
                     string strData = string.Format("{0:d/M/yyyy}", m_cQuoteVM.Selection.Date);
 
