@@ -101,7 +101,7 @@ namespace Fatturo.ViewModel
 		ICommand _cmdCalculateTaxCodeCommand;
 		ICommand _cmdSaveNewCommand;
 		ICommand _cmdDeleteClientCommand;
-		ICommand _cmdCancelCommand;
+		ICommand _cmdDeleteInvoiceCommand;
 		ICommand _cmdEditCustomerCommand;
 		ICommand _cmdCloseCommand;
 		ICommand _cmdSearchClientByParameters;
@@ -434,7 +434,7 @@ namespace Fatturo.ViewModel
 		#endregion
 
 		#region Command DeleteInvoice
-		private bool CanDeleteInvoiceExecute(object perameter)
+		private bool CanDeleteInvoiceExecute(object parameter)
 		{
 			if (CurInvoice == null)
 				return false;
@@ -503,7 +503,7 @@ namespace Fatturo.ViewModel
 			get
 			{
 				// This command is cached in the field named for cancel.
-				return _cmdCancelCommand ?? (_cmdCancelCommand = new RelayCommand<Invoice>(DeleteInvoiceExecute, CanDeleteInvoiceExecute));
+				return _cmdDeleteInvoiceCommand ?? (_cmdDeleteInvoiceCommand = new RelayCommand<Invoice>(DeleteInvoiceExecute, CanDeleteInvoiceExecute));
 			}
 		}
 

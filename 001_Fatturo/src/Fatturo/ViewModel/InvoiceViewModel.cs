@@ -109,7 +109,7 @@ namespace Fatturo.ViewModel
         private ICommand _cmdSaveAndCreateXMLCommand;
         private ICommand _cmdCloseCommand;
         private ICommand _cmdCloseRapidSearchClientCommand;
-        private ICommand _cmdRapidAddClientCommand;
+        private ICommand _cmdCloseRapidAddClientCommand;
         private ICommand _cmdCloseAddClientAfterSelectionCommand;
         private ICommand _cmdCancelCommand;
         private ICommand _cmdModifyCommand;
@@ -904,7 +904,7 @@ namespace Fatturo.ViewModel
         #endregion
             
         #region Close
-        private bool CanCloseExecute(object perameter)
+        private bool CanCloseExecute(object parameter)
         {
             return true;
         }
@@ -926,7 +926,7 @@ namespace Fatturo.ViewModel
         #endregion
             
         #region CloseRapidSearchClient
-        private bool CanCloseRapidSearchClientExecute(object perameter)
+        private bool CanCloseRapidSearchClientExecute(object parameter)
         {
             return true;
         }
@@ -948,7 +948,7 @@ namespace Fatturo.ViewModel
         #endregion
             
         #region CloseRapidAddClient
-        private bool CanCloseRapidAddClientExecute(object perameter)
+        private bool CanCloseRapidAddClientExecute(object parameter)
         {
             return true;
         }
@@ -962,15 +962,15 @@ namespace Fatturo.ViewModel
         {
             get
             {
-                if (_cmdRapidAddClientCommand == null)
-                    _cmdRapidAddClientCommand = new RelayCommand<Invoice>(param => this.CloseRapidAddClientExecute(param), param => this.CanCloseRapidAddClientExecute(param));
-                return _cmdRapidAddClientCommand;
+                if (_cmdCloseRapidAddClientCommand == null)
+                    _cmdCloseRapidAddClientCommand = new RelayCommand<Invoice>(param => this.CloseRapidAddClientExecute(param), param => this.CanCloseRapidAddClientExecute(param));
+                return _cmdCloseRapidAddClientCommand;
             }
         }
         #endregion
             
         #region CloseRapidAddClientAfterSelection
-        private bool CanCloseRapidAddClientAfterSelection(object perameter)
+        private bool CanCloseRapidAddClientAfterSelection(object parameter)
         {
             return true;
         }
@@ -992,7 +992,7 @@ namespace Fatturo.ViewModel
         #endregion
             
         #region Cancel
-        private bool CanCancelExecute(object perameter)
+        private bool CanCancelExecute(object parameter)
         {
             if (Selection != null)
                 return true;
@@ -1076,7 +1076,7 @@ namespace Fatturo.ViewModel
         #endregion
             
         #region SearchAllPeriods
-        private bool CanSearchAllPeriodsCommand(object perameter)
+        private bool CanSearchAllPeriodsCommand(object parameter)
         {
             return true;
         }
@@ -1100,7 +1100,7 @@ namespace Fatturo.ViewModel
         #endregion
             
         #region SearchThisMonth
-        private bool CanSearchThisMonthCommand(object perameter)
+        private bool CanSearchThisMonthCommand(object parameter)
         {
             return true;
         }
@@ -1140,7 +1140,7 @@ namespace Fatturo.ViewModel
         #endregion
             
         #region SearchLastMonth
-        private bool CanSearchLastMonthCommand(object perameter)
+        private bool CanSearchLastMonthCommand(object parameter)
         {
             return true;
         }
@@ -1183,7 +1183,7 @@ namespace Fatturo.ViewModel
         #endregion
             
         #region SearchThisYear
-        private bool CanSearchThisYearCommand(object perameter)
+        private bool CanSearchThisYearCommand(object parameter)
         {
             return true;
         }
@@ -1218,7 +1218,7 @@ namespace Fatturo.ViewModel
         #endregion
             
         #region SearchLastYear
-        private bool CanSearchLastYearCommand(object perameter)
+        private bool CanSearchLastYearCommand(object parameter)
         {
             return true;
         }
@@ -1253,7 +1253,7 @@ namespace Fatturo.ViewModel
         #endregion
             
         #region SearchPeriod            
-        private bool CanSearchPeriodCommand(object perameter)
+        private bool CanSearchPeriodCommand(object parameter)
         {
             return true;
         }

@@ -61,8 +61,8 @@ namespace Fatturo.ViewModel
         /// field above plays the same role for CanDownloadAmmExecute.
         /// </summary>
         private string m_csCurDownloadStatusDip = "Agg. Dipartimenti";
-        ICommand _downloadAmmCommanExecute;
-        ICommand _downloadDipCommanExecute;
+        ICommand _cmdDownloadAmmExecute;
+        ICommand _cmdDownloadDipExecute;
         #endregion // Fields
 
 
@@ -1262,7 +1262,7 @@ namespace Fatturo.ViewModel
         #endregion
 
 
-        #region DownloadAmmCommanExecute
+        #region CmdDownloadAmmExecute
 
         /// <summary>
         /// The Amministrazioni download button is enabled only while its label shows the idle text
@@ -1294,20 +1294,20 @@ namespace Fatturo.ViewModel
         {
             get
             {
-                if (_downloadAmmCommanExecute == null)
+                if (_cmdDownloadAmmExecute == null)
                 {
-                    _downloadAmmCommanExecute = new RelayCommand<object>(
+                    _cmdDownloadAmmExecute = new RelayCommand<object>(
                         param => this.DownloadAmmCommandExecute(param),
                         param => this.CanDownloadAmmExecute(param)
                         );
                 }
-                return _downloadAmmCommanExecute;
+                return _cmdDownloadAmmExecute;
             }
         }
 
         #endregion // CmdDownloadAmmExecute
 
-        #region DownloadDipCommanExecute
+        #region CmdDownloadDipExecute
         /// <summary>
         /// Same rule as the Amministrazioni button. The label must equal the idle text set on the
         /// m_csCurDownloadStatusDip field, and a connection must be reported. Keep the two strings
@@ -1333,14 +1333,14 @@ namespace Fatturo.ViewModel
         {
             get
             {
-                if (_downloadDipCommanExecute == null)
+                if (_cmdDownloadDipExecute == null)
                 {
-                    _downloadDipCommanExecute = new RelayCommand<object>(
+                    _cmdDownloadDipExecute = new RelayCommand<object>(
                         param => this.DownloadDipCommandExecute(param),
                         param => this.CanDownloadDipExecute(param)
                         );
                 }
-                return _downloadDipCommanExecute;
+                return _cmdDownloadDipExecute;
             }
         }
 

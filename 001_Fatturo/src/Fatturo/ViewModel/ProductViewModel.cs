@@ -310,7 +310,7 @@ namespace Fatturo.ViewModel
         /// All of the price-change commands below are enabled only while a product is selected.
         /// Each one only sends a message; the window it opens does the actual change.
         /// </summary>
-        private bool CanIncrementPercPrize2Execute(object param)
+        private bool CanIncrementPercPrice2Execute(object param)
         {
             if (Selection != null)
             {
@@ -330,7 +330,7 @@ namespace Fatturo.ViewModel
             get
             {
                 if (_cmdIncrementPercPrice2 == null)
-                    _cmdIncrementPercPrice2 = new RelayCommand<Product>(IncrementPercPrice2Execute, CanIncrementPercPrize2Execute);
+                    _cmdIncrementPercPrice2 = new RelayCommand<Product>(IncrementPercPrice2Execute, CanIncrementPercPrice2Execute);
 
                 return _cmdIncrementPercPrice2;
             }
@@ -342,7 +342,7 @@ namespace Fatturo.ViewModel
 
         private ICommand _cmdIncrementPercPrice1;
 
-        private bool CanIncrementPercPrize1Execute(object param)
+        private bool CanIncrementPercPrice1Execute(object param)
         {
             if (Selection != null)
             {
@@ -362,7 +362,7 @@ namespace Fatturo.ViewModel
             get
             {
                 if (_cmdIncrementPercPrice1 == null)
-                    _cmdIncrementPercPrice1 = new RelayCommand<Product>(IncrementPercPrice1Execute, CanIncrementPercPrize1Execute);
+                    _cmdIncrementPercPrice1 = new RelayCommand<Product>(IncrementPercPrice1Execute, CanIncrementPercPrice1Execute);
 
                 return _cmdIncrementPercPrice1;
             }
@@ -374,7 +374,7 @@ namespace Fatturo.ViewModel
 
         private ICommand _cmdDecrementPercPrice2;
 
-        private bool CanDecrementPercPrize2Execute(object param)
+        private bool CanDecrementPercPrice2Execute(object param)
         {
             if (Selection != null)
             {
@@ -394,7 +394,7 @@ namespace Fatturo.ViewModel
             get
             {
                 if (_cmdDecrementPercPrice2 == null)
-                    _cmdDecrementPercPrice2 = new RelayCommand<Product>(DecrementPercPrice2Execute, CanDecrementPercPrize2Execute);
+                    _cmdDecrementPercPrice2 = new RelayCommand<Product>(DecrementPercPrice2Execute, CanDecrementPercPrice2Execute);
 
                 return _cmdDecrementPercPrice2;
             }
@@ -406,7 +406,7 @@ namespace Fatturo.ViewModel
 
         private ICommand _cmdDecrementPercPrice1;
 
-        private bool CanDecrementPercPrize1Execute(object param)
+        private bool CanDecrementPercPrice1Execute(object param)
         {
             if (Selection != null)
             {
@@ -426,7 +426,7 @@ namespace Fatturo.ViewModel
             get
             {
                 if (_cmdDecrementPercPrice1 == null)
-                    _cmdDecrementPercPrice1 = new RelayCommand<Product>(DecrementPercPrice1Execute, CanDecrementPercPrize1Execute);
+                    _cmdDecrementPercPrice1 = new RelayCommand<Product>(DecrementPercPrice1Execute, CanDecrementPercPrice1Execute);
 
                 return _cmdDecrementPercPrice1;
             }
@@ -438,7 +438,7 @@ namespace Fatturo.ViewModel
 
         private ICommand _cmdIncrementFixedPrice2;
 
-        private bool CanIncrementFixedPrize2Execute(object param)
+        private bool CanIncrementFixedPrice2Execute(object param)
         {
             if (Selection != null)
             {
@@ -458,7 +458,7 @@ namespace Fatturo.ViewModel
             get
             {
                 if (_cmdIncrementFixedPrice2 == null)
-                    _cmdIncrementFixedPrice2 = new RelayCommand<Product>(IncrementFixedPrice2Execute, CanIncrementFixedPrize2Execute);
+                    _cmdIncrementFixedPrice2 = new RelayCommand<Product>(IncrementFixedPrice2Execute, CanIncrementFixedPrice2Execute);
 
                 return _cmdIncrementFixedPrice2;
             }
@@ -470,7 +470,7 @@ namespace Fatturo.ViewModel
 
         private ICommand _cmdIncrementFixedPrice1;
 
-        private bool CanIncrementFixedPrize1Execute(object param)
+        private bool CanIncrementFixedPrice1Execute(object param)
         {
             if (Selection != null)
             {
@@ -490,7 +490,7 @@ namespace Fatturo.ViewModel
             get
             {
                 if (_cmdIncrementFixedPrice1 == null)
-                    _cmdIncrementFixedPrice1 = new RelayCommand<Product>(IncrementFixedPrice1Execute, CanIncrementFixedPrize1Execute);
+                    _cmdIncrementFixedPrice1 = new RelayCommand<Product>(IncrementFixedPrice1Execute, CanIncrementFixedPrice1Execute);
 
                 return _cmdIncrementFixedPrice1;
             }
@@ -502,7 +502,7 @@ namespace Fatturo.ViewModel
 
         private ICommand _cmdDecrementFixedPrice2;
 
-        private bool CanDecrementFixedPrize2Execute(object param)
+        private bool CanDecrementFixedPrice2Execute(object param)
         {
             if (Selection != null)
             {
@@ -522,7 +522,7 @@ namespace Fatturo.ViewModel
             get
             {
                 if (_cmdDecrementFixedPrice2 == null)
-                    _cmdDecrementFixedPrice2 = new RelayCommand<Product>(DecrementFixedPrice2Execute, CanDecrementFixedPrize2Execute);
+                    _cmdDecrementFixedPrice2 = new RelayCommand<Product>(DecrementFixedPrice2Execute, CanDecrementFixedPrice2Execute);
 
                 return _cmdDecrementFixedPrice2;
             }
@@ -534,7 +534,7 @@ namespace Fatturo.ViewModel
 
         private ICommand _cmdDecrementFixedPrice1;
 
-        private bool CanDecrementFixedPrize1Execute(object param)
+        private bool CanDecrementFixedPrice1Execute(object param)
         {
             if (Selection != null)
             {
@@ -554,7 +554,7 @@ namespace Fatturo.ViewModel
             get
             {
                 if (_cmdDecrementFixedPrice1 == null)
-                    _cmdDecrementFixedPrice1 = new RelayCommand<Product>(DecrementFixedPrice1Execute, CanDecrementFixedPrize1Execute);
+                    _cmdDecrementFixedPrice1 = new RelayCommand<Product>(DecrementFixedPrice1Execute, CanDecrementFixedPrice1Execute);
 
                 return _cmdDecrementFixedPrice1;
             }
@@ -977,7 +977,7 @@ namespace Fatturo.ViewModel
 
         #endregion
 
-        #region command dumplicate product
+        #region command duplicate product
 
         private ICommand _cmdDuplicateProductCommand;
 

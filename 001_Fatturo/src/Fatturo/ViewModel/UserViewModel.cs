@@ -393,7 +393,7 @@ namespace Fatturo.ViewModel
         }
 
         ICommand _cmdCheckInsuranceCommand;
-        bool CanCheckInusranceExecute(object parameter)
+        bool CanCheckInsuranceExecute(object parameter)
         {
             return true;
         }
@@ -415,13 +415,13 @@ namespace Fatturo.ViewModel
             {
                 if (_cmdCheckInsuranceCommand == null)
                 {
-                    _cmdCheckInsuranceCommand = new RelayCommand<User>(new Action<User>(CheckInsuranceExecute), new Predicate<User>(CanCheckInusranceExecute));
+                    _cmdCheckInsuranceCommand = new RelayCommand<User>(new Action<User>(CheckInsuranceExecute), new Predicate<User>(CanCheckInsuranceExecute));
                 }
                 return _cmdCheckInsuranceCommand;
             }
         }
 
-        ICommand _cmdCheckHoldingCommandCommand;
+        ICommand _cmdCheckHoldingCommand;
         bool CanCheckHoldingExecute(object parameter)
         {
             return true;
@@ -442,11 +442,11 @@ namespace Fatturo.ViewModel
         {
             get
             {
-                if (_cmdCheckHoldingCommandCommand == null)
+                if (_cmdCheckHoldingCommand == null)
                 {
-                    _cmdCheckHoldingCommandCommand = new RelayCommand<User>(new Action<User>(CheckHoldingExecute), new Predicate<User>(CanCheckHoldingExecute));
+                    _cmdCheckHoldingCommand = new RelayCommand<User>(new Action<User>(CheckHoldingExecute), new Predicate<User>(CanCheckHoldingExecute));
                 }
-                return _cmdCheckHoldingCommandCommand;
+                return _cmdCheckHoldingCommand;
             }
         }
         ICommand _cmdBrowseImageCommand;
