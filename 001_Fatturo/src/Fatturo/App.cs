@@ -60,37 +60,37 @@ namespace Fatturo {
         private static DevExpress.Xpf.Core.ObservableCollectionCore<Fatturo.Classes.CAmministrazione> m_cAmministrazioni;
         private static DevExpress.Xpf.Core.ObservableCollectionCore<Fatturo.Classes.CDipartimento> m_cDipartimenti;
         
-        internal const string VIEW_PRODUCTS_EXCUTE = "ViewProductExecute";
+        internal const string VIEW_PRODUCTS_EXECUTE = "ViewProductExecute";
         
-        internal const string VIEW_SIGN_INVOICE_EXCUTE = "ViewSignInvoiceExecute";
+        internal const string VIEW_SIGN_INVOICE_EXECUTE = "ViewSignInvoiceExecute";
         
-        internal const string VIEW_QUOTES_EXCUTE = "ViewQuoteExecute";
+        internal const string VIEW_QUOTES_EXECUTE = "ViewQuoteExecute";
         
-        internal const string VIEW_INFO_VAT_EXCUTE = "ViewInfoVatExecute";
+        internal const string VIEW_INFO_VAT_EXECUTE = "ViewInfoVatExecute";
         
-        internal const string VIEW_DISCOUNT_EXCUTE = "ViewDiscountExecute";
+        internal const string VIEW_DISCOUNT_EXECUTE = "ViewDiscountExecute";
         
-        internal const string VIEW_INFO_PAYMENT_EXCUTE = "ViewInfoTypPaymentExecute";
+        internal const string VIEW_INFO_PAYMENT_EXECUTE = "ViewInfoTypPaymentExecute";
         
-        internal const string VIEW_INFO_PRODUCT_EXCUTE = "ViewInfoProductExecute";
+        internal const string VIEW_INFO_PRODUCT_EXECUTE = "ViewInfoProductExecute";
         
-        internal const string VIEW_DUPLICATE_PRODUCT_EXCUTE = "ViewDuplicateProductExecute";
+        internal const string VIEW_DUPLICATE_PRODUCT_EXECUTE = "ViewDuplicateProductExecute";
         
-        internal const string VIEW_INFO_QUOTE_EXCUTE = "ViewInfoQuoteExecute";
+        internal const string VIEW_INFO_QUOTE_EXECUTE = "ViewInfoQuoteExecute";
         
-        internal const string VIEW_EDIT_QUOTE_EXCUTE = "ViewEditQuoteExecute";
+        internal const string VIEW_EDIT_QUOTE_EXECUTE = "ViewEditQuoteExecute";
         
-        internal const string VIEW_IMPORT_PRODUCT_EXCUTE = "ViewImportProductExecute";
+        internal const string VIEW_IMPORT_PRODUCT_EXECUTE = "ViewImportProductExecute";
         
-        internal const string VIEW_CLIENT_EXCUTE = "ViewClientExecute";
+        internal const string VIEW_CLIENT_EXECUTE = "ViewClientExecute";
         
-        internal const string VIEW_INVOICE_EXCUTE = "ViewInvoiceExecute";
+        internal const string VIEW_INVOICE_EXECUTE = "ViewInvoiceExecute";
         
-        internal const string VIEW_VAT_EXCUTE = "ViewVatExecute";
+        internal const string VIEW_VAT_EXECUTE = "ViewVatExecute";
         
-        internal const string VIEW_TYPE_PAYMENT_EXCUTE = "ViewTypePaymentExecute";
+        internal const string VIEW_TYPE_PAYMENT_EXECUTE = "ViewTypePaymentExecute";
         
-        internal const string VIEW_XMLINVOICE_EXCUTE = "ViewXMLInvoiceExecute";
+        internal const string VIEW_XMLINVOICE_EXECUTE = "ViewXMLInvoiceExecute";
         
         internal const string VIEW_OPENUSERWINDOW_EXECUTE = "ViewOpenUserWindowExecute";
         
@@ -150,7 +150,7 @@ namespace Fatturo {
 
         internal const string VIEW_OPENNEWINVOICEWINDOW_EXECUTE = "ViewOpenNewInvoiceWindowExecute";
         
-        internal const string VIEW_PRINT_QUOTE_EXCUTE = "ViewPrintQuoteWindowExecute";
+        internal const string VIEW_PRINT_QUOTE_EXECUTE = "ViewPrintQuoteWindowExecute";
         
         internal const string VIEW_SELECT_INVOICE_TYPE_EXECUTE = "VIEW_SELECT_INVOICE_TYPE_EXECUTE";
 
@@ -164,9 +164,9 @@ namespace Fatturo {
         
         internal const string VIEW_OPENNEWPAINVOICEWINDOW_EXECUTE = "ViewOpenNewPAInvoiceWindowExecute";
         
-        internal const string VIEW_SEARCH_INVOICE_EXCUTE = "ViewSearchInvoiceExecute";
+        internal const string VIEW_SEARCH_INVOICE_EXECUTE = "ViewSearchInvoiceExecute";
         
-        internal const string VIEW_SEARCH_XMLINVOICE_EXCUTE = "ViewSearchXMLInvoiceExecute";
+        internal const string VIEW_SEARCH_XMLINVOICE_EXECUTE = "ViewSearchXMLInvoiceExecute";
         
         internal const string VIEW_DOCLEX_EXECUTE = "ViewDocLexExecute";
         
