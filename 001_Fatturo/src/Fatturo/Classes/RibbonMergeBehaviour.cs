@@ -31,9 +31,8 @@ namespace Fatturo.Classes
                 // the main ribbon.
                 tarRibbon.UnMerge();
 
-                var nbr = AssociatedObject;
                 tarRibbon.SelectedPageOnMerging = SelectedPageOnMerging.SelectedPage;
-                tarRibbon.Merge(nbr);
+                tarRibbon.Merge(AssociatedObject);
             }
         }
     }
