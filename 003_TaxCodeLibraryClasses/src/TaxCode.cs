@@ -128,42 +128,42 @@ namespace TaxCodeLibrary.Classes
             // 0, 2 … 14, column 1 at odd indexes. Codes of 100 or more fall outside the array and
             // throw.
             int[,] corrisp_dispari = new int[100, 2];
-            corrisp_dispari[(int)'A', 0] = 1; corrisp_dispari[(int)'A', 1] = 0;
-            corrisp_dispari[(int)'B', 0] = 0; corrisp_dispari[(int)'B', 1] = 1;
-            corrisp_dispari[(int)'C', 0] = 5; corrisp_dispari[(int)'C', 1] = 2;
-            corrisp_dispari[(int)'D', 0] = 7; corrisp_dispari[(int)'D', 1] = 3;
-            corrisp_dispari[(int)'E', 0] = 9; corrisp_dispari[(int)'E', 1] = 4;
-            corrisp_dispari[(int)'F', 0] = 13; corrisp_dispari[(int)'F', 1] = 5;
-            corrisp_dispari[(int)'G', 0] = 15; corrisp_dispari[(int)'G', 1] = 6;
-            corrisp_dispari[(int)'H', 0] = 17; corrisp_dispari[(int)'H', 1] = 7;
-            corrisp_dispari[(int)'I', 0] = 19; corrisp_dispari[(int)'I', 1] = 8;
-            corrisp_dispari[(int)'J', 0] = 21; corrisp_dispari[(int)'J', 1] = 9;
-            corrisp_dispari[(int)'K', 0] = 2; corrisp_dispari[(int)'K', 1] = 10;
-            corrisp_dispari[(int)'L', 0] = 4; corrisp_dispari[(int)'L', 1] = 11;
-            corrisp_dispari[(int)'M', 0] = 18; corrisp_dispari[(int)'M', 1] = 12;
-            corrisp_dispari[(int)'N', 0] = 20; corrisp_dispari[(int)'N', 1] = 13;
-            corrisp_dispari[(int)'O', 0] = 11; corrisp_dispari[(int)'O', 1] = 14;
-            corrisp_dispari[(int)'P', 0] = 3; corrisp_dispari[(int)'P', 1] = 15;
-            corrisp_dispari[(int)'Q', 0] = 6; corrisp_dispari[(int)'Q', 1] = 16;
-            corrisp_dispari[(int)'R', 0] = 8; corrisp_dispari[(int)'R', 1] = 17;
-            corrisp_dispari[(int)'S', 0] = 12; corrisp_dispari[(int)'S', 1] = 18;
-            corrisp_dispari[(int)'T', 0] = 14; corrisp_dispari[(int)'T', 1] = 19;
-            corrisp_dispari[(int)'U', 0] = 16; corrisp_dispari[(int)'U', 1] = 20;
-            corrisp_dispari[(int)'V', 0] = 10; corrisp_dispari[(int)'V', 1] = 21;
-            corrisp_dispari[(int)'W', 0] = 22; corrisp_dispari[(int)'W', 1] = 22;
-            corrisp_dispari[(int)'X', 0] = 25; corrisp_dispari[(int)'X', 1] = 23;
-            corrisp_dispari[(int)'Y', 0] = 24; corrisp_dispari[(int)'Y', 1] = 24;
-            corrisp_dispari[(int)'Z', 0] = 23; corrisp_dispari[(int)'Z', 1] = 25;
-            corrisp_dispari[(int)'0', 0] = 1; corrisp_dispari[(int)'0', 1] = 0;
-            corrisp_dispari[(int)'1', 0] = 0; corrisp_dispari[(int)'1', 1] = 1;
-            corrisp_dispari[(int)'2', 0] = 5; corrisp_dispari[(int)'2', 1] = 2;
-            corrisp_dispari[(int)'3', 0] = 7; corrisp_dispari[(int)'3', 1] = 3;
-            corrisp_dispari[(int)'4', 0] = 9; corrisp_dispari[(int)'4', 1] = 4;
-            corrisp_dispari[(int)'5', 0] = 13; corrisp_dispari[(int)'5', 1] = 5;
-            corrisp_dispari[(int)'6', 0] = 15; corrisp_dispari[(int)'6', 1] = 6;
-            corrisp_dispari[(int)'7', 0] = 17; corrisp_dispari[(int)'7', 1] = 7;
-            corrisp_dispari[(int)'8', 0] = 19; corrisp_dispari[(int)'8', 1] = 8;
-            corrisp_dispari[(int)'9', 0] = 21; corrisp_dispari[(int)'9', 1] = 9;
+            corrisp_dispari['A', 0] = 1; corrisp_dispari['A', 1] = 0;
+            corrisp_dispari['B', 0] = 0; corrisp_dispari['B', 1] = 1;
+            corrisp_dispari['C', 0] = 5; corrisp_dispari['C', 1] = 2;
+            corrisp_dispari['D', 0] = 7; corrisp_dispari['D', 1] = 3;
+            corrisp_dispari['E', 0] = 9; corrisp_dispari['E', 1] = 4;
+            corrisp_dispari['F', 0] = 13; corrisp_dispari['F', 1] = 5;
+            corrisp_dispari['G', 0] = 15; corrisp_dispari['G', 1] = 6;
+            corrisp_dispari['H', 0] = 17; corrisp_dispari['H', 1] = 7;
+            corrisp_dispari['I', 0] = 19; corrisp_dispari['I', 1] = 8;
+            corrisp_dispari['J', 0] = 21; corrisp_dispari['J', 1] = 9;
+            corrisp_dispari['K', 0] = 2; corrisp_dispari['K', 1] = 10;
+            corrisp_dispari['L', 0] = 4; corrisp_dispari['L', 1] = 11;
+            corrisp_dispari['M', 0] = 18; corrisp_dispari['M', 1] = 12;
+            corrisp_dispari['N', 0] = 20; corrisp_dispari['N', 1] = 13;
+            corrisp_dispari['O', 0] = 11; corrisp_dispari['O', 1] = 14;
+            corrisp_dispari['P', 0] = 3; corrisp_dispari['P', 1] = 15;
+            corrisp_dispari['Q', 0] = 6; corrisp_dispari['Q', 1] = 16;
+            corrisp_dispari['R', 0] = 8; corrisp_dispari['R', 1] = 17;
+            corrisp_dispari['S', 0] = 12; corrisp_dispari['S', 1] = 18;
+            corrisp_dispari['T', 0] = 14; corrisp_dispari['T', 1] = 19;
+            corrisp_dispari['U', 0] = 16; corrisp_dispari['U', 1] = 20;
+            corrisp_dispari['V', 0] = 10; corrisp_dispari['V', 1] = 21;
+            corrisp_dispari['W', 0] = 22; corrisp_dispari['W', 1] = 22;
+            corrisp_dispari['X', 0] = 25; corrisp_dispari['X', 1] = 23;
+            corrisp_dispari['Y', 0] = 24; corrisp_dispari['Y', 1] = 24;
+            corrisp_dispari['Z', 0] = 23; corrisp_dispari['Z', 1] = 25;
+            corrisp_dispari['0', 0] = 1; corrisp_dispari['0', 1] = 0;
+            corrisp_dispari['1', 0] = 0; corrisp_dispari['1', 1] = 1;
+            corrisp_dispari['2', 0] = 5; corrisp_dispari['2', 1] = 2;
+            corrisp_dispari['3', 0] = 7; corrisp_dispari['3', 1] = 3;
+            corrisp_dispari['4', 0] = 9; corrisp_dispari['4', 1] = 4;
+            corrisp_dispari['5', 0] = 13; corrisp_dispari['5', 1] = 5;
+            corrisp_dispari['6', 0] = 15; corrisp_dispari['6', 1] = 6;
+            corrisp_dispari['7', 0] = 17; corrisp_dispari['7', 1] = 7;
+            corrisp_dispari['8', 0] = 19; corrisp_dispari['8', 1] = 8;
+            corrisp_dispari['9', 0] = 21; corrisp_dispari['9', 1] = 9;
 
 
             string g_cognome = cognome.ToUpper();
@@ -202,7 +202,7 @@ namespace TaxCodeLibrary.Classes
             // must be at least 4 characters long, otherwise indexing throws.
             CF_en += codiceISTAT;
 
-            int divisore = 0;
+            int somma = 0;
             int indice;
             ASCIIEncoding asciiEncoding = new ASCIIEncoding();
             for (int i = 0; i <= 14; i++)
@@ -212,11 +212,11 @@ namespace TaxCodeLibrary.Classes
                 // Any character outside ASCII is encoded as '?', which has no table entry and adds
                 // 0.
                 indice = asciiEncoding.GetBytes(carattere_t)[0];
-                divisore += corrisp_dispari[indice, (i % 2)];
+                somma += corrisp_dispari[indice, (i % 2)];
             }
             // The sum modulo 26 picks the 16th character, e.g. a sum of 29 gives 29 % 26 = 3,
             // which is 'D'.
-            CF_en += resto_caratteri[divisore % 26].ToString();
+            CF_en += resto_caratteri[somma % 26].ToString();
 
             return CF_en;
         }
