@@ -305,7 +305,7 @@ namespace Fatturo.ViewModel
 					// Only an empty string is rejected here; a null CompanyName passes this check.
 					if (Selection.CompanyName != "")
 					{
-						bool founded = false;
+						bool found = false;
 						// Compares against every stored client. A client already saved matches its
 						// own VAT or TaxCode and is reported as a duplicate. Blank values never
 						// count as a match.
@@ -313,22 +313,22 @@ namespace Fatturo.ViewModel
 						{
 							if (!string.IsNullOrEmpty(Selection.VAT) && !string.IsNullOrEmpty(item.VAT) && Selection.VAT == item.VAT)
 							{
-								founded = true;
+								found = true;
 							}
 							if (!string.IsNullOrEmpty(Selection.TaxCode) && !string.IsNullOrEmpty(item.TaxCode) && Selection.TaxCode == item.TaxCode)
 							{
-								founded = true;
+								found = true;
 							}
 							if (!string.IsNullOrEmpty(Selection.CompanyVATNumber) && Selection.CompanyVATNumber == item.CompanyVATNumber)
 							{
-								founded = true;
+								found = true;
 							}
 							if (!string.IsNullOrEmpty(Selection.CompanyTaxCode) && Selection.CompanyTaxCode == item.CompanyTaxCode)
 							{
-								founded = true;
+								found = true;
 							}
 						}
-						if (!founded)
+						if (!found)
 						{
 							// Address, ZIP code, province and city are all required, together with
 							// at least one of TaxCode and VAT (a company's CompanyTaxCode and CompanyVATNumber).
